@@ -1,0 +1,1063 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Windows;
+using System.Windows.Forms;
+using Microsoft;
+using Microsoft.Win32.SafeHandles;
+using Microsoft.VisualC;
+
+
+using NationalInstruments.Common;
+using NationalInstruments.NetworkVariable;
+using NationalInstruments.SignalExpress;
+using NationalInstruments.SignalExpress.Plugins;
+using NationalInstruments.SignalExpress.Shared;
+
+internal partial class Module1
+{
+	internal static unsafe int rmx(wr* self, uint index, char** names, uint* count)
+	{
+		return 0;
+	}
+
+	internal static unsafe int rnk(wu* self, uint index, char** names, uint* count)
+	{
+		return 0;
+	}
+
+	internal static unsafe int rof(wz* self, uint index, char** names, uint* count)
+	{
+		return 0;
+	}
+
+	internal static unsafe int rok(xa* self, uint index, char** names, uint* count)
+	{
+		return 0;
+	}
+
+	internal static unsafe std.xc* rop(std.rb* self, std.xc* result)
+	{
+		*(int*)result = *(int*)((byte*)self + 4);
+		return result;
+	}
+
+	internal static unsafe std.xc* roq(std.rb* self, std.xc* result)
+	{
+		*(int*)result = *(int*)self;
+		return result;
+	}
+
+	internal static unsafe std.xd* pny(std.dv* self, std.xd* result)
+	{
+		*(int*)result = *(int*)((byte*)self + 4);
+		return result;
+	}
+
+	internal static unsafe std.xd* pnz(std.dv* self, std.xd* result)
+	{
+		*(int*)result = *(int*)self;
+		return result;
+	}
+
+	internal static unsafe void rot(tq* self)
+	{
+		qxl((tm*)self);
+	}
+
+	internal static unsafe void rov(ts* self)
+	{
+		qwt((tl*)self);
+	}
+
+	internal static unsafe void rox(tu* self)
+	{
+		qwb((tk*)self);
+	}
+
+	internal static unsafe void roz(tw* self)
+	{
+		qvj((tj*)self);
+	}
+
+	internal static unsafe void rpb(ty* self)
+	{
+		qur((ti*)self);
+	}
+
+	internal static unsafe void rpd(ua* self)
+	{
+		qtz((th*)self);
+	}
+
+	internal static unsafe void rpf(uc* self)
+	{
+		qth((tg*)self);
+	}
+
+	internal static unsafe void rph(ue* self)
+	{
+		qsp((tf*)self);
+	}
+
+	internal static unsafe void rpj(ug* self)
+	{
+		qrx((te*)self);
+	}
+
+	internal static unsafe void rpl(ui* self)
+	{
+		qrf((td*)self);
+	}
+
+	internal static unsafe void rpn(uk* self)
+	{
+		qqn((tc*)self);
+	}
+
+	internal static unsafe void rpp(um* self)
+	{
+		qpv((tb*)self);
+	}
+
+	internal static unsafe void rpr(uo* self)
+	{
+		qpd((ta*)self);
+	}
+
+	internal static unsafe void rpu(ur* self)
+	{
+		xzk((CmxwLogEventViewer*)self);
+	}
+
+	internal static unsafe void rpx(uu* self)
+	{
+		ygt((CmxwLogTableTool*)self);
+	}
+
+	internal static unsafe void rpz(uw* self)
+	{
+		qmh((sv*)self);
+	}
+
+	internal static unsafe void rqd(va* self)
+	{
+		wgl((CmxwThermometerTool*)self);
+	}
+
+	internal static unsafe void rqh(ve* self)
+	{
+		wbj((CmxwTankTool*)self);
+	}
+
+	internal static unsafe void rql(vi* self)
+	{
+		vwg((CmxwTableDisplayTool*)self);
+	}
+
+	internal static unsafe void rqp(vm* self)
+	{
+		vre((CmxwSliderTool*)self);
+	}
+
+	internal static unsafe void rqt(vq* self)
+	{
+		vlx((CmxwMeterTool*)self);
+	}
+
+	internal static unsafe void rqx(vv* self)
+	{
+		vgu((CmxwLEDTool*)self);
+	}
+
+	internal static unsafe void rrb(vz* self)
+	{
+		vbr((CmxwLargeDisplayTool*)self);
+	}
+
+	internal static unsafe void rrf(wd* self)
+	{
+		uwj((CmxwGaugeTool*)self);
+	}
+
+	internal static unsafe void rri(wg* self)
+	{
+		xkp((CmxwToolboxTool*)self);
+	}
+
+	internal static unsafe void rrl(wj* self)
+	{
+		xej((CmxwPropertiesTool*)self);
+	}
+
+	internal static unsafe void rro(wm* self)
+	{
+		wwa((CmxwDesignerTool*)self);
+	}
+
+	internal static unsafe void rrr(wp* self)
+	{
+		unk((CmxwDataViewTool*)self);
+	}
+
+	internal static unsafe void rru(ws* self)
+	{
+		xyv((CmxwEventViewer*)self);
+	}
+
+	internal static unsafe void rrx(wv* self)
+	{
+		ygm((CmxwHWTableTool*)self);
+	}
+
+	internal static unsafe void rrz(wx* self)
+	{
+		tsd((CSharedVariableBlock*)self);
+	}
+
+	internal static unsafe void sfe(xf* self)
+	{
+		yee((CmxwChannelViewStyle*)self);
+	}
+
+	internal static unsafe void sfg(xh* self)
+	{
+		zcv((CewbConfigurationViewSubclass*)self);
+	}
+
+	internal static unsafe void sfi(xj* self)
+	{
+		zcm((CewbReplacementContainerSubclass*)self);
+	}
+
+	internal static unsafe void sfk(xl* self)
+	{
+		zcs((CewbDigitalGraphSubclass*)self);
+	}
+
+	internal static unsafe void sfm(xn* self)
+	{
+		zcj((CewbScalarGraphSubclass*)self);
+	}
+
+	internal static unsafe void sfo(xp* self)
+	{
+		zcj((CewbScalarGraphSubclass*)self);
+	}
+
+	internal static unsafe void sfq(xr* self)
+	{
+		zcq((CewbScalarChartSubclass*)self);
+	}
+
+	internal static unsafe void sfs(xt* self)
+	{
+		zcq((CewbScalarChartSubclass*)self);
+	}
+
+	internal static unsafe void sfu(xv* self)
+	{
+		zco((CewbXYGraphSubclass*)self);
+	}
+
+	internal static unsafe void sfw(xx* self)
+	{
+		zcc((CewbFrequencyGraphSubclass*)self);
+	}
+
+	internal static unsafe void sfy(xz* self)
+	{
+		zcc((CewbFrequencyGraphSubclass*)self);
+	}
+
+	internal static unsafe void sga(yb* self)
+	{
+		zcc((CewbFrequencyGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgc(yd* self)
+	{
+		zch((CewbTimeWaveformGraphSubclass*)self);
+	}
+
+	internal static unsafe void sge(yf* self)
+	{
+		zch((CewbTimeWaveformGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgg(yh* self)
+	{
+		wtp((CewbMainViewer*)self);
+	}
+
+	internal static unsafe void sgi(yj* self)
+	{
+		wmh((CmxwViewerIntegratedStyle*)self);
+	}
+
+	internal static unsafe void sgk(yl* self)
+	{
+		ouq((CmxwAnalyzer*)self);
+	}
+
+	internal static unsafe void sgl(CewbConfigurationView* self)
+	{
+		zcv((CewbConfigurationViewSubclass*)self);
+	}
+
+	internal static unsafe void sgm(CewbReplacementContainer* self)
+	{
+		zcm((CewbReplacementContainerSubclass*)self);
+	}
+
+	internal static unsafe void sgn(CewbDigitalGraph* self)
+	{
+		zcs((CewbDigitalGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgo(CewbScalarXYGraph* self)
+	{
+		zcj((CewbScalarGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgp(CewbScalarGraph* self)
+	{
+		zcj((CewbScalarGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgq(CewbScalarChart* self)
+	{
+		zcq((CewbScalarChartSubclass*)self);
+	}
+
+	internal static unsafe void sgr(CewbWaveformChart* self)
+	{
+		zcq((CewbScalarChartSubclass*)self);
+	}
+
+	internal static unsafe void sgs(CewbXYGraph* self)
+	{
+		zco((CewbXYGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgt(CewbNyquistGraph* self)
+	{
+		zcc((CewbFrequencyGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgu(CewbHistogramGraph* self)
+	{
+		zcc((CewbFrequencyGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgv(CewbFrequencyGraph* self)
+	{
+		zcc((CewbFrequencyGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgw(CewbTimeXYGraph* self)
+	{
+		zch((CewbTimeWaveformGraphSubclass*)self);
+	}
+
+	internal static unsafe void sgx(CewbTimeWaveformGraph* self)
+	{
+		zch((CewbTimeWaveformGraphSubclass*)self);
+	}
+
+	internal static unsafe _GUID* slm(_GUID* _First, _GUID* _Last, _GUID* _Dest)
+	{
+		// Byte span between the two pointers, so the copy count is in bytes, not elements;
+		// overlapping ranges are allowed because memmove is used. With 3 GUIDs of 16 bytes the
+		// count is 48.
+		uint byteCount = (uint)(int)((byte*)_Last - (byte*)_First);
+		memmove((void*)_Dest, (void*)_First, byteCount);
+		// Returns one past the last GUID written, so a caller can keep appending after the copied
+		// range.
+		return (_GUID*)((byte*)_Dest + byteCount);
+	}
+
+	internal static void tnv()
+	{
+		gpl = GUID_NULL;
+	}
+
+	internal static void tnz()
+	{
+		grh = GUID_NULL;
+	}
+
+	internal static unsafe int toe(CmxwDotNetUIManager* self, ImxwTask* task)
+	{
+		ManageMyStepsDlg dialog = new ManageMyStepsDlg();
+		dialog.Task = (long)(nint)pao(task);
+		// The delegate map sits 12 bytes into the manager object.
+		msclr.delegate_map.@internal.qy* delegates = (msclr.delegate_map.@internal.qy*)((byte*)self + 12);
+		dialog.ImportClicked += new EventHandler<StringEventArgs>(tok(delegates, self).OnImport);
+		dialog.ExportClicked += new EventHandler<StringEventArgs>(tok(delegates, self).OnExport);
+		List<MyStepTreeItem> list = tof(self, task);
+		dialog.Init(list);
+		// Changes to the steps are written back only when the dialog closes with OK; Cancel leaves
+		// the task as it was.
+		if (((Form)dialog).ShowDialog() == DialogResult.OK)
+		{
+			tog(self, task, dialog.Items);
+		}
+		return 0;
+	}
+
+	internal static unsafe int toh(CmxwDotNetUIManager* self, char* sheetName)
+	{
+		// A null owner window is passed, so the copy is not tied to any parent form.
+		Helpers.CopyToExcel((IWin32Window)null, ToNETString(sheetName));
+		return 0;
+	}
+
+	internal static unsafe CmxwDotNetUIManager.delegate_proxy_type tok(msclr.delegate_map.@internal.qy* self, CmxwDotNetUIManager* pNativeTarget)
+	{
+		rc* handle = (rc*)((byte*)self + 4);
+		// The proxy is built only on first use and then reused, so OnImport and OnExport for one
+		// manager go to the same proxy object.
+		if (too(handle) == null)
+		{
+			top(handle, new CmxwDotNetUIManager.delegate_proxy_type(pNativeTarget));
+		}
+		return too(handle);
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe CmxwDotNetUIManager.delegate_proxy_type ton(rc* self)
+	{
+		// The first int of the slot holds a GCHandle value; a native struct can reach the managed
+		// object through it, and the object stays alive as long as the handle does.
+		return (CmxwDotNetUIManager.delegate_proxy_type)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe CmxwDotNetUIManager.delegate_proxy_type too(rc* self)
+	{
+		return ton(self);
+	}
+
+	[System.Security.SecurityCritical]
+	[System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe rc* top(rc* self, CmxwDotNetUIManager.delegate_proxy_type target)
+	{
+		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
+		handle.Target = target;
+		return self;
+	}
+
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.Security.SecurityCritical]
+	internal static unsafe void toq(rc* self)
+	{
+		// After Free the slot is set to 0 so the stale handle value cannot be read again; calling
+		// this twice would free handle 0.
+		IntPtr handlePointer = new IntPtr(*(int*)self);
+		GCHandle.FromIntPtr(handlePointer).Free();
+		*(int*)self = 0;
+	}
+
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe rc* tor(rc* self)
+	{
+		// The handle starts with a null target; the matching setter fills it later, and the
+		// matching free releases it.
+		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = handlePointer.ToInt32();
+		return self;
+	}
+
+	internal static void toy()
+	{
+		gtl = GUID_NULL;
+	}
+
+	internal static unsafe string tpf(CmxwOptionsDlg* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0085 type)
+	{
+		string result = null;
+		// Only types 0, 1 and 3 have a converter name; any other type returns null.
+		if (type == (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)1)
+		{
+			result = "NationalInstruments.SignalExpress.Shared.mxwDoubleConverter";
+		}
+		else if (type == (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)3)
+		{
+			result = "NationalInstruments.SignalExpress.Shared.StringEnumConverter";
+		}
+		else if (type == (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)0)
+		{
+			result = "NationalInstruments.SignalExpress.Shared.mxwInt32Converter";
+		}
+		return result;
+	}
+
+	internal static unsafe void tph(CmxwOptionsDlg* self, object sender, EventArgs args)
+	{
+		*(sbyte*)((byte*)self + 48) = 1;
+		tpb(self);
+		pex((std.np*)((byte*)self + 32));
+		pez((std.nr*)((byte*)self + 16));
+		pey((std.nq*)((byte*)self + 24));
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe DotNetObserver tpl(nl* self)
+	{
+		return (DotNetObserver)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
+	}
+
+	[System.Security.SecurityCritical]
+	[System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe nl* tpm(nl* self, DotNetObserver target)
+	{
+		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
+		handle.Target = target;
+		return self;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	[System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe nl* tpn(nl* self)
+	{
+		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = handlePointer.ToInt32();
+		return self;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe PropertySpec tpo(nm* self)
+	{
+		return (PropertySpec)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
+	}
+
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.Security.SecurityCritical]
+	internal static unsafe nm* tpp(nm* self, PropertySpec target)
+	{
+		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
+		handle.Target = target;
+		return self;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	[System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe nm* tpq(nm* self)
+	{
+		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = handlePointer.ToInt32();
+		return self;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe OptionsDlg tpr(nn* self)
+	{
+		return (OptionsDlg)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
+	}
+
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.Security.SecurityCritical]
+	internal static unsafe nn* tps(nn* self, OptionsDlg target)
+	{
+		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
+		handle.Target = target;
+		return self;
+	}
+
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe nn* tpt(nn* self)
+	{
+		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = handlePointer.ToInt32();
+		return self;
+	}
+
+	internal static unsafe CmxwOptionsDlg.delegate_proxy_type tpx(msclr.delegate_map.@internal.ns* self, CmxwOptionsDlg* pNativeTarget)
+	{
+		ny* handle = (ny*)((byte*)self + 4);
+		if (pee(handle) == null)
+		{
+			tpz(handle, new CmxwOptionsDlg.delegate_proxy_type(pNativeTarget));
+		}
+		return pee(handle);
+	}
+
+	internal static unsafe void tpy(std.rb* self)
+	{
+		tqb(self);
+	}
+
+	[System.Security.SecurityCritical]
+	[System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe ny* tpz(ny* self, CmxwOptionsDlg.delegate_proxy_type target)
+	{
+		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
+		handle.Target = target;
+		return self;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	[System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe ny* tqa(ny* self)
+	{
+		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = handlePointer.ToInt32();
+		return self;
+	}
+
+	internal static unsafe void trm(std.oq* self, std.os* _Ptr, std.os* end)
+	{
+		std.os* entry = _Ptr;
+		bool done = false;
+		try
+		{
+			if (_Ptr == null)
+			{
+				done = true;
+			}
+			else
+			{
+				trp(_Ptr, end);
+				done = true;
+			}
+		}
+		finally
+		{
+			if (!done)
+			{
+				delete((void*)entry, (void*)_Ptr);
+			}
+		}
+	}
+
+	internal static unsafe uint FormatMessage(uint dwFlags, void* lpSource, uint dwMessageId, uint dwLanguageId, char* lpBuffer, uint nSize, sbyte** Arguments)
+	{
+		return FormatMessageW(dwFlags, lpSource, dwMessageId, dwLanguageId, lpBuffer, nSize, Arguments);
+	}
+
+	internal static unsafe void trq(CmxwMsgInfo* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0049* message)
+	{
+		// otc runs before any field is written, so any field that a short message does not fill
+		// keeps the value otc gave it.
+		otc(self);
+		*(int*)((byte*)self + 4) = *(int*)((byte*)message + 4);
+		*(int*)((byte*)self + 8) = SysAllocString(*(int*)((byte*)message + 8));
+		*(int*)((byte*)self + 12) = *(int*)((byte*)message + 12);
+		// The first int of the message holds its size; the fields at offsets 16 and 20 are read
+		// only when the message is at least 24 bytes, so a shorter message leaves them as otc set
+		// them.
+		if ((uint)(*(int*)message) >= 24u)
+		{
+			*(int*)((byte*)self + 16) = SysAllocString(*(int*)((byte*)message + 16));
+			*(int*)((byte*)self + 20) = *(int*)((byte*)message + 20);
+		}
+		// The field at offset 24 needs a message of at least 28 bytes; a 24-byte message stops
+		// after offset 20.
+		if ((uint)(*(int*)message) >= 28u)
+		{
+			*(int*)((byte*)self + 24) = SysAllocString(*(int*)((byte*)message + 24));
+		}
+	}
+
+	internal static void trt()
+	{
+		gzb = GUID_NULL;
+	}
+
+	internal static unsafe int tse(CSharedVariableBlock* self)
+	{
+		return zdv((CmxwBlock*)self);
+	}
+
+	internal static unsafe int tsu(CSharedVariableBlock* self, IniStream* stream)
+	{
+		// Here the block is reached at self minus 4, while zdw gets self unchanged; these are two
+		// views of the same object.
+		tsg((CSharedVariableBlock*)((byte*)self - 4));
+		return zdw((CmxwBlock*)self, stream);
+	}
+
+	internal static unsafe int tsy(CSharedVariableBlock* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0018* type)
+	{
+		*(int*)type = 4;
+		return 0;
+	}
+
+	internal static unsafe int tsz(CSharedVariableBlock* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0018* type)
+	{
+		*(int*)type = 2;
+		return 0;
+	}
+
+	internal static unsafe int tta(CSharedVariableBlock* self, char* path)
+	{
+		// Paths go into a managed list kept alive by a GCHandle at offset 64; Add does not check
+		// for repeats, so one path can be stored twice.
+		tti((abm*)((byte*)self + 64)).Add(ToNETString(path));
+		return 0;
+	}
+
+	internal static unsafe int ttb(CSharedVariableBlock* self, char* path)
+	{
+		// List.Remove removes only the first matching path and does nothing when the path is
+		// absent.
+		tti((abm*)((byte*)self + 64)).Remove(ToNETString(path));
+		return 0;
+	}
+
+	internal static unsafe int ttc(CSharedVariableBlock* self, double updateRate)
+	{
+		*(double*)((byte*)self + 72) = updateRate;
+		// The rate is stored at offset 72 before tsg runs on the block at self minus 72, so tsg
+		// sees the new value.
+		tsg((CSharedVariableBlock*)((byte*)self - 72));
+		return 0;
+	}
+
+	internal static unsafe int ttd(CSharedVariableBlock* self, double* updateRate)
+	{
+		*updateRate = *(double*)((byte*)self + 72);
+		return 0;
+	}
+
+	internal static unsafe int tte(CSharedVariableBlock* self)
+	{
+		tti((abm*)((byte*)self + 64)).Clear();
+		return 0;
+	}
+
+	internal static unsafe int ttg(CSharedVariableBlock* self, uint* numPaths)
+	{
+		*(int*)numPaths = tti((abm*)((byte*)self + 64)).Count;
+		return 0;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe List<string> tti(abm* self)
+	{
+		return (List<string>)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe List<string> ttj(abm* self)
+	{
+		return (List<string>)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
+	}
+
+	[System.Security.SecurityCritical]
+	[System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe abm* ttk(abm* self, List<string> target)
+	{
+		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
+		handle.Target = target;
+		return self;
+	}
+
+	[System.Security.SecurityCritical]
+	[System.Diagnostics.DebuggerStepThrough]
+	internal static unsafe void ttl(abm* self)
+	{
+		IntPtr handlePointer = new IntPtr(*(int*)self);
+		GCHandle.FromIntPtr(handlePointer).Free();
+		*(int*)self = 0;
+	}
+
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe abm* ttm(abm* self)
+	{
+		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = handlePointer.ToInt32();
+		return self;
+	}
+
+	internal static unsafe std.abn* ttq(std.abg* self, std.abn* result)
+	{
+		*(int*)result = *(int*)self;
+		return result;
+	}
+
+	internal static unsafe void tts(std.abo* self)
+	{
+		tug(self);
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe NetworkVariableBufferedSubscriber<object> ttt(abp* self)
+	{
+		return (NetworkVariableBufferedSubscriber<object>)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
+	}
+
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.Security.SecurityCritical]
+	internal static unsafe abp* ttu(abp* self, NetworkVariableBufferedSubscriber<object> target)
+	{
+		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
+		handle.Target = target;
+		return self;
+	}
+
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.Security.SecurityCritical]
+	internal static unsafe void ttv(abp* self)
+	{
+		IntPtr handlePointer = new IntPtr(*(int*)self);
+		GCHandle.FromIntPtr(handlePointer).Free();
+		*(int*)self = 0;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	internal static unsafe abp* ttw(abp* self, abp* source)
+	{
+		// The copy gets its own new GCHandle to the same subscriber, so each copy must be freed on
+		// its own.
+		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(ttt(source));
+		*(int*)self = handlePointer.ToInt32();
+		return self;
+	}
+
+	[System.Diagnostics.DebuggerStepThrough]
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe abp* ttw(abp* self)
+	{
+		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = handlePointer.ToInt32();
+		return self;
+	}
+
+	internal static unsafe void tty(std.ca* self, uint _Newcap)
+	{
+		uint size = (uint)(*(int*)((byte*)self + 16));
+		char* buffer;
+		// Only acts when the new capacity is at least the current size and differs from the
+		// present capacity; asking for less than the size, or for the same capacity, changes
+		// nothing.
+		if (size <= _Newcap && *(int*)((byte*)self + 20) != (int)_Newcap)
+		{
+			uint oldSize = size;
+			if (oyd(self, _Newcap, true))
+			{
+				*(int*)((byte*)self + 16) = (int)oldSize;
+				// Capacity 8 or more means the characters live in a separate buffer whose pointer
+				// is the first field; below 8 they sit inside the object itself.
+				if (8u <= (uint)(*(int*)((byte*)self + 20)))
+				{
+					buffer = (char*)(*(int*)self);
+				}
+				else
+				{
+					buffer = (char*)self;
+				}
+				// Writes the terminator at the old length so the text stays null-terminated after
+				// the buffer changes.
+				buffer[oldSize] = '\0';
+			}
+		}
+	}
+
+	internal static unsafe void tua(std.abt* self)
+	{
+		// Passes the pointer in the first field, with a count of 1 and a size of 48 bytes.
+		osw(*(int*)self, 1u, 48u);
+	}
+
+	internal static unsafe std.abg* tuf(std.abg* self, std.abg* _Right)
+	{
+		if (self != _Right)
+		{
+			tto(self);
+			tvw(self, _Right, default(std.abg._Copy_tag));
+		}
+		return self;
+	}
+
+	internal static unsafe uint tuh(std.ca* self, char* _Ptr, uint _Off, uint _Count)
+	{
+		uint size = (uint)(*(int*)((byte*)self + 16));
+		// With an empty pattern the result is the offset, limited to the size; for a size of 5 and
+		// an offset of 9 the result is 5.
+		if (_Count == 0u)
+		{
+			uint result;
+			if (_Off >= size)
+			{
+				result = size;
+			}
+			else
+			{
+				result = _Off;
+			}
+			return result;
+		}
+		// A pattern longer than the text can never match, so the method falls through to
+		// uint.MaxValue.
+		if (_Count <= size)
+		{
+			uint lastStart = size - _Count;
+			uint start;
+			// The search starts no later than size minus the pattern length, so a compare never
+			// reads past the end; for a size of 10 and a count of 3 it starts at 7 at most.
+			if (_Off >= lastStart)
+			{
+				start = lastStart;
+			}
+			else
+			{
+				start = _Off;
+			}
+			char* buffer;
+			if (8u <= (uint)(*(int*)((byte*)self + 20)))
+			{
+				buffer = (char*)(*(int*)self);
+			}
+			else
+			{
+				buffer = (char*)self;
+			}
+			char* current = buffer + start;
+			// Walks backward and returns the last match that starts at or before the offset; the
+			// first character is checked before osu so that osu runs only on a likely match.
+			while (*current != *_Ptr || osu(current, _Ptr, _Count) != 0)
+			{
+				// The loop returns uint.MaxValue once the buffer start has been tested without a
+				// match, so it never steps before the buffer.
+				if (current == buffer)
+				{
+					return uint.MaxValue;
+				}
+				current--;
+			}
+			return (uint)(current - buffer);
+		}
+		return uint.MaxValue;
+	}
+
+	internal static unsafe std.abt* tuj(std.abt* self, std.px* _Parg)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)self = tuk(self);
+		return self;
+	}
+
+	internal static unsafe void tut(abv* self)
+	{
+		zea((CmxwBaseBlockViews*)self);
+		*(int*)((byte*)self + 124) = 0;
+	}
+
+	internal static unsafe void tuu(abv* self)
+	{
+		zeb((CmxwBaseBlockViews*)self);
+		*(int*)((byte*)self + 128) = 0;
+	}
+
+	internal static unsafe int tuv(abv* self, ImxwBlockViews* previousViews, HWND__* previousParametersWnd, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004* currentReason)
+	{
+		return 1;
+	}
+
+	internal static unsafe int tuw(abv* self, ImxwBlockViews* previousViews, HWND__* previousPreviewWnd, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004* currentReason)
+	{
+		return 1;
+	}
+
+	internal static unsafe int tvb(abv* self)
+	{
+		// Returns -2147467259, which is the COM HRESULT E_FAIL.
+		return -2147467259;
+	}
+
+	internal static unsafe int tvl(abv* self)
+	{
+		return 0;
+	}
+
+	internal static unsafe int tvy(aca* self, uint index, char** names, uint* count)
+	{
+		return 0;
+	}
+
+	internal static unsafe void twn(acb* self)
+	{
+		tus((abv*)self);
+	}
+
+	internal static unsafe std.acd* txb(std.acd* self, std.ca* source)
+	{
+		*(int*)self = (int)source;
+		return self;
+	}
+
+	internal static unsafe void tyn(Microsoft.VisualC.MFC.CControlCreationInfoEx* self, object p, CControlCreationInfo.HandleKind hk)
+	{
+		// Stores the managed object in the handle that typ allocated at offset 4, and stores the
+		// handle kind in the first field.
+		GCHandle cliHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)self + 4)));
+		cliHandle.Target = p;
+		*(int*)self = (int)hk;
+	}
+
+	internal static unsafe Control tyo(Microsoft.VisualC.MFC.CWinFormsControlSite* self)
+	{
+		eb* formSite = (eb*)((byte*)self + 244);
+		Control control = tzr(formSite).m_pControl;
+		// Throws when the site or its control is missing, so a null control is never returned.
+		if (tzs(formSite) == null || control == null)
+		{
+			AfxThrowInvalidArgException();
+		}
+		return control;
+	}
+
+	internal static unsafe Microsoft.VisualC.MFC.CControlCreationInfoEx* typ(Microsoft.VisualC.MFC.CControlCreationInfoEx* self)
+	{
+		zel((CControlCreationInfo*)self);
+		// The handle is allocated after zel has run, and starts with a null target until tyn fills
+		// it.
+		IntPtr cliHandle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)((byte*)self + 4) = cliHandle.ToInt32();
+		return self;
+	}
+
+	internal static unsafe void tyq(Microsoft.VisualC.MFC.CControlCreationInfoEx* self)
+	{
+		GCHandle cliHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)self + 4)));
+		// Frees the handle and sets the slot to 0, so tyn must not run on this object afterwards.
+		cliHandle.Free();
+		*(int*)((byte*)self + 4) = 0;
+	}
+
+	internal static void tyr()
+	{
+		hdm = GUID_NULL;
+	}
+
+	internal static unsafe AFX_MSGMAP* tys(CSharedVariableBlockView* self)
+	{
+		return tyt();
+	}
+
+	internal static unsafe void tyw(CmxwBlockWnd* self)
+	{
+		zeh((CmxItemUITearoff*)self);
+	}
+
+	internal static unsafe void tyx(Microsoft.VisualC.MFC.acj* self)
+	{
+		zdh((CWnd*)self);
+	}
+
+	internal static unsafe void tza(CSharedVariableBlockView* self, tagRECT* rect)
+	{
+		*(int*)((byte*)rect + 4) = 0;
+		*(int*)rect = 0;
+		*(int*)((byte*)rect + 8) = 540;
+		*(int*)((byte*)rect + 12) = 450;
+	}
+}

@@ -642,25 +642,25 @@ internal partial class Module1
 
 	internal static unsafe void trq(CmxwMsgInfo* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0049* message)
 	{
-		// otc runs before any field is written, so any field that a short message does not fill
-		// keeps the value otc gave it.
-		otc(self);
+		// ClearMessageInfo runs before any field is written, so any field that a short message does
+		// not fill keeps the value ClearMessageInfo gave it.
+		ClearMessageInfo(self);
 		*(int*)((byte*)self + 4) = *(int*)((byte*)message + 4);
-		*(int*)((byte*)self + 8) = SysAllocString(*(int*)((byte*)message + 8));
+		*(int*)((byte*)self + 8) = (int)SysAllocString((char*)*(int*)((byte*)message + 8));
 		*(int*)((byte*)self + 12) = *(int*)((byte*)message + 12);
 		// The first int of the message holds its size; the fields at offsets 16 and 20 are read
-		// only when the message is at least 24 bytes, so a shorter message leaves them as otc set
+		// only when the message is at least 24 bytes, so a shorter message leaves them as ClearMessageInfo set
 		// them.
 		if ((uint)(*(int*)message) >= 24u)
 		{
-			*(int*)((byte*)self + 16) = SysAllocString(*(int*)((byte*)message + 16));
+			*(int*)((byte*)self + 16) = (int)SysAllocString((char*)*(int*)((byte*)message + 16));
 			*(int*)((byte*)self + 20) = *(int*)((byte*)message + 20);
 		}
 		// The field at offset 24 needs a message of at least 28 bytes; a 24-byte message stops
 		// after offset 20.
 		if ((uint)(*(int*)message) >= 28u)
 		{
-			*(int*)((byte*)self + 24) = SysAllocString(*(int*)((byte*)message + 24));
+			*(int*)((byte*)self + 24) = (int)SysAllocString((char*)*(int*)((byte*)message + 24));
 		}
 	}
 
@@ -863,7 +863,7 @@ internal partial class Module1
 	internal static unsafe void tua(std.abt* self)
 	{
 		// Passes the pointer in the first field, with a count of 1 and a size of 48 bytes.
-		osw(*(int*)self, 1u, 48u);
+		osw((void*)*(int*)self, 1u, 48u);
 	}
 
 	internal static unsafe std.abg* tuf(std.abg* self, std.abg* _Right)

@@ -45,7 +45,7 @@ internal partial class Module1 {
     internal static unsafe NationalInstruments.SignalExpress.Plugins.DataView wjs(CmxwThermometerToolView* d) {
         // The hosted WinForms control site is stored at offset 340 of the thermometer view. If no
         // site is present, h stays null and the cast below returns null rather than throwing.
-        Microsoft.VisualC.MFC.CWinFormsControlSite* e = *(int*)((nint)d + (nint)340);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)340);
         System.Windows.Forms.Control h = null;
         if (e != null) {
             h = tyo(e);
@@ -72,10 +72,10 @@ internal partial class Module1 {
         wki((std.ars*) d);
     }
     internal static unsafe void wkf(std.ase* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
     }
     internal static unsafe void wkg(std.asf* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
     }
     internal static unsafe void wki(std.ars* d) {
         // Offset 0 holds the start of the buffer. A zero start means nothing was ever allocated,
@@ -208,19 +208,19 @@ internal partial class Module1 {
         wpf((std.atd*) d);
     }
     internal static unsafe void wou(std.aua* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)112);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)112);
     }
     internal static unsafe void wov(std.aub* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)88);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)88);
     }
     internal static unsafe void wox(std.atl* d) {
         wpk((std.atl*) d);
     }
     internal static unsafe void woy(std.aug* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)112);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)112);
     }
     internal static unsafe void woz(std.auh* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)88);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)88);
     }
     internal static unsafe void wpc(std.atv* d) {
         // Bit 1 of the flags word at offset 60 records that the buffer was allocated here. Only in
@@ -379,10 +379,10 @@ internal partial class Module1 {
         wuz((std.avk*) d);
     }
     internal static unsafe void wuw(std.avw* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
     }
     internal static unsafe void wux(std.avx* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
     }
     internal static unsafe void wuz(std.avk* d) {
         uint e = (uint)(*(int*)((nint)d + (nint)0));
@@ -484,7 +484,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e;
         // The designer's control site is stored at offset 308. Cut, copy, paste, select-all and
         // delete all look it up there.
-        Microsoft.VisualC.MFC.CWinFormsControlSite* h = *(int*)((nint)d + (nint)308);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* h = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control i = null;
         if (h != null) {
             i = tyo(h);
@@ -492,7 +492,7 @@ internal partial class Module1 {
         // Focus is given first, and DoSelect runs after it. The control is looked up from the site
         // again before the second call.
         i.Focus();
-        e = *(int*)((nint)d + (nint)308);
+        e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control o = null;
         if (e != null) {
             o = tyo(e);
@@ -500,7 +500,7 @@ internal partial class Module1 {
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)o).DoSelect();
     }
     internal static unsafe int xae(CmxwDesignerToolView* d) {
-        Microsoft.VisualC.MFC.CWinFormsControlSite* e = *(int*)((nint)d + (nint)180);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)180);
         System.Windows.Forms.Control h = null;
         if (e != null) {
             h = tyo(e);
@@ -511,7 +511,7 @@ internal partial class Module1 {
     internal static unsafe void xaf(CmxwDesignerToolView* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 reason) {
     }
     internal static unsafe void xai(CmxwDesignerToolView* d) {
-        Microsoft.VisualC.MFC.CWinFormsControlSite* e = *(int*)((nint)d + (nint)308);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
             h = tyo(e);
@@ -519,7 +519,7 @@ internal partial class Module1 {
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Cut);
     }
     internal static unsafe void xaj(CmxwDesignerToolView* d) {
-        Microsoft.VisualC.MFC.CWinFormsControlSite* e = *(int*)((nint)d + (nint)308);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
             h = tyo(e);
@@ -527,7 +527,7 @@ internal partial class Module1 {
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Copy);
     }
     internal static unsafe void xak(CmxwDesignerToolView* d) {
-        Microsoft.VisualC.MFC.CWinFormsControlSite* e = *(int*)((nint)d + (nint)308);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
             h = tyo(e);
@@ -535,7 +535,7 @@ internal partial class Module1 {
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Paste);
     }
     internal static unsafe void xal(CmxwDesignerToolView* d) {
-        Microsoft.VisualC.MFC.CWinFormsControlSite* e = *(int*)((nint)d + (nint)308);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
             h = tyo(e);
@@ -543,7 +543,7 @@ internal partial class Module1 {
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.SelectAll);
     }
     internal static unsafe void xam(CmxwDesignerToolView* d) {
-        Microsoft.VisualC.MFC.CWinFormsControlSite* e = *(int*)((nint)d + (nint)308);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
             h = tyo(e);
@@ -555,7 +555,7 @@ internal partial class Module1 {
     internal static unsafe void xap(CmxwDesignerToolView* d, object sender, System.EventArgs empty) {
     }
     internal static unsafe NationalInstruments.SignalExpress.Plugins.Designer.DesignerView xav(CmxwDesignerToolView* d) {
-        Microsoft.VisualC.MFC.CWinFormsControlSite* e = *(int*)((nint)d + (nint)308);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
             h = tyo(e);
@@ -591,10 +591,10 @@ internal partial class Module1 {
         xbz((std.awz*) d);
     }
     internal static unsafe void xbr(std.axm* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
     }
     internal static unsafe void xbs(std.axn* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
     }
     [System.Security.SecuritySafeCritical]
     internal static unsafe CmxwDesignerToolView.delegate_proxy_type xbt(awc* d) {
@@ -634,7 +634,7 @@ internal partial class Module1 {
         // The handle is allocated with a null target so it exists before any delegate is created.
         // The target is filled in later by xbv.
         System.IntPtr e = (IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
-        *(int*)((nint)d + (nint)0) = e.ToPointer();
+        *(int*)((nint)d + (nint)0) = (int)e.ToPointer();
         return d;
     }
     internal static unsafe void xbz(std.awz* d) {
@@ -742,7 +742,7 @@ internal partial class Module1 {
     [System.Security.SecuritySafeCritical]
     internal static unsafe rd* xfa(rd* d) {
         System.IntPtr e = (IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
-        *(int*)((nint)d + (nint)0) = e.ToPointer();
+        *(int*)((nint)d + (nint)0) = (int)e.ToPointer();
         return d;
     }
     internal static unsafe void xfc(CmxwPropertyGridToolViews* d) {
@@ -799,7 +799,7 @@ internal partial class Module1 {
     internal static unsafe void xim(CmxwPropertiesToolView* d, CWnd* A_0) {
         // The property grid's control site is stored at offset 300, not at 308 as in the designer
         // view.
-        Microsoft.VisualC.MFC.CWinFormsControlSite* e = *(int*)((nint)d + (nint)300);
+        Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)300);
         System.Windows.Forms.Control h = null;
         if (e != null) {
             h = tyo(e);
@@ -809,7 +809,7 @@ internal partial class Module1 {
     internal static unsafe void xin(CmxwPropertiesToolView* d) {
         // Drag and drop is revoked on the window handle at offset 32 before zdf runs, while that
         // handle is still valid.
-        RevokeDragDrop((IntPtr) *(int*)((nint)d + (nint)32));
+        RevokeDragDrop(*(int*)((nint)d + (nint)32));
         zdf((CWnd*) d);
     }
     internal static unsafe void xiq(CmxwPropertiesToolView* d) {
@@ -839,9 +839,9 @@ internal partial class Module1 {
         xji((std.ayl*) d);
     }
     internal static unsafe void xjf(std.ayx* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
     }
     internal static unsafe void xjg(std.ayy* d) {
-        osw(*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
+        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
     }
 }

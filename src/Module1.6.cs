@@ -36,7 +36,7 @@ internal partial class Module1
 		{
 			// The element count is capacity, not size: end-of-storage at +8 minus first, shifted
 			// right by 2. For example, 40 bytes gives 10 slots of 4 bytes.
-			Deallocate(first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
+			Deallocate((void*)first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
 			*(int*)self = 0;
 			*(int*)((byte*)self + 4) = 0;
 			*(int*)((byte*)self + 8) = 0;
@@ -321,12 +321,12 @@ internal partial class Module1
 
 	internal unsafe static void FreeToolboxMapNode(std.ToolboxMapNodeHolder* self)
 	{
-		Deallocate(*(int*)self, 1u, 80u);
+		Deallocate((void*)*(int*)self, 1u, 80u);
 	}
 
 	internal unsafe static void FreeToolboxSetNode(std.ToolboxSetNodeHolder* self)
 	{
-		Deallocate(*(int*)self, 1u, 72u);
+		Deallocate((void*)*(int*)self, 1u, 72u);
 	}
 
 	/// <summary>
@@ -389,7 +389,7 @@ internal partial class Module1
 		uint first = *(uint*)self;
 		if (first != 0)
 		{
-			Deallocate(first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
+			Deallocate((void*)first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
 			*(int*)self = 0;
 			*(int*)((byte*)self + 4) = 0;
 			*(int*)((byte*)self + 8) = 0;
@@ -977,12 +977,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void FreeEventMapNode(std.EventMapNodeHolder* self)
 	{
-		Deallocate(*(int*)self, 1u, 80u);
+		Deallocate((void*)*(int*)self, 1u, 80u);
 	}
 
 	internal unsafe static void FreeEventSetNode(std.EventSetNodeHolder* self)
 	{
-		Deallocate(*(int*)self, 1u, 72u);
+		Deallocate((void*)*(int*)self, 1u, 72u);
 	}
 
 	[SecuritySafeCritical]
@@ -1036,7 +1036,7 @@ internal partial class Module1
 		uint first = *(uint*)self;
 		if (first != 0)
 		{
-			Deallocate(first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
+			Deallocate((void*)first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
 			*(int*)self = 0;
 			*(int*)((byte*)self + 4) = 0;
 			*(int*)((byte*)self + 8) = 0;
@@ -1048,7 +1048,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void FreeEventContainerProxy(std.EventContainerProxy* self)
 	{
-		Deallocate(*(int*)self, 1u, 8u);
+		Deallocate((void*)*(int*)self, 1u, 8u);
 		*(int*)self = 0;
 	}
 
@@ -1193,7 +1193,7 @@ internal partial class Module1
 			uint start = *(uint*)self;
 			// The capacity count is (end-of-storage - first) / 96. For example, 960 bytes gives 10
 			// slots.
-			Deallocate(start, (uint)((*(int*)((byte*)self + 8) - (int)start) / 96), 96u);
+			Deallocate((void*)start, (uint)((*(int*)((byte*)self + 8) - (int)start) / 96), 96u);
 			*(int*)self = 0;
 			*(int*)((byte*)self + 4) = 0;
 			*(int*)((byte*)self + 8) = 0;

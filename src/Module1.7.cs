@@ -217,7 +217,7 @@ internal partial class Module1
 
 	internal static unsafe void _Tidy(std.bfs* pThis)
 	{
-		_Tidy((std.pf*)((nint)pThis + 4));
+		TidyVectorPf((std.pf*)((nint)pThis + 4));
 	}
 
 	/// <summary>
@@ -931,15 +931,15 @@ internal partial class Module1
 	internal static unsafe NationalInstruments.SignalExpress.Plugins.ExcelExportItemNames ConvertToStruct(CmxwExcelExportExt* pThis, __MIDL___MIDL_itf_PluginInterface_0000_0320_0004* info)
 	{
 		NationalInstruments.SignalExpress.Plugins.ExcelExportItemNames names = new NationalInstruments.SignalExpress.Plugins.ExcelExportItemNames();
-		names.date = ToNETString(*(int*)((nint)info + 28));
-		names.time = ToNETString(*(int*)((nint)info + 32));
-		names.unitLabel = ToNETString(*(int*)((nint)info + 44));
-		names.xDimension = ToNETString(*(int*)((nint)info + 48));
-		names.x0 = ToNETString(*(int*)((nint)info + 52));
-		names.deltaX = ToNETString(*(int*)((nint)info + 56));
-		names.name = ToNETString(*(int*)((nint)info + 24));
-		names.value = ToNETString(*(int*)((nint)info + 40));
-		names.xValue = ToNETString(*(int*)((nint)info + 36));
+		names.date = ToNETString((char*)*(int*)((nint)info + 28));
+		names.time = ToNETString((char*)*(int*)((nint)info + 32));
+		names.unitLabel = ToNETString((char*)*(int*)((nint)info + 44));
+		names.xDimension = ToNETString((char*)*(int*)((nint)info + 48));
+		names.x0 = ToNETString((char*)*(int*)((nint)info + 52));
+		names.deltaX = ToNETString((char*)*(int*)((nint)info + 56));
+		names.name = ToNETString((char*)*(int*)((nint)info + 24));
+		names.value = ToNETString((char*)*(int*)((nint)info + 40));
+		names.xValue = ToNETString((char*)*(int*)((nint)info + 36));
 		return names;
 	}
 

@@ -105,7 +105,7 @@ internal partial class Module1
                 return false;
         }
         // Both numbers are cast to uint, so a stored -1 sorts after every non-negative value.
-        return (uint)(*(int*)(leftBytes + 24)) < (uint)(*(int*)(rightBytes + 20));
+        return (uint)(*(int*)(leftBytes + 20)) < (uint)(*(int*)(rightBytes + 20));
     }
 
     /// <summary>

@@ -1,12 +1,10 @@
 #pragma warning disable 1591
 
-namespace Dev
-{
-    using System;
-    using System.Diagnostics;
-    using System.Runtime.InteropServices;
-    using System.Security;
-    using System.Windows.Forms;
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Windows.Forms;
 
     internal partial class Module1
     {
@@ -1041,6 +1039,5 @@ namespace Dev
             zdf((CWnd*)view);
         }
     }
-}
 
 #pragma warning restore 1591

@@ -1,0 +1,10 @@
+internal partial struct CmxwDotNetUIManager { internal class delegate_proxy_type { } }
+internal partial struct CmxwToolboxToolView { internal class delegate_proxy_type { } }
+internal partial struct CmxwEventView { internal class delegate_proxy_type { } }
+internal partial struct CSharedVariableBlockView { internal class delegate_proxy_type { } }
+internal partial struct CmxwBaseViewerView { internal class delegate_proxy_type { } }
+internal partial struct CmxwDataViewTool { internal class delegate_proxy_type { } }
+internal partial struct CmxwDesignerToolView { internal class delegate_proxy_type { } }
+internal partial struct CmxwOptionsDlg { internal class delegate_proxy_type { } }
+internal partial struct CmxwPropertiesTool { internal class delegate_proxy_type { } }
+internal partial struct CmxwTableToolView { internal class delegate_proxy_type { } }

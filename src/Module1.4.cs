@@ -1006,9 +1006,9 @@ internal partial class Module1
 	internal static unsafe Control tyo(Microsoft.VisualC.MFC.CWinFormsControlSite* self)
 	{
 		eb* formSite = (eb*)((byte*)self + 244);
-		Control control = tzr(formSite).m_pControl;
+		Control control = __FromHandle(formSite).m_pControl;
 		// Throws when the site or its control is missing, so a null control is never returned.
-		if (tzs(formSite) == null || control == null)
+		if (__FromHandleOrCreate(formSite) == null || control == null)
 		{
 			AfxThrowInvalidArgException();
 		}

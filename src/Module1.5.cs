@@ -141,7 +141,7 @@ internal partial class Module1 {
     }
     internal static unsafe void wmn(std.asw* d) {
         std.asw* e = (std.asw*)((nint)d + (nint)104);
-        wol((std.asw*) e);
+        wpc((std.atv*) e);
         zhs((std.ef*) e);
     }
     internal static unsafe int wmr(CmxwFloatingItemView* d, __MIDL___MIDL_itf_MxProviderInterface_0000_0000_0009* viewType) {
@@ -437,7 +437,7 @@ internal partial class Module1 {
     internal static unsafe byte[] wwi(CmxwDesignerTool* d) {
         // The byte array is built from the member at offset 52. The length reported by wwl is read
         // from offset 56, just after it.
-        return ufz((aep*)((nint)d + (nint)52));
+        return __FromHandle((aep*)((nint)d + (nint)52));
     }
     internal static unsafe uint wwl(CmxwDesignerTool* d) {
         return (uint)(*(int*)((nint)d + (nint)56));

@@ -12,5 +12,3 @@ public class AddMachine : System.Windows.Forms.Form {} public class SharedVarInf
 public class mxwSharedVariableView : System.Windows.Forms.Control { public delegate void MouseEnterEventHandler(); }
 public class OptionsDlg : System.Windows.Forms.Form {} public class PropertySpec {} public class DotNetObserver {}
 }
-internal class ModuleLoadException : System.Exception { public ModuleLoadException(string m):base(m){} public ModuleLoadException(string m, System.Exception e):base(m,e){} }
-internal class ModuleLoadExceptionHandlerException : ModuleLoadException { public ModuleLoadExceptionHandlerException(string m, System.Exception e, System.Exception n):base(m,e){} }

@@ -1,0 +1,326 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using NationalInstruments.SignalExpress.Plugins;
+
+// The module's own behaviour behind the jobs: the shared variable block and its view handlers,
+// Manage My Steps, the options dialog's apply, the event view and toolbox handlers, and the
+// destructors the Module1.4.cs thunks forward to.
+internal partial class Module1
+{
+	/// <summary>
+	/// The blocks whose configuration the module said had changed (tsg), in order. No host call
+	/// the files show takes this notice, so it is kept here.
+	/// </summary>
+	internal static readonly List<long> BlockConfigurationChanges = new List<long>();
+
+	/// <summary>
+	/// The options dialogs whose values were applied (tpb), in order. The files show neither where
+	/// the dialog keeps its managed values nor the host's options, so the apply is kept here.
+	/// </summary>
+	internal static readonly List<long> OptionsDialogApplies = new List<long>();
+
+	// ---- Shared variable block ----
+
+	/// <summary>
+	/// The block's path list (the list tta, ttb, tte and ttg keep through the GCHandle at +64),
+	/// as a copy, so the view's edits reach the block only through Apply.
+	/// </summary>
+	internal static unsafe List<string> tsh(int block)
+	{
+		return new List<string>(tti((abm*)((byte*)block + 64)));
+	}
+
+	/// <summary>
+	/// The block's update rate, the double at +72 that ttc writes and ttd reads.
+	/// </summary>
+	internal static unsafe double tsl(int block)
+	{
+		return *(double*)((byte*)block + 72);
+	}
+
+	/// <summary>
+	/// Tells the host the block's configuration changed. Only the address is recorded, because
+	/// the callers pass the block at -4 and -72 of their own pointers.
+	/// </summary>
+	internal static unsafe void tsg(CSharedVariableBlock* block)
+	{
+		BlockConfigurationChanges.Add((long)(nint)block);
+	}
+
+	/// <summary>
+	/// The block view's Apply handler: the view's paths and rate become the block's. The site is
+	/// at +300 (as OnDestroy reads it) and the block at +156 (OnEData's +28, which gets the view
+	/// plus 128).
+	/// </summary>
+	internal static unsafe void OnApplyEvent(CSharedVariableBlockView* view, object sender, EventArgs e)
+	{
+		Microsoft.VisualC.MFC.CWinFormsControlSite* site = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)view + 300);
+		Control control = null;
+		if (site != null)
+		{
+			control = tyo(site);
+		}
+		mxwSharedVariableView variableView = (mxwSharedVariableView)control;
+		CSharedVariableBlock* block = (CSharedVariableBlock*)*(int*)((byte*)view + 156);
+		List<string> paths = variableView.NetworkPathList;
+		tte(block);
+		foreach (string path in paths)
+		{
+			fixed (char* chars = path)
+			{
+				tta(block, chars);
+			}
+		}
+		ttc(block, variableView.UpdateRate);
+	}
+
+	/// <summary>
+	/// The block view's mouse-enter handler does nothing.
+	/// </summary>
+	internal static unsafe void OnMouseEnter(CSharedVariableBlockView* view, object sender, EventArgs e)
+	{
+	}
+
+	// ---- Manage My Steps ----
+
+	/// <summary>
+	/// The dialog's items: one per step of the host task, in order.
+	/// </summary>
+	internal static unsafe List<MyStepTreeItem> tof(CmxwDotNetUIManager* self, ImxwTask* task)
+	{
+		return StepItems(HostTask.Of(task));
+	}
+
+	/// <summary>
+	/// Writes the edited items back: the task's steps become the items' names, in order.
+	/// </summary>
+	internal static unsafe void tog(CmxwDotNetUIManager* self, ImxwTask* task, List<MyStepTreeItem> items)
+	{
+		List<string> steps = HostTask.Of(task).Steps;
+		steps.Clear();
+		foreach (MyStepTreeItem item in items)
+		{
+			steps.Add(item.Name);
+		}
+	}
+
+	/// <summary>
+	/// Import: the task the dialog shows (sender) takes its steps from the file the event names,
+	/// one step per non-empty line, and the dialog shows them.
+	/// </summary>
+	internal static unsafe void ManageMyStepsImport(CmxwDotNetUIManager* self, object sender, StringEventArgs e)
+	{
+		ManageMyStepsDlg dialog = (ManageMyStepsDlg)sender;
+		HostTask task = HostTask.OfHandle(dialog.Task);
+		task.Steps.Clear();
+		foreach (string line in File.ReadAllLines(e.Value))
+		{
+			if (line.Trim().Length != 0)
+			{
+				task.Steps.Add(line.Trim());
+			}
+		}
+		dialog.Init(StepItems(task));
+	}
+
+	/// <summary>
+	/// Export: the steps of the task the dialog shows (sender) go to the file the event names, one
+	/// step per line.
+	/// </summary>
+	internal static unsafe void ManageMyStepsExport(CmxwDotNetUIManager* self, object sender, StringEventArgs e)
+	{
+		ManageMyStepsDlg dialog = (ManageMyStepsDlg)sender;
+		File.WriteAllLines(e.Value, HostTask.OfHandle(dialog.Task).Steps);
+	}
+
+	private static List<MyStepTreeItem> StepItems(HostTask task)
+	{
+		List<MyStepTreeItem> items = new List<MyStepTreeItem>();
+		foreach (string step in task.Steps)
+		{
+			items.Add(new MyStepTreeItem(step));
+		}
+		return items;
+	}
+
+	// ---- Options dialog ----
+
+	/// <summary>
+	/// Applies the dialog's values: the host is told the dialog was applied (see
+	/// OptionsDialogApplies).
+	/// </summary>
+	internal static unsafe void tpb(CmxwOptionsDlg* self)
+	{
+		OptionsDialogApplies.Add((long)(nint)self);
+	}
+
+	/// <summary>
+	/// Clears the tree: every node is freed and the head (at +0) links to itself again, size 0.
+	/// </summary>
+	internal static unsafe void pex(std.np* self)
+	{
+		int head = *(int*)self;
+		EraseTreeNodes(self, (std.oc*)*(int*)((byte*)head + 4));
+		*(int*)((byte*)head + 4) = head;
+		*(int*)head = head;
+		*(int*)((byte*)head + 8) = head;
+		*(int*)((byte*)self + 4) = 0;
+	}
+
+	/// <summary>
+	/// Clears the vector: its elements are plain bytes, so the end (+4) goes back to the first
+	/// (+0) and the storage is kept.
+	/// </summary>
+	internal static unsafe void pez(std.nr* self)
+	{
+		*(int*)((byte*)self + 4) = *(int*)self;
+	}
+
+	/// <summary>
+	/// Clears the vector, as pez does.
+	/// </summary>
+	internal static unsafe void pey(std.nq* self)
+	{
+		*(int*)((byte*)self + 4) = *(int*)self;
+	}
+
+	[System.Security.SecuritySafeCritical]
+	internal static unsafe CmxwOptionsDlg.delegate_proxy_type pee(ny* self)
+	{
+		return (CmxwOptionsDlg.delegate_proxy_type)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
+	}
+
+	// ---- Event view, toolbox ----
+
+	/// <summary>
+	/// The view was cleared: command 219 of the viewer (at +164, the target EventViewOnGoToItem
+	/// passes on) is refreshed, as BaseEventViewerClear does.
+	/// </summary>
+	internal static unsafe void EventViewOnViewCleared(CmxwEventView* self, object sender, EventArgs e)
+	{
+		BaseEventViewerUpdateCommand((CmxwBaseEventViewer*)*(int*)((byte*)self + 164), 219u);
+	}
+
+	/// <summary>
+	/// A double click goes to the selected item's source.
+	/// </summary>
+	internal static unsafe void EventViewOnItemDoubleClicked(CmxwEventView* self, object sender, EventArgs e)
+	{
+		EventViewGoToSelected(self);
+	}
+
+	/// <summary>
+	/// The toolbox asks to be activated: its tool (at +164, where the event view keeps its
+	/// viewer) is activated.
+	/// </summary>
+	internal static unsafe void ToolboxViewOnActivateMe(CmxwToolboxToolView* self, object sender, EventArgs e)
+	{
+		ToolboxToolActivate((CmxwToolboxTool*)*(int*)((byte*)self + 164));
+	}
+
+	internal static unsafe void BaseEventViewerActivate(CmxwBaseEventViewer* self)
+	{
+		zfa((CmxwTool*)self);
+	}
+
+	// ---- Destructors forwarded to by the Module1.4.cs thunks ----
+	// Each frees what the files show its class holding. A class whose slots, strings and buffers
+	// no file shows has nothing to free here.
+
+	/// <summary>
+	/// The icon objects hold the icon file name, a wstring at +56 of the object at +12.
+	/// </summary>
+	private static unsafe void FreeIconFileName(void* self)
+	{
+		byte* info = (byte*)*(int*)((byte*)self + 12);
+		if (info != null)
+		{
+			StlStringTidy((std.ca*)(info + 56));
+		}
+	}
+
+	/// <summary>
+	/// Frees a byte[] state slot (a GCHandle) when one was made.
+	/// </summary>
+	private static unsafe void FreeStateSlot(aep* slot)
+	{
+		if (*(int*)slot != 0)
+		{
+			__RemoveMap(slot);
+		}
+	}
+
+	internal static unsafe void qmh(sv* self) { FreeIconFileName(self); }
+	internal static unsafe void qpd(ta* self) { FreeIconFileName(self); }
+	internal static unsafe void qpv(tb* self) { FreeIconFileName(self); }
+	internal static unsafe void qqn(tc* self) { FreeIconFileName(self); }
+	internal static unsafe void qrf(td* self) { FreeIconFileName(self); }
+	internal static unsafe void qrx(te* self) { FreeIconFileName(self); }
+	internal static unsafe void qsp(tf* self) { FreeIconFileName(self); }
+	internal static unsafe void qth(tg* self) { FreeIconFileName(self); }
+	internal static unsafe void qtz(th* self) { FreeIconFileName(self); }
+	internal static unsafe void qur(ti* self) { FreeIconFileName(self); }
+	internal static unsafe void qvj(tj* self) { FreeIconFileName(self); }
+	internal static unsafe void qwb(tk* self) { FreeIconFileName(self); }
+	internal static unsafe void qwt(tl* self) { FreeIconFileName(self); }
+	internal static unsafe void qxl(tm* self) { FreeIconFileName(self); }
+
+	/// <summary>
+	/// The thermometer tool is a base viewer tool (its view is a CmxwBaseViewerView): its state
+	/// bytes are the GCHandle slot at +160 (SetState, GetState).
+	/// </summary>
+	internal static unsafe void wgl(CmxwThermometerTool* self)
+	{
+		FreeStateSlot((aep*)((byte*)self + 160));
+	}
+
+	/// <summary>
+	/// The designer tool's state bytes are the GCHandle slot at +52 (wwi).
+	/// </summary>
+	internal static unsafe void wwa(CmxwDesignerTool* self)
+	{
+		FreeStateSlot((aep*)((byte*)self + 52));
+	}
+
+	/// <summary>
+	/// The block's path list is the GCHandle slot at +64 (tta ... ttg).
+	/// </summary>
+	internal static unsafe void tsd(CSharedVariableBlock* self)
+	{
+		if (*(int*)((byte*)self + 64) != 0)
+		{
+			ttl((abm*)((byte*)self + 64));
+		}
+	}
+
+	internal static unsafe void xzk(CmxwLogEventViewer* self) { }
+	internal static unsafe void ygt(CmxwLogTableTool* self) { }
+	internal static unsafe void wbj(CmxwTankTool* self) { }
+	internal static unsafe void vwg(CmxwTableDisplayTool* self) { }
+	internal static unsafe void vre(CmxwSliderTool* self) { }
+	internal static unsafe void vlx(CmxwMeterTool* self) { }
+	internal static unsafe void vgu(CmxwLEDTool* self) { }
+	internal static unsafe void vbr(CmxwLargeDisplayTool* self) { }
+	internal static unsafe void uwj(CmxwGaugeTool* self) { }
+	internal static unsafe void xkp(CmxwToolboxTool* self) { }
+	internal static unsafe void xej(CmxwPropertiesTool* self) { }
+	internal static unsafe void unk(CmxwDataViewTool* self) { }
+	internal static unsafe void xyv(CmxwEventViewer* self) { }
+	internal static unsafe void ygm(CmxwHWTableTool* self) { }
+	internal static unsafe void yee(CmxwChannelViewStyle* self) { }
+	internal static unsafe void zcc(CewbFrequencyGraphSubclass* self) { }
+	internal static unsafe void zch(CewbTimeWaveformGraphSubclass* self) { }
+	internal static unsafe void zcj(CewbScalarGraphSubclass* self) { }
+	internal static unsafe void zcm(CewbReplacementContainerSubclass* self) { }
+	internal static unsafe void zco(CewbXYGraphSubclass* self) { }
+	internal static unsafe void zcq(CewbScalarChartSubclass* self) { }
+	internal static unsafe void zcs(CewbDigitalGraphSubclass* self) { }
+	internal static unsafe void zcv(CewbConfigurationViewSubclass* self) { }
+	internal static unsafe void wtp(CewbMainViewer* self) { }
+	internal static unsafe void wmh(CmxwViewerIntegratedStyle* self) { }
+	internal static unsafe void ouq(CmxwAnalyzer* self) { }
+	internal static unsafe void tus(abv* self) { }
+}

@@ -15,10 +15,10 @@ internal unsafe partial class Module1
             {
                 // Recurse into the child at offset 8 and walk the child at offset 0 in the loop.
                 // Recursion depth then follows only one side of the tree.
-                EraseTreeNodes(d, *(std.oc**)((byte*)node + 8));
+                EraseTreeNodes(d, (std.oc*)*(int*)((byte*)node + 8));
                 // Read the next node before freeing this one, because the node is released two
                 // lines below.
-                node = *(std.oc**)node;
+                node = (std.oc*)*(int*)node;
                 // Destroy the value stored at offset 16 first, then free the 80-byte node.
                 pgb((std.os*)((byte*)_Rootnode + 16), 0);
                 osw((void*)_Rootnode, 1, 80);
@@ -448,7 +448,7 @@ internal unsafe partial class Module1
         *((int*) d) = 0;
         *(int*)((byte*)d + 4) = nInitial;
         void* pvData = CoTaskMemAllocArray((uint) nInitial, 2);
-        *(void**)((byte*)d + 8) = pvData;
+        *(int*)((byte*)d + 8) = (int)pvData;
         // On allocation failure the data pointer stays null but the capacity keeps nInitial. On
         // success the first char is zeroed, so the buffer starts as an empty string.
         if (pvData != null)
@@ -460,7 +460,7 @@ internal unsafe partial class Module1
 
     internal static void FreeParseBuffer(ATL.CRegParser.CParseBuffer* d)
     {
-        CoTaskMemFree(*(void**)((byte*)d + 8));
+        CoTaskMemFree((void*)*(int*)((byte*)d + 8));
     }
 
     internal static int RegObjectQueryInterface(ATL.CRegObject* d, _GUID* A_0, void** A_1)
@@ -592,14 +592,14 @@ internal unsafe partial class Module1
     /// </summary>
     internal static CniIcon* SetIcon(CniIcon* d, HICON__* icon)
     {
-        HICON__* hIcon = *(HICON__**)((byte*)d + 4);
+        HICON__* hIcon = (HICON__*)*(int*)((byte*)d + 4);
         // The old icon is destroyed only if the ownership flag at offset 12 is set.
         if ((hIcon != null) && (*((byte*)d + 12) != 0))
         {
             DestroyIcon(hIcon);
         }
         *((sbyte*)d + 12) = 0;
-        *(HICON__**)((byte*)d + 4) = icon;
+        *(int*)((byte*)d + 4) = (int)icon;
         return d;
     }
 
@@ -639,7 +639,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void ReleaseTempBufferEg(ATL.eg* d)
     {
-        if (*(byte**)d != (byte*)d + 4)
+        if ((byte*)*(int*)d != (byte*)d + 4)
         {
             FreeTempBufferEg(d);
         }
@@ -647,7 +647,7 @@ internal unsafe partial class Module1
 
     internal static void ReleaseTempBufferEh(ATL.eh* d)
     {
-        if (*(byte**)d != (byte*)d + 4)
+        if ((byte*)*(int*)d != (byte*)d + 4)
         {
             FreeTempBufferEh(d);
         }
@@ -655,7 +655,7 @@ internal unsafe partial class Module1
 
     internal static void ReleaseTempBufferEi(ATL.ei* d)
     {
-        if (*(byte**)d != (byte*)d + 4)
+        if ((byte*)*(int*)d != (byte*)d + 4)
         {
             FreeTempBufferEi(d);
         }
@@ -663,7 +663,7 @@ internal unsafe partial class Module1
 
     internal static void ReleaseEjPointer(ATL.ej* d)
     {
-        zbq(*((int**) d));
+        zbq((int*)*((int*) d));
         *((int*) d) = 0;
     }
 
@@ -672,13 +672,13 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void RemoveAllMapEntries(ATL.ek* d)
     {
-        void* keys = *(void**)d;
+        void* keys = (void*)*(int*)d;
         if (keys != null)
         {
             free(keys);
             *((int*) d) = 0;
         }
-        void* values = *(void**)((byte*)d + 4);
+        void* values = (void*)*(int*)((byte*)d + 4);
         if (values != null)
         {
             free(values);
@@ -694,31 +694,31 @@ internal unsafe partial class Module1
     internal static int AddMapEntry(ATL.ek* d, char** key, char** val)
     {
         int* count = (int*)((byte*)d + 8);
-        char** keys = (char**) _recalloc(*(void**)d, (uint)(*count + 1), 4);
+        int* keys = (int*) _recalloc((void*)*(int*)d, (uint)(*count + 1), 4);
         if (keys == null)
         {
             return 0;
         }
-        *(char***)d = keys;
-        void** valuesField = (void**)((byte*)d + 4);
+        *(int*)d = (int)keys;
+        int* valuesField = (int*)((byte*)d + 4);
         // If this call fails, the key array has already grown, but the count still matches the
         // stored entries. The map stays usable and a retry can succeed.
-        char** values = (char**) _recalloc(*valuesField, (uint)(*count + 1), 4);
+        int* values = (int*) _recalloc((void*)*valuesField, (uint)(*count + 1), 4);
         if (values == null)
         {
             return 0;
         }
-        *valuesField = values;
+        *valuesField = (int)values;
         int index = *count;
-        char** keySlot = *(char***)d + index;
+        int* keySlot = (int*)*(int*)d + index;
         if (keySlot != null)
         {
-            *keySlot = *key;
+            *keySlot = (int)*key;
         }
-        char** valueSlot = (char**)*valuesField + index;
+        int* valueSlot = (int*)*valuesField + index;
         if (valueSlot != null)
         {
-            *valueSlot = *val;
+            *valueSlot = (int)*val;
         }
         *count += 1;
         return 1;
@@ -756,17 +756,17 @@ internal unsafe partial class Module1
 
     internal static void FreeTempBufferEg(ATL.eg* d)
     {
-        free(*((void**) d));
+        free((void*)*((int*) d));
     }
 
     internal static void FreeTempBufferEh(ATL.eh* d)
     {
-        free(*((void**) d));
+        free((void*)*((int*) d));
     }
 
     internal static void FreeTempBufferEi(ATL.ei* d)
     {
-        free(*((void**) d));
+        free((void*)*((int*) d));
     }
 
     /// <summary>
@@ -786,7 +786,7 @@ internal unsafe partial class Module1
             }
             else
             {
-                chPtr = *(char**)d;
+                chPtr = (char*)*(int*)d;
             }
             chPtr[_Off] = _Ch;
         }
@@ -799,7 +799,7 @@ internal unsafe partial class Module1
             }
             else
             {
-                chPtr2 = *(char**)d;
+                chPtr2 = (char*)*(int*)d;
             }
             uint num = _Count;
             char* chPtr3 = chPtr2 + _Off;
@@ -819,7 +819,7 @@ internal unsafe partial class Module1
         {
             orh(-2147024882);
         }
-        *(byte**)d = lpMem;
+        *(int*)d = (int)lpMem;
     }
 
     internal static void AllocateTempBufferEh(ATL.eh* d, uint nBytes)
@@ -829,7 +829,7 @@ internal unsafe partial class Module1
         {
             orh(-2147024882);
         }
-        *(char**)d = lpMem;
+        *(int*)d = (int)lpMem;
     }
 
     internal static void AllocateTempBufferEi(ATL.ei* d, uint nBytes)
@@ -839,7 +839,7 @@ internal unsafe partial class Module1
         {
             orh(-2147024882);
         }
-        *(char**)d = lpMem;
+        *(int*)d = (int)lpMem;
     }
 
     internal static void InitializeHWTableTool(CmxwHWTableTool* unused)
@@ -1209,25 +1209,25 @@ internal unsafe partial class Module1
 
     internal static void PushBackString(std.rb* d, std.ca* _Val)
     {
-        byte* last = *(byte**)((byte*)d + 4);
+        byte* last = (byte*)*(int*)((byte*)d + 4);
         // _Val may point at an element of this same vector. Growing it through pnu can move the
         // storage, so this case must not keep using the raw _Val pointer after growth.
-        bool inside = ((byte*)_Val < last) && (*(byte**)d <= (byte*)_Val);
+        bool inside = ((byte*)_Val < last) && ((byte*)*(int*)d <= (byte*)_Val);
         if (inside)
         {
             // Save the position as an index before growing, since an index survives reallocation
             // and a pointer may not. Elements are 0x18 (24) bytes, so _Val at first + 48 gives
             // index 2.
-            long index = ((byte*)_Val - *(byte**)d) / 0x18;
-            if (last == *(byte**)((byte*)d + 8))
+            long index = ((byte*)_Val - (byte*)*(int*)d) / 0x18;
+            if (last == (byte*)*(int*)((byte*)d + 8))
             {
                 // Grow only when the end pointer has reached the end of capacity.
                 pnu(d, 1);
             }
-            std.ca* slot = *(std.ca**)((byte*)d + 4);
+            std.ca* slot = (std.ca*)*(int*)((byte*)d + 4);
             // Rebuild the source address from the index after any growth, so the copy reads from
             // the current storage.
-            std.ca* source = (std.ca*)(*(byte**)d + (index * 0x18));
+            std.ca* source = (std.ca*)((byte*)*(int*)d + (index * 0x18));
             bool constructed = false;
             try
             {
@@ -1246,17 +1246,17 @@ internal unsafe partial class Module1
                     delete((void*) slot, (void*) slot);
                 }
             }
-            *(byte**)((byte*)d + 4) += 0x18;
+            *(int*)((byte*)d + 4) += 0x18;
         }
         else
         {
-            if (last == *(byte**)((byte*)d + 8))
+            if (last == (byte*)*(int*)((byte*)d + 8))
             {
                 pnu(d, 1);
             }
             // _Val lies outside the vector, so growing cannot move it and it is passed as it is.
-            rzv((std.rg*) d, *(std.ca**)((byte*)d + 4), _Val);
-            *(byte**)((byte*)d + 4) += 0x18;
+            rzv((std.rg*) d, (std.ca*)*(int*)((byte*)d + 4), _Val);
+            *(int*)((byte*)d + 4) += 0x18;
         }
     }
 }

@@ -1,6 +1,6 @@
 // Native classes, STL and ATL instances, and MIDL types of the module. Only pointers to them
 // are used, so each is an empty value type, declared once here in the namespace the files name.
-// The proxy classes' members are in Module1.8.cs.
+// The nested delegate proxy classes are in DelegateProxies.cs.
 
 using System;
 using System.Runtime.InteropServices;

@@ -1,0 +1,545 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using NationalInstruments.SignalExpress.Plugins;
+using NationalInstruments.SignalExpress.Plugins.Designer;
+using NUnit.Framework;
+using msclr.delegate_map.@internal;
+
+/// <summary>The views and dialogs: shared variable block, channel table, event viewer, designer,
+/// toolbox and properties tools, Manage My Steps and options (jobs 5 to 10).</summary>
+public unsafe class ViewTests
+{
+    // ---- helpers ----
+
+    /// <summary>Answers the next dialog of type T from a Windows Forms timer (ShowDialog's loop runs it).</summary>
+    private static Timer Answer<T>(Action<T> answer) where T : Form
+    {
+        Timer timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            List<Form> forms = new List<Form>();
+            foreach (Form f in Application.OpenForms)
+                forms.Add(f);
+            foreach (Form f in forms)
+            {
+                if (f is T dialog)
+                {
+                    timer.Stop();
+                    answer(dialog);
+                    return;
+                }
+            }
+        };
+        timer.Start();
+        return timer;
+    }
+
+    /// <summary>The handlers an event of the control holds now (its backing field).</summary>
+    private static Delegate Handlers(object control, string name)
+    {
+        return (Delegate)control.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+    }
+
+    /// <summary>The control on a shown form, so focus can move to it.</summary>
+    private static Form Shown(Control control)
+    {
+        Form form = new Form();
+        form.Controls.Add(control);
+        form.Show();
+        Application.DoEvents();
+        return form;
+    }
+
+    private static _mxCmdID* Cmd(uint id)
+    {
+        byte* cmd = Native.Alloc(32);
+        *(uint*)cmd = id;
+        return (_mxCmdID*)cmd;
+    }
+
+    /// <summary>A block (CSharedVariableBlock) with its path list slot at +64, as its constructor makes it.</summary>
+    private static CSharedVariableBlock* NewBlock()
+    {
+        byte* block = Native.Alloc(128);
+        Module1.ttm((abm*)(block + 64));
+        Module1.ttk((abm*)(block + 64), new List<string>());
+        return (CSharedVariableBlock*)block;
+    }
+
+    private static int Add(CSharedVariableBlock* block, string path)
+    {
+        fixed (char* p = path)
+            return Module1.tta(block, p);
+    }
+
+    /// <summary>The table view holding a ChannelView made by the first commit's _CreateControl.</summary>
+    private static byte* NewTableView(out ChannelView channelView)
+    {
+        byte* holder = Native.Alloc(256);
+        Module1._CreateControl((Microsoft.VisualC.MFC.bfm*)holder);
+        byte* view = Native.Alloc(512);
+        *(int*)(view + 308) = *(int*)(holder + 116);
+        channelView = (ChannelView)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 308));
+        return view;
+    }
+
+    private static byte* NewEventView(EventViewer viewer)
+    {
+        byte* view = Native.Alloc(512);
+        Native.Site(view, 316, viewer);
+        *(view + 328) = 1;
+        Module1.EventProxyAlloc((EventProxyRoot*)(view + 156));
+        return view;
+    }
+
+    // ---- job 5: shared variable block and its view ----
+
+    [Test]
+    public void SharedVariableBlockKeepsPathsAndRateAndItsViewShowsAndAppliesThem()
+    {
+        CSharedVariableBlock* block = NewBlock();
+        Add(block, "//a/x");
+        Add(block, "//a/y");
+        Add(block, "//a/x");
+        fixed (char* p = "//a/x")
+            Module1.ttb(block, p);
+        uint count;
+        Module1.ttg(block, &count);
+        Assert.AreEqual(2u, count);
+        Assert.AreEqual(new[] { "//a/y", "//a/x" }, Module1.tsh((int)block).ToArray());
+        Module1.ttc(block, 2.5);
+        double rate;
+        Module1.ttd(block, &rate);
+        Assert.AreEqual(2.5, rate);
+        Assert.AreEqual((long)block - 72, Module1.BlockConfigurationChanges[Module1.BlockConfigurationChanges.Count - 1]);
+        int type;
+        Module1.tsy(block, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0018*)&type);
+        Assert.AreEqual(4, type);
+        Module1.tsz(block, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0018*)&type);
+        Assert.AreEqual(2, type);
+        Module1.tse(block);
+        Assert.IsTrue(HostBlockState.Of(block).Initialized);
+        byte* stream = Native.Alloc(8);
+        HostStream.Of(stream).Values.Add(7);
+        Module1.tsu(block, (IniStream*)stream);
+        Assert.AreEqual(new[] { 7 }, HostBlockState.Of(block).Loaded.ToArray());
+
+        // The view: block at +156, site at +300 (+172 and +28 of view + 128), proxy slot at +152.
+        byte* view = Native.Alloc(512);
+        var control = new mxwSharedVariableView();
+        Native.Site(view, 300, control);
+        *(int*)(view + 156) = (int)block;
+        Module1.__InitMap((abs*)(view + 152));
+        CSharedVariableBlockView* v = (CSharedVariableBlockView*)view;
+        control.ApplyEvent += Module1.__Request((abl*)(view + 148), v).OnApplyEvent;
+        control.MouseEnterEvent += Module1.__Request((abl*)(view + 148), v).OnMouseEnter;
+        Assert.AreEqual(0, Module1.OnEData((CSharedVariableBlockView*)(view + 128), default));
+        Assert.AreEqual(new[] { "//a/y", "//a/x" }, control.NetworkPathList.ToArray());
+        Assert.AreEqual(2.5, control.UpdateRate);
+
+        control.PathBox.Lines = new[] { "//b/1", "//b/2", "//b/3" };
+        control.RateBox.Text = "0.5";
+        control.Apply();
+        Assert.AreEqual(new[] { "//b/1", "//b/2", "//b/3" }, Module1.tsh((int)block).ToArray());
+        Module1.ttd(block, &rate);
+        Assert.AreEqual(0.5, rate);
+        Module1.tte(block);
+        Module1.ttg(block, &count);
+        Assert.AreEqual(0u, count);
+
+        int* bounds = (int*)(view + 164);
+        bounds[0] = 10; bounds[1] = 20; bounds[2] = 110; bounds[3] = 70;
+        int* info = (int*)Native.Alloc(40);
+        Module1.OnGetMinMaxInfo(v, (tagMINMAXINFO*)info);
+        Assert.AreEqual(new[] { 0, 0, 100, 50, 0, 0, 100, 50, 100, 50 }, new[] { info[0], info[1], info[2], info[3], info[4], info[5], info[6], info[7], info[8], info[9] });
+        int* rect = (int*)Native.Alloc(16);
+        Module1.tza(v, (tagRECT*)rect);
+        Assert.AreEqual(new[] { 0, 0, 540, 450 }, new[] { rect[0], rect[1], rect[2], rect[3] });
+        Module1.SetWindowPos((CWnd*)view, 0, 0, 0, 400, 300, 0u);
+        Module1.OnSize(v, 0u, 400, 300);
+        Assert.AreEqual(new System.Drawing.Size(400, 300), control.Size);
+
+        Module1.OnDestroy(v);
+        Assert.IsNull(Handlers(control, "ApplyEvent"));
+        Assert.IsNull(Handlers(control, "MouseEnterEvent"));
+        Assert.IsTrue(control.IsDisposed);
+        Assert.IsTrue(MfcWindowState.Of(view).Destroyed);
+    }
+
+    // ---- job 6: channel table tool ----
+
+    [Test]
+    public void ChannelTableToolAddsMachinesChangesViewAndExports()
+    {
+        byte* tool = Native.Alloc(64), container = Native.Alloc(8);
+        IUnknown* views;
+        Assert.AreEqual(0, Module1.CreateToolViews((CmxwTableTool*)(tool + 4), (ImxwToolViewsContainer*)container, null, &views));
+        Assert.AreEqual((int)tool, *(int*)((byte*)views + 112));
+        Assert.AreEqual((int)tool, *(int*)((byte*)views + 88));
+        ChannelView channelView;
+        byte* view = NewTableView(out channelView);
+        CmxwTableToolView* v = (CmxwTableToolView*)view;
+        Module1.SetView((CmxwTableTool*)tool, v);
+        Assert.AreEqual((int)view, *(int*)(tool + 48));
+
+        Assert.AreEqual(1, Module1.OnInitView(v, 0u, 0));
+        MfcWindowState window = MfcWindowState.Of(view);
+        Assert.AreEqual(new[] { 0, 0, 500, 500, 22 }, new[] { window.Left, window.Top, window.Right, window.Bottom, (int)window.PosFlags });
+        Module1.OnSize(v, 0u, 500, 500);
+        Assert.AreEqual(new System.Drawing.Size(500, 500), channelView.Size);
+
+        using (Answer<AddMachine>(d => { d.MachineName = "rig1"; d.OkButton.PerformClick(); }))
+            Module1.Adjust_MachineAddButton(v);
+        using (Answer<AddMachine>(d => { d.MachineName = "rig2"; d.OkButton.PerformClick(); }))
+            Module1.Adjust_MachineAddButton(v);
+        Module1.ValidateView((CmxwTableToolView*)(view + 128));
+        Assert.AreEqual(new[] { "rig1", "rig2" }, channelView.DisplayedMachines);
+        bool wasDelete = false;
+        using (Answer<AddMachine>(d => { wasDelete = d.DeleteDialog; d.MachineName = "rig1"; d.OkButton.PerformClick(); }))
+            Module1.Adjust_MachineRemoveButton(v);
+        Assert.IsTrue(wasDelete);
+        Assert.AreEqual(0, Module1.OnRefresh((CmxwTableToolView*)(view + 128)));
+        Assert.AreEqual(new[] { "rig2" }, channelView.DisplayedMachines);
+
+        Module1.Adjust_ChangeView(v, 1u);
+        Assert.AreEqual("Tree", channelView.VisibleViewType);
+        Assert.AreEqual(((long)view, "Tree"), ToolRegistry.ViewTypeChanges[ToolRegistry.ViewTypeChanges.Count - 1]);
+        Module1.Adjust_ExportButton(v);
+        Module1.Adjust_ImportButton(v);
+        Module1.Adjust_ImportButton(v);
+        Assert.AreEqual(1, channelView.ExportCount);
+        Assert.AreEqual(2, channelView.ImportCount);
+
+        using (Form form = Shown(channelView))
+        {
+            Module1.OnSetFocus(v, null);
+            Application.DoEvents();
+            Assert.IsTrue(channelView.Focused);
+        }
+    }
+
+    // ---- job 7: event viewer ----
+
+    [Test]
+    public void EventViewerFiltersSummarisesGoesToItemsAndClears()
+    {
+        var ev = new EventViewer();
+        byte* view = NewEventView(ev);
+        CmxwEventView* v = (CmxwEventView*)view;
+        byte* viewer = Native.Alloc(64), container = Native.Alloc(8);
+        CmxwBaseEventViewer* bv = (CmxwBaseEventViewer*)viewer;
+        *(int*)(view + 164) = (int)viewer;
+        IUnknown* views;
+        Module1.BaseEventViewerCreateViews((CmxwBaseEventViewer*)(viewer + 4), (ImxwToolViewsContainer*)container, null, &views);
+        Assert.AreEqual((int)viewer, *(int*)((byte*)views + 112));
+        Assert.IsFalse(Module1.BaseEventViewerIsViewCreated(bv));
+        Module1.BaseEventViewerSetView(bv, v);
+        Assert.AreEqual((int)view, *(int*)(viewer + 48));
+        Assert.IsTrue(Module1.BaseEventViewerIsViewCreated(bv));
+        // The handlers the view hooks when it creates its control.
+        ev.GoToItemSource += Module1.GetEventViewDelegateProxy((EventDelegateMap*)(view + 152), v).OnGoToItem;
+        ev.ViewCleared += Module1.GetEventViewDelegateProxy((EventDelegateMap*)(view + 152), v).OnViewCleared;
+        ev.ItemDoubleClicked += Module1.GetEventViewDelegateProxy((EventDelegateMap*)(view + 152), v).OnItemDoubleClicked;
+
+        Module1.EventViewToggleErrorEvents(v);
+        Assert.AreEqual(0x7E, (int)ev.ViewOnly);
+        Module1.EventViewToggleWarningEvents(v);
+        Assert.AreEqual(0x7C, (int)ev.ViewOnly);
+        Module1.EventViewToggleInformationEvents(v);
+        Assert.AreEqual(0x78, (int)ev.ViewOnly);
+        Module1.EventViewToggleStatusEvents(v);
+        Assert.AreEqual(0x70, (int)ev.ViewOnly);
+        Module1.EventViewToggleDataEvents(v);
+        Assert.AreEqual(0x40, (int)ev.ViewOnly);
+        Module1.EventViewToggleDebugEvents(v);
+        Assert.AreEqual(0, (int)ev.ViewOnly);
+        Module1.EventViewToggleSummary(v);
+        Assert.IsFalse(ev.ShowSummary);
+        Module1.EventViewShowSummary(v, true);
+        Assert.IsTrue(ev.ShowSummary);
+        Module1.BaseEventViewerShowSummary(bv, false);
+        Assert.IsFalse(ev.ShowSummary);
+
+        ev.AddItem(new EventItem(EventType.Error, "e1", 0x101));
+        ev.AddItem(new EventItem(EventType.Warning, "e2", 0x102));
+        ev.AddItem(new EventItem(EventType.Status, "e3", 0x103));
+        Module1.EventViewSetLogSize(v, 2u);
+        Assert.AreEqual(2, ev.LogSize);
+        Assert.AreEqual("e2", ev.Items[0].Message);
+        ev.SelectedItem = ev.Items[1];
+        Module1.EventViewShowProperties(v);
+        Assert.AreSame(ev.Items[1], ev.PropertiesItem);
+        Module1.EventViewGoToSelected(v);
+        Assert.AreEqual(((int)viewer, 0x103), HostCalls.GoToItems[HostCalls.GoToItems.Count - 1]);
+        ev.GoToSource(ev.Items[0]);
+        Assert.AreEqual(((int)viewer, 0x102), HostCalls.GoToItems[HostCalls.GoToItems.Count - 1]);
+        Module1.EventViewOnGoToItem(v, null, 0x1_0000_0104L);
+        Assert.AreEqual(((int)viewer, 0x104), HostCalls.GoToItems[HostCalls.GoToItems.Count - 1]);
+        int goTos = HostCalls.GoToItems.Count;
+        ev.OpenItem(ev.Items[0]);
+        Assert.AreEqual(goTos + 1, HostCalls.GoToItems.Count);
+
+        int updates = HostCalls.UpdatedCommands.Count;
+        Module1.BaseEventViewerClear(bv);
+        Assert.AreEqual(0, ev.Items.Count);
+        // Once from the cleared control's handler, once from the viewer.
+        Assert.AreEqual(updates + 2, HostCalls.UpdatedCommands.Count);
+        Assert.AreEqual(((long)viewer, 219u), HostCalls.UpdatedCommands[updates + 1]);
+        Module1.BaseEventViewerOnVisibleChanged(bv, false);
+        Assert.AreEqual(updates + 2, HostCalls.UpdatedCommands.Count);
+        Module1.BaseEventViewerOnVisibleChanged(bv, true);
+        Assert.AreEqual(updates + 3, HostCalls.UpdatedCommands.Count);
+
+        Module1.EventViewOnDestroy(v);
+        Assert.IsNull(Handlers(ev, "GoToItemSource"));
+        Assert.IsNull(Handlers(ev, "ViewCleared"));
+        Assert.IsNull(Handlers(ev, "ItemDoubleClicked"));
+        Assert.IsTrue(MfcWindowState.Of(view).Destroyed);
+    }
+
+    // ---- job 8: designer tool ----
+
+    [Test]
+    public void DesignerToolEditsItsSurfaceAndKeepsItsState()
+    {
+        var designer = new DesignerView();
+        designer.Items.AddRange(new[] { "a", "b" });
+        byte* view = Native.Alloc(512);
+        Native.Site(view, 308, designer);
+        CmxwDesignerToolView* v = (CmxwDesignerToolView*)view;
+        Assert.AreSame(designer, Module1.xav(v));
+        Module1.xal(v);
+        Assert.AreEqual(new[] { "a", "b" }, designer.Selection.ToArray());
+        Module1.xaj(v);
+        Module1.xak(v);
+        Assert.AreEqual(new[] { "a", "b", "a1", "b1" }, designer.Items.ToArray());
+        Module1.xam(v);
+        Assert.AreEqual(new[] { "a", "b" }, designer.Items.ToArray());
+        designer.Selection.Add("a");
+        Module1.xai(v);
+        Assert.AreEqual(new[] { "b" }, designer.Items.ToArray());
+        Assert.AreEqual(new[] { "a" }, designer.Clipboard.ToArray());
+        Assert.AreEqual(0, Module1.xae((CmxwDesignerToolView*)(view + 128)));
+        Assert.AreEqual(new[] { "b" }, designer.DisplayedItems);
+        Module1.xaa(v, null);
+        Assert.IsTrue(designer.SelectionActive);
+
+        byte* tool = Native.Alloc(64), container = Native.Alloc(8), stream = Native.Alloc(8);
+        CmxwDesignerTool* t = (CmxwDesignerTool*)tool;
+        byte[] state = { 1, 2, 3 };
+        Module1.__InitMap((aep*)(tool + 52));
+        Module1.__AddMap((aep*)(tool + 52), state);
+        *(int*)(tool + 56) = 3;
+        Assert.AreSame(state, Module1.wwi(t));
+        Assert.AreEqual(3u, Module1.wwl(t));
+        HostToolState.Of(tool).Active = true;
+        Assert.AreEqual(0, Module1.wwe(t, (IniStream*)stream));
+        HostToolState.Of(tool).Active = false;
+        Assert.AreEqual(0, Module1.wwd(t, (IniStream*)stream));
+        Assert.IsTrue(HostToolState.Of(tool).Active);
+        IUnknown* views;
+        Assert.AreEqual(0, Module1.wwf((CmxwDesignerTool*)(tool + 4), (ImxwToolViewsContainer*)container, null, &views));
+        Assert.AreEqual((int)tool, *(int*)((byte*)views + 112));
+    }
+
+    // ---- job 9: toolbox and properties tools ----
+
+    [Test]
+    public void ToolboxAndPropertiesToolsActivateSaveLoadAndTheirViewsHookUp()
+    {
+        byte* tool = Native.Alloc(64), container = Native.Alloc(8);
+        byte* ini = Native.Alloc(8), output = Native.Alloc(8);
+        CmxwToolboxTool* t = (CmxwToolboxTool*)tool;
+        Module1.ToolboxToolActivate(t);
+        Module1.ToolboxToolSave(t, (IniStream*)ini);
+        Module1.ToolboxToolDeactivate(t);
+        Module1.ToolboxToolWriteTo(t, (CmxwOutStream*)output);
+        Assert.IsFalse(HostToolState.Of(tool).Active);
+        Module1.ToolboxToolLoad(t, (IniStream*)ini);
+        Assert.IsTrue(HostToolState.Of(tool).Active);
+        Module1.ToolboxToolReadFrom(t, (CmxwInStream*)output);
+        Assert.IsFalse(HostToolState.Of(tool).Active);
+        Assert.AreEqual(1, Module1.ToolboxToolCanClose(t));
+        IUnknown* views;
+        Module1.ToolboxToolCreateViews((CmxwToolboxTool*)(tool + 4), (ImxwToolViewsContainer*)container, null, &views);
+        Assert.AreEqual((int)tool, *(int*)((byte*)views + 112));
+
+        var toolbox = new Toolbox();
+        byte* view = Native.Alloc(512);
+        CmxwToolboxToolView* v = (CmxwToolboxToolView*)view;
+        Native.Site(view, 308, toolbox);
+        *(int*)(view + 164) = (int)tool;
+        Module1.ToolboxProxyAlloc((ToolboxProxyRoot*)(view + 156));
+        toolbox.ActivateMe += Module1.GetToolboxDelegateProxy((ToolboxDelegateMap*)(view + 152), v).OnActivateMe;
+        toolbox.RequestActivation();
+        Assert.IsTrue(HostToolState.Of(tool).Active);
+        HostCommandState.Set(view, 7u, true, false);
+        Assert.AreEqual(1, Module1.ToolboxViewIsCommandEnabled(v, Cmd(7u)));
+        Assert.AreEqual(0, Module1.ToolboxViewIsCommandChecked(v, Cmd(7u)));
+        using (Form form = Shown(toolbox))
+        {
+            Module1.ToolboxViewOnSetFocus(v, null);
+            Application.DoEvents();
+            Assert.IsTrue(toolbox.Focused);
+            form.Controls.Remove(toolbox);
+        }
+        *(int*)(view + 32) = 0x5101;
+        *(int*)(view + 192 + 32) = 0x5102;
+        Module1.RegisterDragDrop(0x5101, view);
+        Module1.ToolboxViewOnDestroy(v);
+        Assert.IsNull(Handlers(toolbox, "ActivateMe"));
+        Assert.IsFalse(Module1.DragDropRegistered(0x5101));
+        Assert.IsTrue(MfcWindowState.Of(view).Destroyed);
+
+        byte* ptool = Native.Alloc(64);
+        CmxwPropertiesTool* p = (CmxwPropertiesTool*)ptool;
+        Assert.AreEqual(0, Module1.xel(p));
+        Module1.xen(p, (IniStream*)ini);
+        Module1.xeq(p, (CmxwOutStream*)output);
+        HostToolState.Of(ptool).Active = false;
+        Module1.xem(p, (IniStream*)ini);
+        Assert.IsTrue(HostToolState.Of(ptool).Active);
+        HostToolState.Of(ptool).Active = false;
+        Module1.xep(p, (CmxwInStream*)output);
+        Assert.IsTrue(HostToolState.Of(ptool).Active);
+        Assert.AreEqual(1, Module1.xes(p));
+        Module1.xeo((CmxwPropertiesTool*)(ptool + 4), (ImxwToolViewsContainer*)container, null, &views);
+        Assert.AreEqual((int)ptool, *(int*)((byte*)views + 112));
+
+        var grid = new PropertyGrid();
+        byte* pview = Native.Alloc(512);
+        CmxwPropertiesToolView* pv = (CmxwPropertiesToolView*)pview;
+        Native.Site(pview, 300, grid);
+        HostCommandState.Set(pview, 9u, false, true);
+        Assert.AreEqual(0, Module1.xhw(pv, Cmd(9u)));
+        Assert.AreEqual(1, Module1.xhx(pv, Cmd(9u)));
+        using (Form form = Shown(grid))
+        {
+            Module1.xim(pv, null);
+            Application.DoEvents();
+            Assert.IsTrue(grid.ContainsFocus);
+        }
+        *(int*)(pview + 32) = 0x5103;
+        Module1.RegisterDragDrop(0x5103, pview);
+        Module1.xin(pv);
+        Assert.IsFalse(Module1.DragDropRegistered(0x5103));
+        Assert.IsTrue(MfcWindowState.Of(pview).Destroyed);
+    }
+
+    // ---- job 10: Manage My Steps and the options dialog ----
+
+    [Test]
+    public void ManageMyStepsOkWritesTheItemsBackAndOptionsApplyClearsTheDialog()
+    {
+        byte* manager = Native.Alloc(64), task = Native.Alloc(16);
+        Module1.tor((rc*)(manager + 16));
+        HostTask.Of((ImxwTask*)task).Steps.AddRange(new[] { "s1", "s2", "s3" });
+        string file = Path.GetTempFileName();
+        using (Answer<ManageMyStepsDlg>(d =>
+        {
+            d.FileName = file;
+            d.exportButton.PerformClick();
+            d.itemList.SelectedIndex = 1;
+            d.deleteButton.PerformClick();
+            d.okButton.PerformClick();
+        }))
+            Assert.AreEqual(0, Module1.toe((CmxwDotNetUIManager*)manager, (ImxwTask*)task));
+        Assert.AreEqual(new[] { "s1", "s3" }, HostTask.Of((ImxwTask*)task).Steps.ToArray());
+        Assert.AreEqual(new[] { "s1", "s2", "s3" }, File.ReadAllLines(file));
+        File.Delete(file);
+
+        byte* dlg = Native.Alloc(64);
+        CmxwOptionsDlg* o = (CmxwOptionsDlg*)dlg;
+        Assert.AreEqual("NationalInstruments.SignalExpress.Shared.mxwInt32Converter", Module1.tpf(o, 0));
+        Assert.AreEqual("NationalInstruments.SignalExpress.Shared.mxwDoubleConverter", Module1.tpf(o, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)1));
+        Assert.AreEqual("NationalInstruments.SignalExpress.Shared.StringEnumConverter", Module1.tpf(o, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)3));
+        Assert.IsNull(Module1.tpf(o, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)2));
+
+        // A tree of one node (head at +32, size +36) and two vectors at +16 and +24 holding items.
+        byte* head = Native.Alloc(80), node = Native.Alloc(80);
+        *(int*)head = *(int*)(head + 4) = *(int*)(head + 8) = (int)node;
+        *(head + 13) = 1;
+        *(int*)node = *(int*)(node + 4) = *(int*)(node + 8) = (int)head;
+        *(int*)(dlg + 32) = (int)head;
+        *(int*)(dlg + 36) = 1;
+        *(int*)(dlg + 16) = 0x1000; *(int*)(dlg + 20) = 0x1008;
+        *(int*)(dlg + 24) = 0x2000; *(int*)(dlg + 28) = 0x2004;
+        Module1.tph(o, null, EventArgs.Empty);
+        Assert.AreEqual(1, *(dlg + 48));
+        Assert.AreEqual((long)dlg, Module1.OptionsDialogApplies[Module1.OptionsDialogApplies.Count - 1]);
+        Assert.AreEqual(new[] { (int)head, (int)head, (int)head, 0 }, new[] { *(int*)head, *(int*)(head + 4), *(int*)(head + 8), *(int*)(dlg + 36) });
+        Assert.AreEqual(new[] { 0x1000, 0x2000 }, new[] { *(int*)(dlg + 20), *(int*)(dlg + 28) });
+    }
+
+    // ---- rules ----
+
+    [Test]
+    public void DialogsClosedWithCancelChangeNothing()
+    {
+        ChannelView channelView;
+        byte* view = NewTableView(out channelView);
+        channelView.SharedVarTable.AddMachine("rig1");
+        using (Answer<AddMachine>(d => { d.MachineName = "rig2"; d.CancelDialogButton.PerformClick(); }))
+            Module1.Adjust_MachineAddButton((CmxwTableToolView*)view);
+        using (Answer<AddMachine>(d => { d.MachineName = "rig1"; d.CancelDialogButton.PerformClick(); }))
+            Module1.Adjust_MachineRemoveButton((CmxwTableToolView*)view);
+        Assert.AreEqual(new[] { "rig1" }, new List<string>(channelView.SharedVarTable.Machines).ToArray());
+
+        byte* manager = Native.Alloc(64), task = Native.Alloc(16);
+        Module1.tor((rc*)(manager + 16));
+        HostTask.Of((ImxwTask*)task).Steps.AddRange(new[] { "s1", "s2" });
+        using (Answer<ManageMyStepsDlg>(d =>
+        {
+            d.itemList.SelectedIndex = 0;
+            d.deleteButton.PerformClick();
+            d.cancelButton.PerformClick();
+        }))
+            Module1.toe((CmxwDotNetUIManager*)manager, (ImxwTask*)task);
+        Assert.AreEqual(new[] { "s1", "s2" }, HostTask.Of((ImxwTask*)task).Steps.ToArray());
+    }
+
+    [Test]
+    public void ChangeViewIgnoresAnIdPastTheList()
+    {
+        ChannelView channelView;
+        byte* view = NewTableView(out channelView);
+        int changes = ToolRegistry.ViewTypeChanges.Count;
+        foreach (uint id in new[] { 2u, 0xFFFFFFFFu })
+            Module1.Adjust_ChangeView((CmxwTableToolView*)view, id);
+        Assert.AreEqual("Table", channelView.VisibleViewType);
+        Assert.AreEqual(changes, ToolRegistry.ViewTypeChanges.Count);
+    }
+
+    [Test]
+    public void EventViewClearWaitsForTheControl()
+    {
+        byte* bare = Native.Alloc(512);
+        Assert.DoesNotThrow(() => Module1.EventViewClear((CmxwEventView*)bare));
+        var ev = new EventViewer();
+        ev.AddItem(new EventItem(EventType.Error, "e", 1));
+        byte* view = NewEventView(ev);
+        *(view + 328) = 0;
+        Module1.EventViewClear((CmxwEventView*)view);
+        Assert.AreEqual(1, ev.Items.Count);
+        *(view + 328) = 1;
+        Module1.EventViewClear((CmxwEventView*)view);
+        Assert.AreEqual(0, ev.Items.Count);
+    }
+
+    [Test]
+    public void ToggleDataEventsFlipsBothDataBits()
+    {
+        var ev = new EventViewer();
+        CmxwEventView* v = (CmxwEventView*)NewEventView(ev);
+        int[,] cases = { { 0x10, 0x20 }, { 0x20, 0x10 }, { 0x30, 0 }, { 0, 0x30 }, { 0x4F, 0x7F } };
+        for (int i = 0; i < cases.GetLength(0); i++)
+        {
+            ev.ViewOnly = (EventType)cases[i, 0];
+            Module1.EventViewToggleDataEvents(v);
+            Assert.AreEqual(cases[i, 1], (int)ev.ViewOnly, "from 0x" + cases[i, 0].ToString("X"));
+        }
+    }
+}

@@ -33,11 +33,6 @@ internal sealed class MfcWindowState
         return state;
     }
 
-    internal static unsafe bool Exists(void* wnd)
-    {
-        return Windows.ContainsKey((long)(nint)wnd);
-    }
-
     /// <summary>The host or a test sets the check state of a dialog control.</summary>
     internal static unsafe void SetCheck(void* wnd, int id, int state)
     {

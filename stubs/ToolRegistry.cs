@@ -28,8 +28,6 @@ internal static class ToolRegistry
 
     internal static unsafe int Version(IntPtr info) { return *(int*)info; }
 
-    internal static unsafe _GUID ClassId(IntPtr info) { return *(_GUID*)((byte*)info + 8); }
-
     internal static unsafe int TypeIndex(IntPtr info) { return *(int*)((byte*)info + 24); }
 
     internal static unsafe string Name(IntPtr info) { return new string((char*)((byte*)info + 32)); }

@@ -7,11 +7,9 @@ using System.Windows.Forms;
 
 namespace NationalInstruments.SignalExpress.Plugins
 {
-    /// <summary>One shared variable: its name and network path.</summary>
+    /// <summary>One shared variable; the module only keeps lists of them in GCHandles.</summary>
     public class SharedVarInfo
     {
-        public string Name;
-        public string NetworkPath;
     }
 
     /// <summary>The machines whose shared variables the channel table shows.</summary>

@@ -9,47 +9,38 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-/// <summary>The base state of one tool (CmxwTool), by address: active, and the last load options.</summary>
-internal sealed class HostToolState
+/// <summary>What the host keeps for one native object, found by the object's address.</summary>
+internal class ByAddress<T> where T : ByAddress<T>, new()
 {
-    internal static readonly Dictionary<long, HostToolState> Tools = new Dictionary<long, HostToolState>();
+    internal static readonly Dictionary<long, T> All = new Dictionary<long, T>();
 
-    internal bool Active;
-    internal int LoadOptions;
-
-    internal static unsafe HostToolState Of(void* tool)
+    internal static unsafe T Of(void* address)
     {
-        HostToolState state;
-        if (!Tools.TryGetValue((long)(nint)tool, out state))
+        T state;
+        if (!All.TryGetValue((long)(nint)address, out state))
         {
-            state = new HostToolState();
-            Tools[(long)(nint)tool] = state;
+            state = new T();
+            All[(long)(nint)address] = state;
         }
         return state;
     }
+}
+
+/// <summary>The base state of one tool (CmxwTool), by address: active, and the last load options.</summary>
+internal sealed class HostToolState : ByAddress<HostToolState>
+{
+    internal bool Active;
+    internal int LoadOptions;
 }
 
 /// <summary>
 /// One IniStream, CmxwInStream or CmxwOutStream, by address: the values written to it in order,
 /// and how far reading has gone.
 /// </summary>
-internal sealed class HostStream
+internal sealed class HostStream : ByAddress<HostStream>
 {
-    internal static readonly Dictionary<long, HostStream> Streams = new Dictionary<long, HostStream>();
-
     internal readonly List<int> Values = new List<int>();
     internal int ReadPosition;
-
-    internal static unsafe HostStream Of(void* stream)
-    {
-        HostStream state;
-        if (!Streams.TryGetValue((long)(nint)stream, out state))
-        {
-            state = new HostStream();
-            Streams[(long)(nint)stream] = state;
-        }
-        return state;
-    }
 
     internal bool TryRead(out int value)
     {
@@ -83,10 +74,8 @@ internal static class HostCommandState
 /// What one CewbSharedViewerHelper (by address) holds: the data items it displays, the items
 /// deleted from display, the items of the last simulation, the last update hint and drop point.
 /// </summary>
-internal sealed class ViewerHelperItems
+internal sealed class ViewerHelperItems : ByAddress<ViewerHelperItems>
 {
-    internal static readonly Dictionary<long, ViewerHelperItems> Helpers = new Dictionary<long, ViewerHelperItems>();
-
     internal readonly List<int> Items = new List<int>();
     internal readonly List<int> Deleted = new List<int>();
     internal readonly List<int> Simulated = new List<int>();
@@ -95,58 +84,21 @@ internal sealed class ViewerHelperItems
     internal int LastHint;
     internal int StorageRefs;
     internal int LastX, LastY;
-
-    internal static unsafe ViewerHelperItems Of(void* helper)
-    {
-        ViewerHelperItems state;
-        if (!Helpers.TryGetValue((long)(nint)helper, out state))
-        {
-            state = new ViewerHelperItems();
-            Helpers[(long)(nint)helper] = state;
-        }
-        return state;
-    }
 }
 
 /// <summary>A block's base state (CmxwBlock), by address.</summary>
-internal sealed class HostBlockState
+internal sealed class HostBlockState : ByAddress<HostBlockState>
 {
-    internal static readonly Dictionary<long, HostBlockState> Blocks = new Dictionary<long, HostBlockState>();
-
     internal bool Initialized;
     internal int LoadedFrom;
     internal readonly List<int> Loaded = new List<int>();
-
-    internal static unsafe HostBlockState Of(void* block)
-    {
-        HostBlockState state;
-        if (!Blocks.TryGetValue((long)(nint)block, out state))
-        {
-            state = new HostBlockState();
-            Blocks[(long)(nint)block] = state;
-        }
-        return state;
-    }
 }
 
 /// <summary>A block views object's base state (CmxwBaseBlockViews), by address.</summary>
-internal sealed class HostBlockViewsState
+internal sealed class HostBlockViewsState : ByAddress<HostBlockViewsState>
 {
-    internal static readonly Dictionary<long, HostBlockViewsState> Views = new Dictionary<long, HostBlockViewsState>();
-
     internal int ParametersWindowDestroyed;
     internal int PreviewWindowDestroyed;
-
-    internal static unsafe HostBlockViewsState Of(void* views)
-    {
-        HostBlockViewsState state;
-        if (!Views.TryGetValue((long)(nint)views, out state))
-        {
-            state = new HostBlockViewsState();
-            Views[(long)(nint)views] = state;
-        }
-        return state;
-    }
 }
 
 /// <summary>What the module told the host through its calls.</summary>

@@ -11,27 +11,14 @@ using System.Runtime.InteropServices;
 /// What MFC knows of one window (CWnd), by its address: create and OnDestroy seen, the rectangle
 /// SetWindowPos stored, and the check state of its controls by control id (DDX_Check).
 /// </summary>
-internal sealed class MfcWindowState
+internal sealed class MfcWindowState : ByAddress<MfcWindowState>
 {
-    internal static readonly Dictionary<long, MfcWindowState> Windows = new Dictionary<long, MfcWindowState>();
-
     internal bool Created;
     internal bool Destroyed;
     internal int Left, Top, Right, Bottom;
     internal uint PosFlags;
     internal int InsertAfter;
     internal readonly Dictionary<int, int> Checks = new Dictionary<int, int>();
-
-    internal static unsafe MfcWindowState Of(void* wnd)
-    {
-        MfcWindowState state;
-        if (!Windows.TryGetValue((long)(nint)wnd, out state))
-        {
-            state = new MfcWindowState();
-            Windows[(long)(nint)wnd] = state;
-        }
-        return state;
-    }
 
     /// <summary>The host or a test sets the check state of a dialog control.</summary>
     internal static unsafe void SetCheck(void* wnd, int id, int state)
@@ -90,7 +77,7 @@ internal partial class Module1
             *(int*)((byte*)wnd + 116) = 0;
         }
         *(int*)((byte*)wnd + 32) = 0;
-        MfcWindowState.Windows.Remove((long)(nint)wnd);
+        MfcWindowState.All.Remove((long)(nint)wnd);
     }
 
     /// <summary>CWinApp destructor: the application object is recorded as destroyed.</summary>

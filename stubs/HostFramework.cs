@@ -186,20 +186,16 @@ internal partial class Module1
         return zfb(tool, storage);
     }
 
+    /// <summary>Read from an archive stream: as zfb.</summary>
     internal static unsafe int zfc(CmxwTool* tool, CmxwInStream* ar)
     {
-        int value;
-        if (HostStream.Of(ar).TryRead(out value))
-        {
-            HostToolState.Of(tool).Active = value != 0;
-        }
-        return 0;
+        return zfb(tool, (IniStream*)ar);
     }
 
+    /// <summary>Write to an archive stream: as zhe.</summary>
     internal static unsafe int zfd(CmxwTool* tool, CmxwOutStream* ar)
     {
-        HostStream.Of(ar).Values.Add(HostToolState.Of(tool).Active ? 1 : 0);
-        return 0;
+        return zhe(tool, (IniStream*)ar);
     }
 
     // ---- CmxwToolViews ----

@@ -10,18 +10,6 @@ using NationalInstruments.SignalExpress.Plugins;
 // destructors the Module1.4.cs thunks forward to.
 internal partial class Module1
 {
-	/// <summary>
-	/// The blocks whose configuration the module said had changed (tsg), in order. No host call
-	/// the files show takes this notice, so it is kept here.
-	/// </summary>
-	internal static readonly List<long> BlockConfigurationChanges = new List<long>();
-
-	/// <summary>
-	/// The options dialogs whose values were applied (tpb), in order. The files show neither where
-	/// the dialog keeps its managed values nor the host's options, so the apply is kept here.
-	/// </summary>
-	internal static readonly List<long> OptionsDialogApplies = new List<long>();
-
 	// ---- Shared variable block ----
 
 	/// <summary>
@@ -47,7 +35,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void tsg(CSharedVariableBlock* block)
 	{
-		BlockConfigurationChanges.Add((long)(nint)block);
+		HostCalls.BlockConfigurationChanges.Add((long)(nint)block);
 	}
 
 	/// <summary>
@@ -150,11 +138,12 @@ internal partial class Module1
 
 	/// <summary>
 	/// Applies the dialog's values: the host is told the dialog was applied (see
-	/// OptionsDialogApplies).
+	/// HostCalls.OptionsApplied). The files show neither where the dialog keeps its managed values
+	/// nor the host's options.
 	/// </summary>
 	internal static unsafe void tpb(CmxwOptionsDlg* self)
 	{
-		OptionsDialogApplies.Add((long)(nint)self);
+		HostCalls.OptionsApplied.Add((long)(nint)self);
 	}
 
 	/// <summary>

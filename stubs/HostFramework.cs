@@ -112,6 +112,8 @@ internal static class HostCalls
     internal static readonly List<(long Viewer, uint Command)> UpdatedCommands = new List<(long, uint)>();
     internal static readonly List<long> NiimCleaned = new List<long>();
     internal static readonly List<int> ReleasedContexts = new List<int>();
+    internal static readonly List<long> BlockConfigurationChanges = new List<long>();
+    internal static readonly List<long> OptionsApplied = new List<long>();
     internal static readonly Dictionary<long, long> TaskHandles = new Dictionary<long, long>();
     internal static long NextTaskHandle = 1;
     internal static int Model;

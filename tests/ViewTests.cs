@@ -114,7 +114,7 @@ public unsafe class ViewTests
         double rate;
         Module1.ttd(block, &rate);
         Assert.AreEqual(2.5, rate);
-        Assert.AreEqual((long)block - 72, Module1.BlockConfigurationChanges[Module1.BlockConfigurationChanges.Count - 1]);
+        Assert.AreEqual((long)block - 72, HostCalls.BlockConfigurationChanges[HostCalls.BlockConfigurationChanges.Count - 1]);
         int type;
         Module1.tsy(block, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0018*)&type);
         Assert.AreEqual(4, type);
@@ -469,7 +469,7 @@ public unsafe class ViewTests
         *(int*)(dlg + 24) = 0x2000; *(int*)(dlg + 28) = 0x2004;
         Module1.tph(o, null, EventArgs.Empty);
         Assert.AreEqual(1, *(dlg + 48));
-        Assert.AreEqual((long)dlg, Module1.OptionsDialogApplies[Module1.OptionsDialogApplies.Count - 1]);
+        Assert.AreEqual((long)dlg, HostCalls.OptionsApplied[HostCalls.OptionsApplied.Count - 1]);
         Assert.AreEqual(new[] { (int)head, (int)head, (int)head, 0 }, new[] { *(int*)head, *(int*)(head + 4), *(int*)(head + 8), *(int*)(dlg + 36) });
         Assert.AreEqual(new[] { 0x1000, 0x2000 }, new[] { *(int*)(dlg + 20), *(int*)(dlg + 28) });
     }

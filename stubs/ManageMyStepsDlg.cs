@@ -156,33 +156,28 @@ namespace NationalInstruments.SignalExpress.Plugins
         /// <summary>What Import does: raises ImportClicked with the file to read.</summary>
         public void Import()
         {
-            string file = FileName;
-            if (string.IsNullOrEmpty(file))
-            {
-                using (OpenFileDialog dialog = new OpenFileDialog())
-                {
-                    if (dialog.ShowDialog(this) != DialogResult.OK)
-                        return;
-                    file = dialog.FileName;
-                }
-            }
-            ImportClicked?.Invoke(this, new StringEventArgs(file));
+            string file = AskFile(new OpenFileDialog());
+            if (file != null)
+                ImportClicked?.Invoke(this, new StringEventArgs(file));
         }
 
         /// <summary>What Export does: raises ExportClicked with the file to write.</summary>
         public void Export()
         {
-            string file = FileName;
-            if (string.IsNullOrEmpty(file))
+            string file = AskFile(new SaveFileDialog());
+            if (file != null)
+                ExportClicked?.Invoke(this, new StringEventArgs(file));
+        }
+
+        /// <summary>FileName when set, else the file the user picks (null when cancelled).</summary>
+        private string AskFile(FileDialog dialog)
+        {
+            using (dialog)
             {
-                using (SaveFileDialog dialog = new SaveFileDialog())
-                {
-                    if (dialog.ShowDialog(this) != DialogResult.OK)
-                        return;
-                    file = dialog.FileName;
-                }
+                if (!string.IsNullOrEmpty(FileName))
+                    return FileName;
+                return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
             }
-            ExportClicked?.Invoke(this, new StringEventArgs(file));
         }
     }
 }

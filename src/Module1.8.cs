@@ -586,8 +586,7 @@ internal partial class Module1
 
     /// <summary>
     /// ClearReplacements: the map (keys +0, values +4, count +8) holds CoTaskMem strings; each
-    /// key and value is freed, then both arrays (as RemoveAllMapEntries does, with the array
-    /// pointers read as 32-bit ints). Returns S_OK.
+    /// key and value is freed, then RemoveAllMapEntries frees both arrays. Returns S_OK.
     /// </summary>
     internal static unsafe int pkg(ATL.CExpansionVector* d)
     {
@@ -597,17 +596,7 @@ internal partial class Module1
             CoTaskMemFree((void*)*(int*)(*(int*)d + i * 4));
             CoTaskMemFree((void*)*(int*)(*(int*)((byte*)d + 4) + i * 4));
         }
-        if (*(int*)d != 0)
-        {
-            free((void*)*(int*)d);
-            *(int*)d = 0;
-        }
-        if (*(int*)((byte*)d + 4) != 0)
-        {
-            free((void*)*(int*)((byte*)d + 4));
-            *(int*)((byte*)d + 4) = 0;
-        }
-        *(int*)((byte*)d + 8) = 0;
+        RemoveAllMapEntries((ATL.ek*)d);
         return 0;
     }
 

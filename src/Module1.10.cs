@@ -96,32 +96,34 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Import: the task the dialog shows (sender) takes its steps from the file the event names,
-	/// one step per non-empty line, and the dialog shows them.
+	/// Import: the dialog (sender) shows the steps of the file the event names, one per non-empty
+	/// line. The task takes them only through tog, when the dialog closes with OK.
 	/// </summary>
 	internal static unsafe void ManageMyStepsImport(CmxwDotNetUIManager* self, object sender, StringEventArgs e)
 	{
-		ManageMyStepsDlg dialog = (ManageMyStepsDlg)sender;
-		HostTask task = HostTask.OfHandle(dialog.Task);
-		task.Steps.Clear();
+		List<MyStepTreeItem> items = new List<MyStepTreeItem>();
 		foreach (string line in File.ReadAllLines(e.Value))
 		{
 			if (line.Trim().Length != 0)
 			{
-				task.Steps.Add(line.Trim());
+				items.Add(new MyStepTreeItem(line.Trim()));
 			}
 		}
-		dialog.Init(StepItems(task));
+		((ManageMyStepsDlg)sender).Init(items);
 	}
 
 	/// <summary>
-	/// Export: the steps of the task the dialog shows (sender) go to the file the event names, one
-	/// step per line.
+	/// Export: the names of the items the dialog (sender) shows go to the file the event names,
+	/// one per line.
 	/// </summary>
 	internal static unsafe void ManageMyStepsExport(CmxwDotNetUIManager* self, object sender, StringEventArgs e)
 	{
-		ManageMyStepsDlg dialog = (ManageMyStepsDlg)sender;
-		File.WriteAllLines(e.Value, HostTask.OfHandle(dialog.Task).Steps);
+		List<string> names = new List<string>();
+		foreach (MyStepTreeItem item in ((ManageMyStepsDlg)sender).Items)
+		{
+			names.Add(item.Name);
+		}
+		File.WriteAllLines(e.Value, names);
 	}
 
 	private static List<MyStepTreeItem> StepItems(HostTask task)

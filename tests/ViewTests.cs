@@ -441,14 +441,14 @@ public unsafe class ViewTests
         using (Answer<ManageMyStepsDlg>(d =>
         {
             d.FileName = file;
-            d.exportButton.PerformClick();
             d.itemList.SelectedIndex = 1;
             d.deleteButton.PerformClick();
+            d.exportButton.PerformClick();
             d.okButton.PerformClick();
         }))
             Assert.AreEqual(0, Module1.toe((CmxwDotNetUIManager*)manager, (ImxwTask*)task));
         Assert.AreEqual(new[] { "s1", "s3" }, HostTask.Of((ImxwTask*)task).Steps.ToArray());
-        Assert.AreEqual(new[] { "s1", "s2", "s3" }, File.ReadAllLines(file));
+        Assert.AreEqual(new[] { "s1", "s3" }, File.ReadAllLines(file));
         File.Delete(file);
 
         byte* dlg = Native.Alloc(64);
@@ -491,13 +491,21 @@ public unsafe class ViewTests
         byte* manager = Native.Alloc(64), task = Native.Alloc(16);
         Module1.tor((rc*)(manager + 16));
         HostTask.Of((ImxwTask*)task).Steps.AddRange(new[] { "s1", "s2" });
+        string file = Path.GetTempFileName();
+        File.WriteAllLines(file, new[] { " f1 ", "", "f2" });
+        string imported = null;
         using (Answer<ManageMyStepsDlg>(d =>
         {
+            d.FileName = file;
+            d.importButton.PerformClick();
+            imported = string.Join(" ", d.Items.ConvertAll(i => i.Name));
             d.itemList.SelectedIndex = 0;
             d.deleteButton.PerformClick();
             d.cancelButton.PerformClick();
         }))
             Module1.toe((CmxwDotNetUIManager*)manager, (ImxwTask*)task);
+        File.Delete(file);
+        Assert.AreEqual("f1 f2", imported);
         Assert.AreEqual(new[] { "s1", "s2" }, HostTask.Of((ImxwTask*)task).Steps.ToArray());
     }
 

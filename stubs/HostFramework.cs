@@ -118,7 +118,7 @@ internal static class HostCalls
     internal static long NextTaskHandle = 1;
     internal static int Model;
     internal static readonly List<(long Tool, Guid Type, int NewTool)> NewTools = new List<(long, Guid, int)>();
-    internal static readonly List<(long Helper, long Hint)> ViewerToolUpdates = new List<(long, long)>();
+    internal static readonly List<(long View, long Hint)> ViewerToolUpdates = new List<(long, long)>();
     internal static readonly Dictionary<long, int> ViewIdles = new Dictionary<long, int>();
     internal static readonly Dictionary<long, int> ViewReasons = new Dictionary<long, int>();
     internal static readonly Dictionary<long, int> ViewApplies = new Dictionary<long, int>();
@@ -539,10 +539,10 @@ internal partial class Module1
         return 0;
     }
 
-    /// <summary>Viewer tool update through its helper at +120.</summary>
-    internal static unsafe void uid(uint helper, ImxwUpdateHint* hint)
+    /// <summary>Viewer tool update of the view it is handed (the one AttachView keeps).</summary>
+    internal static unsafe void uid(uint view, ImxwUpdateHint* hint)
     {
-        HostCalls.ViewerToolUpdates.Add((helper, (long)(nint)hint));
+        HostCalls.ViewerToolUpdates.Add((view, (long)(nint)hint));
     }
 
     /// <summary>Base viewer view: idle.</summary>

@@ -394,35 +394,40 @@ public unsafe class ModuleTests
     [Test]
     public void ViewerToolAddsListsDeletesRemovesClearsAndSimulatesItems()
     {
+        // The host calls the item-list group (+4) with tool + 48, OnUpdate and GetNewTool with tool + 44, the rest with the tool.
         byte* tool = Native.Alloc(200);
+        CmxwBaseViewerTool* t = (CmxwBaseViewerTool*)tool, list = (CmxwBaseViewerTool*)(tool + 48);
         int* items = (int*)Native.Alloc(8);
         items[0] = 0x1110;
         items[1] = 0x2220;
-        ViewerHelperItems shown = ViewerHelperItems.Of(tool + 4);
-        Assert.AreEqual(0, Module1.AddIUnknownItems((CmxwBaseViewerTool*)tool, (IUnknown**)items, 2, 5, 6));
+        ViewerHelperItems shown = ViewerHelperItems.Of(tool + 52);
+        Assert.IsTrue(Module1.CanAddEData(t, (ImxwEData*)0x1110));
+        Assert.AreEqual(0, Module1.AddIUnknownItems(list, (IUnknown**)items, 2, 5, 6));
+        Assert.AreEqual(new[] { 0x1110, 0x2220 }, shown.Items);
+        Assert.IsFalse(Module1.CanAddEData(t, (ImxwEData*)0x1110));
         ImxwEData** children;
         uint count;
-        Module1.GetEDataChildren((CmxwBaseViewerTool*)tool, 1, 0, &children, &count);
+        Module1.GetEDataChildren(list, 1, 0, &children, &count);
         Assert.AreEqual(2u, count);
         Assert.AreEqual(0x2220, ((int*)children)[1]);
 
-        Module1.DeleteFromDisplay((CmxwBaseViewerTool*)tool, (ImxwEData**)items, 1);
+        Module1.DeleteFromDisplay(list, (ImxwEData**)items, 1);
         Assert.AreEqual(new[] { 0x2220 }, shown.Items);
         Assert.AreEqual(new[] { 0x1110 }, shown.Deleted);
-        Module1.RemoveEData((CmxwBaseViewerTool*)tool, (ImxwEData**)(items + 1), 1);
+        Module1.RemoveEData(list, (ImxwEData**)(items + 1), 1);
         Assert.IsEmpty(shown.Items);
-        Module1.AddIUnknownItems((CmxwBaseViewerTool*)tool, (IUnknown**)items, 2, 0, 0);
-        Module1.Clear((CmxwBaseViewerTool*)tool);
+        Module1.AddIUnknownItems(list, (IUnknown**)items, 2, 0, 0);
+        Module1.Clear(list);
         Assert.IsEmpty(shown.Items);
 
-        Module1.SimulateDisplayItems((CmxwBaseViewerTool*)tool, (ImxwEData**)items, 2);
-        Assert.AreEqual(new[] { 0x1110, 0x2220 }, ViewerHelperItems.Of(tool + 52).Simulated);
+        Module1.SimulateDisplayItems(t, (ImxwEData**)items, 2);
+        Assert.AreEqual(new[] { 0x1110, 0x2220 }, shown.Simulated);
         byte* vector = Native.Alloc(12);
         *(int*)vector = (int)items;
         *(int*)(vector + 4) = (int)(items + 2);
-        Assert.AreEqual(1, Module1.IsValidEDataObject((CmxwBaseViewerTool*)tool, (std.dz*)vector, 0, 0));
+        Assert.AreEqual(1, Module1.IsValidEDataObject(t, (std.dz*)vector, 0, 0));
         items[1] = 0;
-        Assert.AreEqual(0, Module1.IsValidEDataObject((CmxwBaseViewerTool*)tool, (std.dz*)vector, 0, 0));
+        Assert.AreEqual(0, Module1.IsValidEDataObject(t, (std.dz*)vector, 0, 0));
     }
 
     [Test]
@@ -440,6 +445,9 @@ public unsafe class ModuleTests
         Assert.AreEqual(0, *(int*)(tool + 160));
         Module1.AttachView((CmxwBaseViewerTool*)tool, (CmxwBaseViewerView*)view);
         Assert.AreEqual((int)view, *(int*)(tool + 164));
+        Module1.OnUpdate((CmxwBaseViewerTool*)(tool + 44), (ImxwUpdateHint*)0x4440);
+        Assert.AreEqual(((long)view, 0x4440L), HostCalls.ViewerToolUpdates[HostCalls.ViewerToolUpdates.Count - 1]);
+        Assert.AreEqual(0x4440, ViewerHelperItems.Of(tool + 52).LastHint);
     }
 
     [Test]
@@ -481,12 +489,12 @@ public unsafe class ModuleTests
     public void ViewerToolCommandQueriesAndDataViewNewTool()
     {
         byte* tool = Native.Alloc(200);
-        ViewerHelperItems.Of(tool + 4).Items.Clear();
-        Assert.AreEqual(1, Module1.CanClear((CmxwBaseViewerTool*)tool));
-        ViewerHelperItems.Of(tool + 4).Items.Add(0x3330);
-        Assert.AreEqual(0, Module1.CanClear((CmxwBaseViewerTool*)tool));
-        Assert.AreEqual(0, Module1.CanCut((CmxwBaseViewerTool*)tool));
-        Assert.AreEqual(0, Module1.CanCopy((CmxwBaseViewerTool*)tool));
+        CmxwBaseViewerTool* list = (CmxwBaseViewerTool*)(tool + 48);
+        Assert.AreEqual(1, Module1.CanClear(list));
+        ViewerHelperItems.Of(tool + 52).Items.Add(0x3330);
+        Assert.AreEqual(0, Module1.CanClear(list));
+        Assert.AreEqual(0, Module1.CanCut(list));
+        Assert.AreEqual(0, Module1.CanCopy(list));
         Assert.AreEqual(1, Module1.CanAutoSize((CmxwBaseViewerTool*)tool));
         Assert.AreEqual(1, Module1.CanReset((CmxwBaseViewerTool*)tool));
 

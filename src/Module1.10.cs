@@ -72,6 +72,36 @@ internal partial class Module1
 	{
 	}
 
+	/// <summary>
+	/// The block view's WM_CREATE handler, the mirror of OnDestroy: the mxwSharedVariableView in
+	/// the holder at +184 (its site at +300), and the Apply and mouse-enter handlers through the
+	/// delegate map at +148 (proxy slot +152).
+	/// </summary>
+	internal static unsafe int OnCreate(CSharedVariableBlockView* view, tagCREATESTRUCTW* cs)
+	{
+		int result = zdg((CWnd*)view);
+		mxwSharedVariableView control = CreateViewControl<mxwSharedVariableView>(view, 184);
+		if (*(int*)((byte*)view + 152) == 0)
+		{
+			__InitMap((abs*)((byte*)view + 152));
+		}
+		msclr.delegate_map.@internal.abl* events = (msclr.delegate_map.@internal.abl*)((byte*)view + 148);
+		control.ApplyEvent += new EventHandler(__Request(events, view).OnApplyEvent);
+		control.MouseEnterEvent += new mxwSharedVariableView.MouseEnterEventHandler(__Request(events, view).OnMouseEnter);
+		return result;
+	}
+
+	/// <summary>
+	/// Creates a view's control of type T in its holder window at +holder (the site at
+	/// +holder + 116), as _CreateControl does for the table view, and returns the control.
+	/// </summary>
+	private static unsafe T CreateViewControl<T>(void* view, int holder) where T : Control, new()
+	{
+		byte* wnd = (byte*)view + holder;
+		AttachControlSite<T>((CWnd*)wnd);
+		return (T)tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(wnd + 116));
+	}
+
 	// ---- Manage My Steps ----
 
 	/// <summary>
@@ -210,6 +240,44 @@ internal partial class Module1
 	internal static unsafe void ToolboxViewOnActivateMe(CmxwToolboxToolView* self, object sender, EventArgs e)
 	{
 		ToolboxToolActivate((CmxwToolboxTool*)*(int*)((byte*)self + 164));
+	}
+
+	/// <summary>
+	/// The event view's WM_CREATE handler, the mirror of EventViewOnDestroy: the EventViewer in the
+	/// holder at +200 (its site at +316), the three handlers through the delegate map at +152
+	/// (proxy slot +156), and the created flag at +328.
+	/// </summary>
+	internal static unsafe int EventViewOnCreate(CmxwEventView* self, tagCREATESTRUCTW* cs)
+	{
+		int result = zdg((CWnd*)self);
+		EventViewer viewer = CreateViewControl<EventViewer>(self, 200);
+		if (*(int*)((byte*)self + 156) == 0)
+		{
+			EventProxyAlloc((EventProxyRoot*)((byte*)self + 156));
+		}
+		CmxwEventView.delegate_proxy_type proxy = GetEventViewDelegateProxy((EventDelegateMap*)((byte*)self + 152), self);
+		viewer.GoToItemSource += new EventItem.GoToEventSourceHandler(proxy.OnGoToItem);
+		viewer.ViewCleared += new EventHandler(proxy.OnViewCleared);
+		viewer.ItemDoubleClicked += new EventHandler(proxy.OnItemDoubleClicked);
+		*((byte*)self + 328) = 1;
+		return result;
+	}
+
+	/// <summary>
+	/// The toolbox view's WM_CREATE handler, the mirror of ToolboxViewOnDestroy: the Toolbox in the
+	/// holder window at +192 (its site at +308), and ActivateMe through the delegate map at +152
+	/// (proxy slot +156).
+	/// </summary>
+	internal static unsafe int ToolboxViewOnCreate(CmxwToolboxToolView* self, tagCREATESTRUCTW* cs)
+	{
+		int result = zdg((CWnd*)self);
+		Toolbox toolbox = CreateViewControl<Toolbox>(self, 192);
+		if (*(int*)((byte*)self + 156) == 0)
+		{
+			ToolboxProxyAlloc((ToolboxProxyRoot*)((byte*)self + 156));
+		}
+		toolbox.ActivateMe += new EventHandler(GetToolboxDelegateProxy((ToolboxDelegateMap*)((byte*)self + 152), self).OnActivateMe);
+		return result;
 	}
 
 	internal static unsafe void BaseEventViewerActivate(CmxwBaseEventViewer* self)

@@ -184,7 +184,7 @@ internal partial class Module1
 
 	internal static unsafe void _CreateControl(Microsoft.VisualC.MFC.bfm* pThis)
 	{
-		AttachControlSite((CWnd*)pThis);
+		AttachControlSite<NationalInstruments.SignalExpress.Plugins.ChannelView>((CWnd*)pThis);
 	}
 
 	internal static unsafe int OnEraseBkgnd(CmxwTableToolView* pThis, CDC* _dc)

@@ -134,14 +134,15 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The ChannelView holder (CWinFormsControl) gets its control and site: a new ChannelView, a
-    /// 248-byte site record holding at +244 a GCHandle to the events helper whose m_pControl is
-    /// the control, and the record's address at +116 of the holder (where tyo's callers read it).
+    /// A control holder (CWinFormsControl&lt;T&gt;) gets its control and site: a new T, a 248-byte
+    /// site record holding at +244 a GCHandle to the events helper whose m_pControl is the
+    /// control, the record's address at +116 of the holder (where tyo's callers read it), and the
+    /// control's window handle at +32.
     /// </summary>
-    internal static unsafe void AttachControlSite(CWnd* wnd)
+    internal static unsafe void AttachControlSite<T>(CWnd* wnd) where T : System.Windows.Forms.Control, new()
     {
         Microsoft.VisualC.MFC.CWinFormsEventsHelper helper = new Microsoft.VisualC.MFC.CWinFormsEventsHelper();
-        helper.m_pControl = new NationalInstruments.SignalExpress.Plugins.ChannelView();
+        helper.m_pControl = new T();
         byte* site = (byte*)CoTaskMemAlloc(248u);
         for (int i = 0; i < 248; i += 4)
         {
@@ -149,6 +150,7 @@ internal partial class Module1
         }
         *(int*)(site + 244) = GCHandle.ToIntPtr(GCHandle.Alloc(helper)).ToInt32();
         *(int*)((byte*)wnd + 116) = (int)site;
+        *(int*)((byte*)wnd + 32) = helper.m_pControl.Handle.ToInt32();
     }
 
     /// <summary>CControlCreationInfo constructor: the handle kind at +0 and the handle at +4 start at 0.</summary>

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using NationalInstruments.SignalExpress.Plugins;
 using NationalInstruments.SignalExpress.Plugins.Designer;
 using NUnit.Framework;
-using msclr.delegate_map.@internal;
 
 /// <summary>The views and dialogs: shared variable block, channel table, event viewer, designer,
 /// toolbox and properties tools, Manage My Steps and options (jobs 5 to 10).</summary>
@@ -86,12 +85,12 @@ public unsafe class ViewTests
         return view;
     }
 
-    private static byte* NewEventView(EventViewer viewer)
+    /// <summary>The event view with the EventViewer its OnCreate made (site at +316).</summary>
+    private static byte* NewEventView(out EventViewer viewer)
     {
         byte* view = Native.Alloc(512);
-        Native.Site(view, 316, viewer);
-        *(view + 328) = 1;
-        Module1.EventProxyAlloc((EventProxyRoot*)(view + 156));
+        Assert.AreEqual(0, Module1.EventViewOnCreate((CmxwEventView*)view, null));
+        viewer = (EventViewer)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 316));
         return view;
     }
 
@@ -127,15 +126,13 @@ public unsafe class ViewTests
         Module1.tsu(block, (IniStream*)stream);
         Assert.AreEqual(new[] { 7 }, HostBlockState.Of(block).Loaded.ToArray());
 
-        // The view: block at +156, site at +300 (+172 and +28 of view + 128), proxy slot at +152.
+        // The view: block at +156, the control its OnCreate makes in the site at +300 (+172 and +28 of view + 128).
         byte* view = Native.Alloc(512);
-        var control = new mxwSharedVariableView();
-        Native.Site(view, 300, control);
         *(int*)(view + 156) = (int)block;
-        Module1.__InitMap((abs*)(view + 152));
         CSharedVariableBlockView* v = (CSharedVariableBlockView*)view;
-        control.ApplyEvent += Module1.__Request((abl*)(view + 148), v).OnApplyEvent;
-        control.MouseEnterEvent += Module1.__Request((abl*)(view + 148), v).OnMouseEnter;
+        Assert.AreEqual(0, Module1.OnCreate(v, null));
+        var control = (mxwSharedVariableView)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 300));
+        Assert.IsNotNull(Handlers(control, "MouseEnterEvent"));
         Assert.AreEqual(0, Module1.OnEData((CSharedVariableBlockView*)(view + 128), default));
         Assert.AreEqual(new[] { "//a/y", "//a/x" }, control.NetworkPathList.ToArray());
         Assert.AreEqual(2.5, control.UpdateRate);
@@ -226,9 +223,10 @@ public unsafe class ViewTests
     [Test]
     public void EventViewerFiltersSummarisesGoesToItemsAndClears()
     {
-        var ev = new EventViewer();
-        byte* view = NewEventView(ev);
+        EventViewer ev;
+        byte* view = NewEventView(out ev);
         CmxwEventView* v = (CmxwEventView*)view;
+        Assert.IsTrue(Module1.EventViewIsCreated(v));
         byte* viewer = Native.Alloc(64), container = Native.Alloc(8);
         CmxwBaseEventViewer* bv = (CmxwBaseEventViewer*)viewer;
         *(int*)(view + 164) = (int)viewer;
@@ -239,10 +237,6 @@ public unsafe class ViewTests
         Module1.BaseEventViewerSetView(bv, v);
         Assert.AreEqual((int)view, *(int*)(viewer + 48));
         Assert.IsTrue(Module1.BaseEventViewerIsViewCreated(bv));
-        // The handlers the view hooks when it creates its control.
-        ev.GoToItemSource += Module1.GetEventViewDelegateProxy((EventDelegateMap*)(view + 152), v).OnGoToItem;
-        ev.ViewCleared += Module1.GetEventViewDelegateProxy((EventDelegateMap*)(view + 152), v).OnViewCleared;
-        ev.ItemDoubleClicked += Module1.GetEventViewDelegateProxy((EventDelegateMap*)(view + 152), v).OnItemDoubleClicked;
 
         Module1.EventViewToggleErrorEvents(v);
         Assert.AreEqual(0x7E, (int)ev.ViewOnly);
@@ -367,13 +361,11 @@ public unsafe class ViewTests
         Module1.ToolboxToolCreateViews((CmxwToolboxTool*)(tool + 4), (ImxwToolViewsContainer*)container, null, &views);
         Assert.AreEqual((int)tool, *(int*)((byte*)views + 112));
 
-        var toolbox = new Toolbox();
         byte* view = Native.Alloc(512);
         CmxwToolboxToolView* v = (CmxwToolboxToolView*)view;
-        Native.Site(view, 308, toolbox);
         *(int*)(view + 164) = (int)tool;
-        Module1.ToolboxProxyAlloc((ToolboxProxyRoot*)(view + 156));
-        toolbox.ActivateMe += Module1.GetToolboxDelegateProxy((ToolboxDelegateMap*)(view + 152), v).OnActivateMe;
+        Assert.AreEqual(0, Module1.ToolboxViewOnCreate(v, null));
+        var toolbox = (Toolbox)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 308));
         toolbox.RequestActivation();
         Assert.IsTrue(HostToolState.Of(tool).Active);
         HostCommandState.Set(view, 7u, true, false);
@@ -387,7 +379,6 @@ public unsafe class ViewTests
             form.Controls.Remove(toolbox);
         }
         *(int*)(view + 32) = 0x5101;
-        *(int*)(view + 192 + 32) = 0x5102;
         Module1.RegisterDragDrop(0x5101, view);
         Module1.ToolboxViewOnDestroy(v);
         Assert.IsNull(Handlers(toolbox, "ActivateMe"));
@@ -526,9 +517,9 @@ public unsafe class ViewTests
     {
         byte* bare = Native.Alloc(512);
         Assert.DoesNotThrow(() => Module1.EventViewClear((CmxwEventView*)bare));
-        var ev = new EventViewer();
+        EventViewer ev;
+        byte* view = NewEventView(out ev);
         ev.AddItem(new EventItem(EventType.Error, "e", 1));
-        byte* view = NewEventView(ev);
         *(view + 328) = 0;
         Module1.EventViewClear((CmxwEventView*)view);
         Assert.AreEqual(1, ev.Items.Count);
@@ -540,8 +531,8 @@ public unsafe class ViewTests
     [Test]
     public void ToggleDataEventsFlipsBothDataBits()
     {
-        var ev = new EventViewer();
-        CmxwEventView* v = (CmxwEventView*)NewEventView(ev);
+        EventViewer ev;
+        CmxwEventView* v = (CmxwEventView*)NewEventView(out ev);
         int[,] cases = { { 0x10, 0x20 }, { 0x20, 0x10 }, { 0x30, 0 }, { 0, 0x30 }, { 0x4F, 0x7F } };
         for (int i = 0; i < cases.GetLength(0); i++)
         {

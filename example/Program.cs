@@ -6,10 +6,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using NationalInstruments.SignalExpress.Plugins;
-using CWinFormsEventsHelper = Microsoft.VisualC.MFC.CWinFormsEventsHelper;
 using bfm = Microsoft.VisualC.MFC.bfm;
 
 internal static unsafe class Program
@@ -113,21 +111,28 @@ internal static unsafe class Program
         Module1.Adjust_ChangeView(view, 1);
         Console.WriteLine($"   machines: {string.Join(", ", channelView.SharedVarTable.Machines)}; view type: {channelView.VisibleViewType}");
 
-        // 3. The event viewer: an event view whose control site (at +316) holds an EventViewer.
+        // 3. The event viewer: an event view made through its WM_CREATE handler, which creates the
+        // EventViewer in the view's site (+316) and hooks its handlers. The viewer tool the view
+        // belongs to (+164) is stored by the host, which makes the view for its tool.
         CmxwEventView* eventView = (CmxwEventView*)Low(512);
-        EventViewer viewer = new EventViewer();
+        byte* eventViewerTool = Low(64);
+        *(int*)((byte*)eventView + 164) = (int)eventViewerTool;
+        Module1.EventViewOnCreate(eventView, null);
+        EventViewer viewer = (EventViewer)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)eventView + 316));
         viewer.AddItem(new EventItem(EventType.Information, "Run started", 0));
-        viewer.AddItem(new EventItem(EventType.Warning, "Buffer almost full", 0));
+        viewer.AddItem(new EventItem(EventType.Warning, "Buffer almost full", 0x2A));
         viewer.AddItem(new EventItem(EventType.DataIn, "Block read", 0));
         viewer.AddItem(new EventItem(EventType.Debug, "Timing", 0));
-        byte* site = Low(248);
-        *(int*)(site + 244) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(new CWinFormsEventsHelper { m_pControl = viewer }));
-        *(int*)((byte*)eventView + 316) = (int)site;
         Module1.EventViewToggleDebugEvents(eventView);
         Module1.EventViewToggleDataEvents(eventView);
         Module1.EventViewToggleSummary(eventView);
-        Console.WriteLine($"3. event viewer: filter {viewer.ViewOnly} (0x{(int)viewer.ViewOnly:X2}), " +
+        Console.WriteLine($"3. event viewer: created {Module1.EventViewIsCreated(eventView)}, filter {viewer.ViewOnly} (0x{(int)viewer.ViewOnly:X2}), " +
             $"{viewer.VisibleItems.Count} of {viewer.Items.Count} events shown, summary {(viewer.ShowSummary ? "shown" : "hidden")}");
+        viewer.GoToSource(viewer.Items[1]);
+        var goTo = HostCalls.GoToItems[HostCalls.GoToItems.Count - 1];
+        Console.WriteLine($"   go to source of \"{viewer.Items[1].Message}\": host asked to go to item 0x{goTo.Id:X} " +
+            $"of the viewer tool: {goTo.Target == (int)eventViewerTool}");
+        Module1.EventViewOnDestroy(eventView);
 
         // 4. Shut-down: the module's finalize, DLL detach, then the exit queue.
         window.Close();

@@ -405,6 +405,7 @@ internal partial class Module1
 		{
 			tog(self, task, dialog.Items);
 		}
+		dialog.Dispose();
 		return 0;
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in for MFC (the Microsoft Foundation Classes) as the module calls it: CWnd create and
-// destroy, the hosted Windows Forms control window and its site, SetWindowPos, DDX_Check, the
-// control creation info, the application destructor and the DLL attach and detach of the module.
+// destroy, the hosted Windows Forms control window and its site, SetWindowPos, DDX_Check and
+// CDialog::OnOK, the control creation info, the application destructor and the DLL attach and
+// detach of the module.
 // Windows are native objects the module owns; their MFC state is kept here by address.
 
 using System;
@@ -9,7 +10,8 @@ using System.Runtime.InteropServices;
 
 /// <summary>
 /// What MFC knows of one window (CWnd), by its address: create and OnDestroy seen, the rectangle
-/// SetWindowPos stored, and the check state of its controls by control id (DDX_Check).
+/// SetWindowPos stored, the check state of its controls by control id (DDX_Check) and the result
+/// a dialog ended with.
 /// </summary>
 internal sealed class MfcWindowState : ByAddress<MfcWindowState>
 {
@@ -18,6 +20,7 @@ internal sealed class MfcWindowState : ByAddress<MfcWindowState>
     internal int Left, Top, Right, Bottom;
     internal uint PosFlags;
     internal int InsertAfter;
+    internal int EndResult;
     internal readonly Dictionary<int, int> Checks = new Dictionary<int, int>();
 
     /// <summary>The host or a test sets the check state of a dialog control.</summary>
@@ -101,6 +104,19 @@ internal partial class Module1
         {
             MfcWindowState.SetCheck(dialog, nIDC, *value);
         }
+    }
+
+    /// <summary>
+    /// CDialog::OnOK: UpdateData(TRUE) runs the dialog's DoDataExchange (its virtual, handed in
+    /// here) with the save flag set, and the dialog ends with IDOK (1), kept as EndResult.
+    /// </summary>
+    internal static unsafe void CDialogOnOK<T>(T* dialog, delegate*<T*, CDataExchange*, void> doDataExchange) where T : unmanaged
+    {
+        int* exchange = stackalloc int[2];
+        exchange[0] = 1;
+        exchange[1] = (int)dialog;
+        doDataExchange(dialog, (CDataExchange*)exchange);
+        MfcWindowState.Of(dialog).EndResult = 1;
     }
 
     internal static void AfxThrowInvalidArgException()

@@ -451,20 +451,15 @@ public unsafe class ModuleTests
     }
 
     [Test]
-    public void ClosedDialogCheckExchangesAndFlipsOnOk()
+    public void ClosedDialogOkKeepsTheCheckAndEndsTheDialog()
     {
         byte* dialog = Native.Alloc(172), dx = Native.Alloc(8);
-        *(int*)(dx + 4) = (int)dialog;
-        *(int*)dx = 1;
         MfcWindowState.SetCheck(dialog, 1101, 1);
-        Module1.DoDataExchange((CmxwDataViewClosedDlg*)dialog, (CDataExchange*)dx);
-        Assert.AreEqual(1, *(int*)(dialog + 168));
-        Module1.OnOK((CmxwDataViewClosedDlg*)dialog);
-        Assert.AreEqual(0, *(int*)(dialog + 168));
         Module1.OnOK((CmxwDataViewClosedDlg*)dialog);
         Assert.AreEqual(1, *(int*)(dialog + 168));
+        Assert.AreEqual(1, MfcWindowState.Of(dialog).EndResult);
         *(int*)(dialog + 168) = 0;
-        *(int*)dx = 0;
+        *(int*)(dx + 4) = (int)dialog;
         Module1.DoDataExchange((CmxwDataViewClosedDlg*)dialog, (CDataExchange*)dx);
         Assert.AreEqual(0, MfcWindowState.GetCheck(dialog, 1101));
     }

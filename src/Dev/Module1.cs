@@ -810,18 +810,8 @@ using System.Windows.Forms;
 
         internal static unsafe void OnOK(CmxwDataViewClosedDlg* dialog)
         {
-            int L__unnamed;
-            if (*(int*)((byte*)dialog + 168) == 0)
-            {
-                L__unnamed = 1;
-            }
-            else
-            {
-                L__unnamed = 0;
-            }
-
-            int linkSettings = L__unnamed;
-            *(int*)((byte*)dialog + 168) = linkSettings;
+            // CDialog::OnOK: +168 takes the check box's state (DoDataExchange) and the dialog ends.
+            CDialogOnOK(dialog, &DoDataExchange);
         }
 
         internal static unsafe void Cleanup(CNIIM* imaging)

@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 dotnet build example/Host.csproj -nologo -v q
 out="$PWD/example/bin/Debug/net48"
 export MONO_COM=MS LD_LIBRARY_PATH="$out${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
-if [ -n "$DISPLAY" ]; then
-    exec mono "$out/Host.exe"
+if [ -z "$DISPLAY" ]; then
+    . ./xvfb.sh
 fi
-exec xvfb-run -a mono "$out/Host.exe"
+mono "$out/Host.exe"

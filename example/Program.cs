@@ -32,28 +32,28 @@ internal static unsafe class Program
         Module1.RegisterDestructorsInOrder();
         Action[] initializers =
         {
-            // Module1.2.cs
+            // Module1.Runtime.cs
             Module1.InitializeCgmGuid, Module1.InitializeCjaGuid, Module1.InitializeFgiGuid,
-            // Module1.4.cs
+            // Module1.UIManagerAndBlocks.cs
             Module1.tnv, Module1.tnz, Module1.toy, Module1.trt, Module1.tyr,
-            // Module1.5.cs
+            // Module1.ViewerTools.cs
             Module1.wgi, Module1.wit, Module1.wiy, Module1.wja, Module1.wjc,
             Module1.wlf, Module1.wls, Module1.wlu, Module1.wlw, Module1.wmy, Module1.wna, Module1.wnc,
             Module1.wtm, Module1.wtt, Module1.wua, Module1.wub, Module1.wug, Module1.wui, Module1.wuk,
             Module1.wvr, Module1.wyt, Module1.wyy, Module1.wza, Module1.wzc,
             Module1.xea, Module1.xhg, Module1.xhl, Module1.xhn, Module1.xhp,
-            // Module1.6.cs
+            // Module1.ToolboxAndEventViewer.cs
             Module1.InitToolboxToolGuid, Module1.InitToolboxViewGuid, Module1.RegisterToolboxViewCleanup,
             Module1.RegisterToolboxViewMapCleanup, Module1.InitToolboxViewState,
             Module1.InitBaseEventViewerGuid, Module1.InitEventViewGuid, Module1.RegisterEventViewCleanup,
             Module1.RegisterEventViewMapCleanup, Module1.InitEventViewState, Module1.InitEventViewerGuid,
             Module1.InitViewerGuidA, Module1.InitViewerGuidB, Module1.InitViewerGuidC,
             Module1.InitMenuGuid, Module1.RegisterMenuCleanupA, Module1.RegisterMenuCleanupB,
-            // Module1.7.cs
+            // Module1.TableToolAndLifetime.cs
             Module1.InitializeModel, Module1.ResetChannelViewStyleClsid, Module1.ResetTableToolClsid,
             Module1.RegisterTableToolViewDestructor, Module1.RegisterResourceDestructor,
             Module1.Initialize, Module1.ResetExcelExportExtClsid,
-            // Dev/Module1.cs
+            // Module1.BlockViewAndDataView.cs
             Module1.InitializeGuid1, Module1.RegisterCleanup1, Module1.RegisterCleanup2, Module1.InitializeStaticData1,
             Module1.InitializeGuid2, Module1.InitializeGuid3, Module1.RegisterCleanup3, Module1.RegisterCleanup4,
             Module1.InitializeStaticData2, Module1.InitializeGuid4, Module1.InitializeGuid5,

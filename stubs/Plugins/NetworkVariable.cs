@@ -14,7 +14,7 @@ namespace NationalInstruments.NetworkVariable
     }
 }
 
-// Module1.4.cs has `using NationalInstruments.Common;`: the namespace is declared here so the
+// Module1.UIManagerAndBlocks.cs has `using NationalInstruments.Common;`: the namespace is declared here so the
 // directive resolves; the module uses nothing from it.
 namespace NationalInstruments.Common
 {

@@ -7,7 +7,7 @@ using NationalInstruments.SignalExpress.Plugins;
 
 // The module's own behaviour behind the jobs: the shared variable block and its view handlers,
 // Manage My Steps, the options dialog's apply, the event view and toolbox handlers, and the
-// destructors the Module1.4.cs thunks forward to.
+// destructors the Module1.UIManagerAndBlocks.cs thunks forward to.
 internal partial class Module1
 {
 	// ---- Shared variable block ----
@@ -285,7 +285,7 @@ internal partial class Module1
 		zfa((CmxwTool*)self);
 	}
 
-	// ---- Destructors forwarded to by the Module1.4.cs thunks ----
+	// ---- Destructors forwarded to by the Module1.UIManagerAndBlocks.cs thunks ----
 	// Each frees what the files show its class holding. A class whose slots, strings and buffers
 	// no file shows has nothing to free here.
 

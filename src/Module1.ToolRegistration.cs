@@ -108,7 +108,7 @@ internal partial class Module1
         ToolRegistry.Register((IntPtr)info);
     }
 
-    // One pair per Initialize*Tool of Module1.2.cs. The type index is the tool's place in that
+    // One pair per Initialize*Tool of Module1.Runtime.cs. The type index is the tool's place in that
     // list. The first commit does not hold the real class ids: these are stand-in constants, one
     // per tool.
     internal static unsafe void pqt(CmxwToolInitInfo* info, CmxwHWTableTool* unused) { DescribeTool(info, MakeGuid(0xEB115BAB, 0x5A96, 0x4A2A, 0x3111465D7E7D608B), 0, "HWTable"); }

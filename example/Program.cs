@@ -118,7 +118,7 @@ internal static unsafe class Program
         byte* eventViewerTool = Low(64);
         *(int*)((byte*)eventView + 164) = (int)eventViewerTool;
         Module1.EventViewOnCreate(eventView, null);
-        EventViewer viewer = (EventViewer)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)eventView + 316));
+        EventViewer viewer = (EventViewer)Module1.GetSiteControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)eventView + 316));
         viewer.AddItem(new EventItem(EventType.Information, "Run started", 0));
         viewer.AddItem(new EventItem(EventType.Warning, "Buffer almost full", 0x2A));
         viewer.AddItem(new EventItem(EventType.DataIn, "Block read", 0));

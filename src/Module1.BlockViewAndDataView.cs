@@ -14,7 +14,7 @@ using System.Windows.Forms;
             Control applyControl = null;
             if (applySite != null)
             {
-                applyControl = tyo(applySite);
+                applyControl = GetSiteControl(applySite);
             }
 
             msclr.delegate_map.@internal.abl* events = (msclr.delegate_map.@internal.abl*)((byte*)view + 148);
@@ -25,7 +25,7 @@ using System.Windows.Forms;
             Control mouseControl = null;
             if (mouseSite != null)
             {
-                mouseControl = tyo(mouseSite);
+                mouseControl = GetSiteControl(mouseSite);
             }
 
             ((NationalInstruments.SignalExpress.Plugins.mxwSharedVariableView)mouseControl).MouseEnterEvent -= new NationalInstruments.SignalExpress.Plugins.mxwSharedVariableView.MouseEnterEventHandler(
@@ -35,11 +35,11 @@ using System.Windows.Forms;
             Control destroyControl = null;
             if (destroySite != null)
             {
-                destroyControl = tyo(destroySite);
+                destroyControl = GetSiteControl(destroySite);
             }
 
             ((NationalInstruments.SignalExpress.Plugins.mxwSharedVariableView)destroyControl).Destroy();
-            zdf((CWnd*)view);
+            WindowOnDestroy((CWnd*)view);
         }
 
         internal static unsafe void OnSize(CSharedVariableBlockView* view, uint nType, int cx, int
@@ -55,7 +55,7 @@ using System.Windows.Forms;
             Control pathControl = null;
             if (pathSite != null)
             {
-                pathControl = tyo(pathSite);
+                pathControl = GetSiteControl(pathSite);
             }
 
             ((NationalInstruments.SignalExpress.Plugins.mxwSharedVariableView)pathControl).NetworkPathList = tsh(*(int*)((byte*)view + 28));
@@ -64,7 +64,7 @@ using System.Windows.Forms;
             Control rateControl = null;
             if (rateSite != null)
             {
-                rateControl = tyo(rateSite);
+                rateControl = GetSiteControl(rateSite);
             }
 
             ((NationalInstruments.SignalExpress.Plugins.mxwSharedVariableView)rateControl).UpdateRate = tsl(*(int*)((byte*)view + 28));
@@ -301,7 +301,7 @@ using System.Windows.Forms;
 
         internal static unsafe void FreeNode(std.ads* holder)
         {
-            osw((void*)*(int*)holder, 1u, 32u);
+            Deallocate((void*)*(int*)holder, 1u, 32u);
         }
 
         internal static unsafe void Erase(std.acy* tree, std.adr* _Rootnode)
@@ -313,7 +313,7 @@ using System.Windows.Forms;
                 {
                     Erase(tree, (std.adr*)*(int*)((byte*)node + 8));
                     node = (std.adr*)*(int*)node;
-                    osw((void*)_Rootnode, 1u, 32u);
+                    Deallocate((void*)_Rootnode, 1u, 32u);
                     _Rootnode = node;
                 }
                 while (*(sbyte*)((byte*)node + 13) == 0);
@@ -327,12 +327,12 @@ using System.Windows.Forms;
 
         internal static unsafe void FreeNode(std.ady* holder)
         {
-            osw((void*)*(int*)holder, 1u, 112u);
+            Deallocate((void*)*(int*)holder, 1u, 112u);
         }
 
         internal static unsafe void FreeNode(std.adz* holder)
         {
-            osw((void*)*(int*)holder, 1u, 88u);
+            Deallocate((void*)*(int*)holder, 1u, 88u);
         }
 
         internal static unsafe std.ads* Construct(std.ads* holder, std.adt* _Parg)
@@ -348,7 +348,7 @@ using System.Windows.Forms;
             uint first = (uint)*(int*)vector;
             if (first != 0u)
             {
-                osw((void*)first, (uint)((int)((uint)*(int*)((byte*)vector + 8) - first) >> 2), 4u);
+                Deallocate((void*)first, (uint)((int)((uint)*(int*)((byte*)vector + 8) - first) >> 2), 4u);
                 *(int*)vector = 0;
                 *(int*)((byte*)vector + 4) = 0;
                 *(int*)((byte*)vector + 8) = 0;
@@ -364,7 +364,7 @@ using System.Windows.Forms;
                 {
                     Erase(tree, (std.adv*)*(int*)((byte*)node + 8));
                     node = (std.adv*)*(int*)node;
-                    osw((void*)_Rootnode, 1u, 112u);
+                    Deallocate((void*)_Rootnode, 1u, 112u);
                     _Rootnode = node;
                 }
                 while (*(sbyte*)((byte*)node + 13) == 0);
@@ -393,7 +393,7 @@ using System.Windows.Forms;
 
         internal static unsafe int Create(CmxwBaseViewerTool* tool, IniStream* storage)
         {
-            zfb((CmxwTool*)tool, storage);
+            ToolLoad((CmxwTool*)tool, storage);
             return 0;
         }
 
@@ -594,7 +594,7 @@ using System.Windows.Forms;
         internal static unsafe int QueryCommand(CmxwBaseViewerView* view, _mxCmdID* cmd)
         {
             int result;
-            if (zgt((CmxItemUITearoff*)view, cmd) != 0)
+            if (ItemIsCommandEnabled((CmxItemUITearoff*)view, cmd) != 0)
             {
                 result = 1;
             }
@@ -609,7 +609,7 @@ using System.Windows.Forms;
         internal static unsafe int QueryCommandState(CmxwBaseViewerView* view, _mxCmdID* cmd)
         {
             int result;
-            if (zgs((CmxItemUITearoff*)view, cmd) != 0)
+            if (ItemIsCommandChecked((CmxItemUITearoff*)view, cmd) != 0)
             {
                 result = 1;
             }
@@ -696,12 +696,12 @@ using System.Windows.Forms;
 
         internal static unsafe void FreeNode(std.aft* holder)
         {
-            osw((void*)*(int*)holder, 1u, 80u);
+            Deallocate((void*)*(int*)holder, 1u, 80u);
         }
 
         internal static unsafe void FreeNode(std.afu* holder)
         {
-            osw((void*)*(int*)holder, 1u, 72u);
+            Deallocate((void*)*(int*)holder, 1u, 72u);
         }
 
         [ SecuritySafeCriticalAttribute() ]
@@ -750,7 +750,7 @@ using System.Windows.Forms;
             uint first = (uint)*(int*)vector;
             if (first != 0u)
             {
-                osw((void*)first, (uint)((int)((uint)*(int*)((byte*)vector + 8) - first) >> 2), 4u);
+                Deallocate((void*)first, (uint)((int)((uint)*(int*)((byte*)vector + 8) - first) >> 2), 4u);
                 *(int*)vector = 0;
                 *(int*)((byte*)vector + 4) = 0;
                 *(int*)((byte*)vector + 8) = 0;
@@ -766,7 +766,7 @@ using System.Windows.Forms;
                 {
                     Erase(tree, (std.afq*)*(int*)((byte*)node + 8));
                     node = (std.afq*)*(int*)node;
-                    osw((void*)_Rootnode, 1u, 80u);
+                    Deallocate((void*)_Rootnode, 1u, 80u);
                     _Rootnode = node;
                 }
                 while (*(sbyte*)((byte*)node + 13) == 0);
@@ -826,13 +826,13 @@ using System.Windows.Forms;
 
         internal static unsafe int Create(CmxwDataViewTool* tool, IniStream* storage)
         {
-            zfb((CmxwTool*)tool, storage);
+            ToolLoad((CmxwTool*)tool, storage);
             return 0;
         }
 
         internal static unsafe int InitNew(CmxwDataViewTool* tool, IniStream* storage)
         {
-            zhe((CmxwTool*)tool, storage);
+            ToolSave((CmxwTool*)tool, storage);
             return 0;
         }
 
@@ -847,19 +847,19 @@ using System.Windows.Forms;
         {
             aha* mergedThis = upq(outer, toolViews);
             CmxwDataViewTool* pThis = (CmxwDataViewTool*)((byte*)tool - 4);
-            zhi((CmxwToolViews*)mergedThis, (CmxwTool*)pThis, container);
+            InitToolViews((CmxwToolViews*)mergedThis, (CmxwTool*)pThis, container);
             *(int*)((byte*)mergedThis + 112) = (int)pThis;
             return 0;
         }
 
         internal static unsafe void Load(CmxwDataViewTool* tool, CmxwInStream* ar)
         {
-            zfc((CmxwTool*)tool, ar);
+            ToolReadFrom((CmxwTool*)tool, ar);
         }
 
         internal static unsafe void Save(CmxwDataViewTool* tool, CmxwOutStream* ar)
         {
-            zfd((CmxwTool*)tool, ar);
+            ToolWriteTo((CmxwTool*)tool, ar);
         }
 
         internal static unsafe int GetNewTool(CmxwDataViewTool* tool, _GUID id, ImxwETool** newTool)
@@ -882,7 +882,7 @@ using System.Windows.Forms;
 
         internal static unsafe void FreeNode(std.agv* holder)
         {
-            osw((void*)*(int*)holder, 1u, 76u);
+            Deallocate((void*)*(int*)holder, 1u, 76u);
         }
 
         [ SecuritySafeCriticalAttribute() ]
@@ -974,7 +974,7 @@ using System.Windows.Forms;
         internal static unsafe int QueryCommand(CmxwDataViewToolView* view, _mxCmdID* cmd)
         {
             int result;
-            if (zgt((CmxItemUITearoff*)view, cmd) != 0)
+            if (ItemIsCommandEnabled((CmxItemUITearoff*)view, cmd) != 0)
             {
                 result = 1;
             }
@@ -989,7 +989,7 @@ using System.Windows.Forms;
         internal static unsafe int QueryCommandState(CmxwDataViewToolView* view, _mxCmdID* cmd)
         {
             int result;
-            if (zgs((CmxItemUITearoff*)view, cmd) != 0)
+            if (ItemIsCommandChecked((CmxItemUITearoff*)view, cmd) != 0)
             {
                 result = 1;
             }
@@ -1026,7 +1026,7 @@ using System.Windows.Forms;
 
         internal static unsafe void OnDestroy(CmxwDataViewToolView* view)
         {
-            zdf((CWnd*)view);
+            WindowOnDestroy((CWnd*)view);
         }
     }
 

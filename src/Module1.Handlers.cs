@@ -49,7 +49,7 @@ internal partial class Module1
 		Control control = null;
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		mxwSharedVariableView variableView = (mxwSharedVariableView)control;
 		CSharedVariableBlock* block = (CSharedVariableBlock*)*(int*)((byte*)view + 156);
@@ -99,7 +99,7 @@ internal partial class Module1
 	{
 		byte* wnd = (byte*)view + holder;
 		AttachControlSite<T>((CWnd*)wnd);
-		return (T)tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(wnd + 116));
+		return (T)GetSiteControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(wnd + 116));
 	}
 
 	// ---- Manage My Steps ----
@@ -282,7 +282,7 @@ internal partial class Module1
 
 	internal static unsafe void BaseEventViewerActivate(CmxwBaseEventViewer* self)
 	{
-		zfa((CmxwTool*)self);
+		ToolActivate((CmxwTool*)self);
 	}
 
 	// ---- Destructors forwarded to by the Module1.UIManagerAndBlocks.cs thunks ----

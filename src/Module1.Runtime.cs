@@ -21,7 +21,7 @@ internal unsafe partial class Module1
                 node = (std.oc*)*(int*)node;
                 // Destroy the value stored at offset 16 first, then free the 80-byte node.
                 pgb((std.os*)((byte*)_Rootnode + 16), 0);
-                osw((void*)_Rootnode, 1, 80);
+                Deallocate((void*)_Rootnode, 1, 80);
                 _Rootnode = node;
             }
             while (*((sbyte*)node + 13) == 0);
@@ -171,10 +171,10 @@ internal unsafe partial class Module1
         uint first = *(uint*)d;
         if (first != 0)
         {
-            // The count passed to osw is the capacity in 4-byte elements, taken from the
+            // The count passed to Deallocate is the capacity in 4-byte elements, taken from the
             // end-of-storage pointer and not the end of the data. 40 bytes gives 10. All three
             // pointers are then zeroed, so a second call does nothing.
-            osw((void*)first, (uint)((int)(*(uint*)((byte*)d + 8) - first) >> 2), 4);
+            Deallocate((void*)first, (uint)((int)(*(uint*)((byte*)d + 8) - first) >> 2), 4);
             *((int*) d) = 0;
             *(int*)((byte*)d + 4) = 0;
             *(int*)((byte*)d + 8) = 0;
@@ -192,7 +192,7 @@ internal unsafe partial class Module1
         uint first = *(uint*)d;
         if (first != 0)
         {
-            osw((void*)first, (uint)((int)(*(uint*)((byte*)d + 8) - first) >> 2), 4);
+            Deallocate((void*)first, (uint)((int)(*(uint*)((byte*)d + 8) - first) >> 2), 4);
             *((int*) d) = 0;
             *(int*)((byte*)d + 4) = 0;
             *(int*)((byte*)d + 8) = 0;
@@ -735,7 +735,7 @@ internal unsafe partial class Module1
         if (first != 0)
         {
             // The same as TidyVectorPj with 16-byte elements, so 160 bytes of capacity gives 10.
-            osw((void*)first, (uint)((int)(*(uint*)((byte*)d + 8) - first) >> 4), 0x10);
+            Deallocate((void*)first, (uint)((int)(*(uint*)((byte*)d + 8) - first) >> 4), 0x10);
             *((int*) d) = 0;
             *(int*)((byte*)d + 4) = 0;
             *(int*)((byte*)d + 8) = 0;

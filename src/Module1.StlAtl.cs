@@ -41,7 +41,7 @@ internal partial class Module1
         uint res = *(uint*)((byte*)d + 20);
         if (8u <= res)
         {
-            osw((void*)*(int*)d, res + 1, 2u);
+            Deallocate((void*)*(int*)d, res + 1, 2u);
         }
         *(int*)((byte*)d + 20) = 7;
         StlStringEos(d, 0);
@@ -98,7 +98,7 @@ internal partial class Module1
             }
             if (8u <= res)
             {
-                osw((void*)*(int*)self, res + 1, 2u);
+                Deallocate((void*)*(int*)self, res + 1, 2u);
             }
             *(int*)self = (int)buffer;
             *(int*)((byte*)self + 20) = (int)newres;
@@ -115,7 +115,7 @@ internal partial class Module1
                 {
                     memmove((void*)self, (void*)heap, keep * 2);
                 }
-                osw((void*)heap, res + 1, 2u);
+                Deallocate((void*)heap, res + 1, 2u);
             }
             *(int*)((byte*)self + 20) = 7;
             StlStringEos(self, keep);
@@ -212,7 +212,7 @@ internal partial class Module1
         if (first != 0)
         {
             memmove((void*)storage, (void*)first, size * 24);
-            osw((void*)first, capacity, 24u);
+            Deallocate((void*)first, capacity, 24u);
         }
         *(int*)d = (int)storage;
         *(int*)((byte*)d + 4) = (int)(storage + size * 24);
@@ -243,7 +243,7 @@ internal partial class Module1
             {
                 StlStringTidy((std.ca*)item);
             }
-            osw((void*)first, (uint)((*(int*)((byte*)self + 8) - (int)first) / 24), 24u);
+            Deallocate((void*)first, (uint)((*(int*)((byte*)self + 8) - (int)first) / 24), 24u);
             *(int*)self = 0;
             *(int*)((byte*)self + 4) = 0;
             *(int*)((byte*)self + 8) = 0;
@@ -327,7 +327,7 @@ internal partial class Module1
         {
             StlTreeErase(*(int*)((byte*)node + 8), nodeSize);
             int next = *(int*)node;
-            osw((void*)node, 1u, nodeSize);
+            Deallocate((void*)node, 1u, nodeSize);
             node = next;
         }
     }
@@ -453,7 +453,7 @@ internal partial class Module1
     internal static unsafe void tug(std.abo* self)
     {
         tto((std.abg*)self);
-        osw((void*)*(int*)self, 1u, 48u);
+        Deallocate((void*)*(int*)self, 1u, 48u);
     }
 
     // ---- node values whose layout no caller shows: plain bytes ----

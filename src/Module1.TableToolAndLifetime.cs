@@ -52,12 +52,12 @@ internal partial class Module1
 
 	internal static unsafe void Destroy(std.bee* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 112u);
+		Deallocate((void*)*(int*)pThis, 1u, 112u);
 	}
 
 	internal static unsafe void Destroy(std.bef* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 88u);
+		Deallocate((void*)*(int*)pThis, 1u, 88u);
 	}
 
 	/// <summary>
@@ -70,7 +70,7 @@ internal partial class Module1
 		uint num = (uint)*(int*)pThis;
 		if (num != 0)
 		{
-			osw((void*)num, (uint)((int)((uint)*(int*)((nint)pThis + 8) - num) >> 2), 4u);
+			Deallocate((void*)num, (uint)((int)((uint)*(int*)((nint)pThis + 8) - num) >> 2), 4u);
 			*(int*)pThis = 0;
 			*(int*)((nint)pThis + 4) = 0;
 			*(int*)((nint)pThis + 8) = 0;
@@ -91,7 +91,7 @@ internal partial class Module1
 			{
 				_Tidy(pThis, (std.beb*)*(int*)((nint)node + 8));
 				node = (std.beb*)*(int*)node;
-				osw((void*)_Rootnode, 1u, 112u);
+				Deallocate((void*)_Rootnode, 1u, 112u);
 				_Rootnode = node;
 				if (*(sbyte*)((nint)node + 13) != 0)
 				{
@@ -131,7 +131,7 @@ internal partial class Module1
 		// passed on and stored at offset 112 of the new views object.
 		CmxwTableTool* ptr = (CmxwTableTool*)((nint)pThis - 4);
 		beo* num = Create(outer, toolViews);
-		zhi((CmxwToolViews*)num, (CmxwTool*)ptr, container);
+		InitToolViews((CmxwToolViews*)num, (CmxwTool*)ptr, container);
 		*(int*)((nint)num + 112) = (int)ptr;
 		return 0;
 	}
@@ -209,7 +209,7 @@ internal partial class Module1
 			System.Windows.Forms.Control control = null;
 			if (pAxWnd != null)
 			{
-				control = tyo(pAxWnd);
+				control = GetSiteControl(pAxWnd);
 			}
 			control.Focus();
 		}
@@ -230,7 +230,7 @@ internal partial class Module1
 		System.Windows.Forms.Control control = null;
 		if (pAxWnd != null)
 		{
-			control = tyo(pAxWnd);
+			control = GetSiteControl(pAxWnd);
 		}
 		((NationalInstruments.SignalExpress.Plugins.ChannelView)control).ValidateState();
 	}
@@ -245,7 +245,7 @@ internal partial class Module1
 		System.Windows.Forms.Control control = null;
 		if (pAxWnd != null)
 		{
-			control = tyo(pAxWnd);
+			control = GetSiteControl(pAxWnd);
 		}
 		((NationalInstruments.SignalExpress.Plugins.ChannelView)control).ValidateState();
 		return 0;
@@ -263,7 +263,7 @@ internal partial class Module1
 			System.Windows.Forms.Control control = null;
 			if (pAxWnd != null)
 			{
-				control = tyo(pAxWnd);
+				control = GetSiteControl(pAxWnd);
 			}
 			((NationalInstruments.SignalExpress.Plugins.ChannelView)control).SharedVarTable.AddMachine(addMachine.MachineName);
 		}
@@ -283,7 +283,7 @@ internal partial class Module1
 			System.Windows.Forms.Control control = null;
 			if (pAxWnd != null)
 			{
-				control = tyo(pAxWnd);
+				control = GetSiteControl(pAxWnd);
 			}
 			((NationalInstruments.SignalExpress.Plugins.ChannelView)control).SharedVarTable.RemoveMachine(addMachine.MachineName);
 		}
@@ -299,7 +299,7 @@ internal partial class Module1
 		NationalInstruments.SignalExpress.Plugins.ChannelView channelView = null;
 		if (pAxWnd != null)
 		{
-			channelView = (NationalInstruments.SignalExpress.Plugins.ChannelView)tyo(pAxWnd);
+			channelView = (NationalInstruments.SignalExpress.Plugins.ChannelView)GetSiteControl(pAxWnd);
 		}
 		if (id >= (uint)channelView.AvailableViewTypes.Count)
 		{
@@ -309,13 +309,13 @@ internal partial class Module1
 		NationalInstruments.SignalExpress.Plugins.ChannelView channelView2 = null;
 		if (pAxWnd != null)
 		{
-			channelView2 = (NationalInstruments.SignalExpress.Plugins.ChannelView)tyo(pAxWnd);
+			channelView2 = (NationalInstruments.SignalExpress.Plugins.ChannelView)GetSiteControl(pAxWnd);
 		}
 		pAxWnd = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)pThis + 308);
 		System.Windows.Forms.Control control = null;
 		if (pAxWnd != null)
 		{
-			control = tyo(pAxWnd);
+			control = GetSiteControl(pAxWnd);
 		}
 		((NationalInstruments.SignalExpress.Plugins.ChannelView)control).VisibleViewType = channelView2.AvailableViewTypes[(int)id];
 		OnViewChanged(pThis);
@@ -327,7 +327,7 @@ internal partial class Module1
 		System.Windows.Forms.Control control = null;
 		if (pAxWnd != null)
 		{
-			control = tyo(pAxWnd);
+			control = GetSiteControl(pAxWnd);
 		}
 		((NationalInstruments.SignalExpress.Plugins.ChannelView)control).ExportToExcel();
 	}
@@ -338,7 +338,7 @@ internal partial class Module1
 		System.Windows.Forms.Control control = null;
 		if (pAxWnd != null)
 		{
-			control = tyo(pAxWnd);
+			control = GetSiteControl(pAxWnd);
 		}
 		((NationalInstruments.SignalExpress.Plugins.ChannelView)control).ImportFromExcel();
 	}
@@ -550,17 +550,17 @@ internal partial class Module1
 
 	internal static unsafe void Destroy(std.bgz* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 44u);
+		Deallocate((void*)*(int*)pThis, 1u, 44u);
 	}
 
 	internal static unsafe void Destroy(std.bhd* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 32u);
+		Deallocate((void*)*(int*)pThis, 1u, 32u);
 	}
 
 	internal static unsafe void Destroy(std.bhh* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 32u);
+		Deallocate((void*)*(int*)pThis, 1u, 32u);
 	}
 
 	internal static unsafe void Destroy(std.bgi* pThis)
@@ -570,27 +570,27 @@ internal partial class Module1
 
 	internal static unsafe void Destroy(std.bht* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 80u);
+		Deallocate((void*)*(int*)pThis, 1u, 80u);
 	}
 
 	internal static unsafe void Destroy(std.bhu* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 72u);
+		Deallocate((void*)*(int*)pThis, 1u, 72u);
 	}
 
 	internal static unsafe void Destroy(std.bhv* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 64u);
+		Deallocate((void*)*(int*)pThis, 1u, 64u);
 	}
 
 	internal static unsafe void Destroy(std.bhw* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 20u);
+		Deallocate((void*)*(int*)pThis, 1u, 20u);
 	}
 
 	internal static unsafe void Destroy(std.bhx* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 20u);
+		Deallocate((void*)*(int*)pThis, 1u, 20u);
 	}
 
 	internal static unsafe void _Tidy(std.bgw* pThis, std.bho* _Rootnode)
@@ -602,7 +602,7 @@ internal partial class Module1
 			{
 				_Tidy(pThis, (std.bho*)*(int*)((nint)node + 8));
 				node = (std.bho*)*(int*)node;
-				osw((void*)_Rootnode, 1u, 20u);
+				Deallocate((void*)_Rootnode, 1u, 20u);
 				_Rootnode = node;
 				if (*(sbyte*)((nint)node + 13) != 0)
 				{
@@ -702,7 +702,7 @@ internal partial class Module1
 		uint num = (uint)*(int*)pThis;
 		if (num != 0)
 		{
-			osw((void*)num, (uint)((int)((uint)*(int*)((nint)pThis + 8) - num) >> 2), 4u);
+			Deallocate((void*)num, (uint)((int)((uint)*(int*)((nint)pThis + 8) - num) >> 2), 4u);
 			*(int*)pThis = 0;
 			*(int*)((nint)pThis + 4) = 0;
 			*(int*)((nint)pThis + 8) = 0;
@@ -723,7 +723,7 @@ internal partial class Module1
 				_Tidy(pThis, (std.bgy*)*(int*)((nint)node + 8));
 				node = (std.bgy*)*(int*)node;
 				_Destroy_in_place((std.bfw*)((nint)_Rootnode + 16));
-				osw((void*)_Rootnode, 1u, 44u);
+				Deallocate((void*)_Rootnode, 1u, 44u);
 				_Rootnode = node;
 				if (*(sbyte*)((nint)node + 13) != 0)
 				{
@@ -746,7 +746,7 @@ internal partial class Module1
 				_Tidy(pThis, (std.bhc*)*(int*)((nint)node + 8));
 				node = (std.bhc*)*(int*)node;
 				_Destroy((std.bfu*)((nint)_Rootnode + 16), 0u);
-				osw((void*)_Rootnode, 1u, 32u);
+				Deallocate((void*)_Rootnode, 1u, 32u);
 				_Rootnode = node;
 				if (*(sbyte*)((nint)node + 13) != 0)
 				{
@@ -770,7 +770,7 @@ internal partial class Module1
 				_Tidy(pThis, (std.bhg*)*(int*)((nint)node + 8));
 				node = (std.bhg*)*(int*)node;
 				_Tidy((std.bfs*)((nint)_Rootnode + 16));
-				osw((void*)_Rootnode, 1u, 32u);
+				Deallocate((void*)_Rootnode, 1u, 32u);
 				_Rootnode = node;
 				if (*(sbyte*)((nint)node + 13) != 0)
 				{
@@ -789,7 +789,7 @@ internal partial class Module1
 			{
 				_Tidy(pThis, (std.bhq*)*(int*)((nint)node + 8));
 				node = (std.bhq*)*(int*)node;
-				osw((void*)_Rootnode, 1u, 80u);
+				Deallocate((void*)_Rootnode, 1u, 80u);
 				_Rootnode = node;
 				if (*(sbyte*)((nint)node + 13) != 0)
 				{
@@ -812,7 +812,7 @@ internal partial class Module1
 				_Tidy(pThis, (std.bhk*)*(int*)((nint)node + 8));
 				node = (std.bhk*)*(int*)node;
 				_Destroy((std.bfq*)((nint)_Rootnode + 16), 0u);
-				osw((void*)_Rootnode, 1u, 64u);
+				Deallocate((void*)_Rootnode, 1u, 64u);
 				_Rootnode = node;
 				if (*(sbyte*)((nint)node + 13) != 0)
 				{
@@ -828,7 +828,7 @@ internal partial class Module1
 		System.Windows.Forms.Control control = null;
 		if (pAxWnd != null)
 		{
-			control = tyo(pAxWnd);
+			control = GetSiteControl(pAxWnd);
 		}
 		return (NationalInstruments.SignalExpress.Plugins.ChannelView)control;
 	}
@@ -962,12 +962,12 @@ internal partial class Module1
 
 	internal static unsafe void Destroy(std.bjg* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 12u);
+		Deallocate((void*)*(int*)pThis, 1u, 12u);
 	}
 
 	internal static unsafe void Destroy(std.bjh* pThis)
 	{
-		osw((void*)*(int*)pThis, 1u, 12u);
+		Deallocate((void*)*(int*)pThis, 1u, 12u);
 	}
 
 	internal static unsafe std.bjm* end(std.bja* pThis, std.bjm* _Ret_val)

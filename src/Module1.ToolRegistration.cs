@@ -60,7 +60,7 @@ internal partial class Module1
         uint first = (uint)(*(int*)d);
         if (first != 0)
         {
-            osw((void*)first, (uint)((int)((uint)(*(int*)((byte*)d + 8)) - first) >> 2), 4u);
+            Deallocate((void*)first, (uint)((int)((uint)(*(int*)((byte*)d + 8)) - first) >> 2), 4u);
             *(int*)d = 0;
             *(int*)((byte*)d + 4) = 0;
             *(int*)((byte*)d + 8) = 0;
@@ -146,7 +146,7 @@ internal partial class Module1
 
     // ---- Tool-views objects ----------------------------------------------------------------------
     // One 120-byte block per tool-views object: +96 and +116 are reset by its initializer, +112
-    // holds the tool (set by the tool's create-views call), and zhi records the tool and the
+    // holds the tool (set by the tool's create-views call), and InitToolViews records the tool and the
     // container. The outer (aggregating) unknown is not kept.
 
     internal const uint ToolViewsSize = 120;
@@ -249,7 +249,7 @@ internal partial class Module1
         {
             return;
         }
-        Control control = tyo(site);
+        Control control = GetSiteControl(site);
         MfcWindowState window = MfcWindowState.Of(view);
         control.SetBounds(0, 0, window.Right - window.Left, window.Bottom - window.Top);
     }
@@ -270,7 +270,7 @@ internal partial class Module1
         NationalInstruments.SignalExpress.Plugins.ChannelView channelView = null;
         if (site != null)
         {
-            channelView = (NationalInstruments.SignalExpress.Plugins.ChannelView)tyo(site);
+            channelView = (NationalInstruments.SignalExpress.Plugins.ChannelView)GetSiteControl(site);
         }
         ToolRegistry.ViewTypeChanged((long)(nint)view, channelView.VisibleViewType);
     }

@@ -36,7 +36,7 @@ internal partial class Module1
 		{
 			// The element count is capacity, not size: end-of-storage at +8 minus first, shifted
 			// right by 2. For example, 40 bytes gives 10 slots of 4 bytes.
-			osw((void*)first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
+			Deallocate((void*)first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
 			*(int*)self = 0;
 			*(int*)((byte*)self + 4) = 0;
 			*(int*)((byte*)self + 8) = 0;
@@ -63,7 +63,7 @@ internal partial class Module1
 				// it is freed.
 				node = (std.ToolboxTreeNode*)*(int*)node;
 				// Tree nodes are 80 bytes each and are freed one at a time.
-				osw((void*)rootNode, 1u, 80u);
+				Deallocate((void*)rootNode, 1u, 80u);
 				rootNode = node;
 			}
 			while (*((sbyte*)node + 13) == 0);
@@ -101,7 +101,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int ToolboxToolActivate(CmxwToolboxTool* self)
 	{
-		zfa((CmxwTool*)self);
+		ToolActivate((CmxwTool*)self);
 		return 0;
 	}
 
@@ -113,13 +113,13 @@ internal partial class Module1
 
 	internal unsafe static int ToolboxToolLoad(CmxwToolboxTool* self, IniStream* storage)
 	{
-		zfb((CmxwTool*)self, storage);
+		ToolLoad((CmxwTool*)self, storage);
 		return 0;
 	}
 
 	internal unsafe static int ToolboxToolSave(CmxwToolboxTool* self, IniStream* storage)
 	{
-		zhe((CmxwTool*)self, storage);
+		ToolSave((CmxwTool*)self, storage);
 		return 0;
 	}
 
@@ -132,19 +132,19 @@ internal partial class Module1
 		// self points 4 bytes into the tool object. Subtracting 4 recovers the tool pointer that
 		// the views need.
 		CmxwToolboxTool* tool = (CmxwToolboxTool*)((byte*)self - 4);
-		zhi((CmxwToolViews*)views, (CmxwTool*)tool, container);
+		InitToolViews((CmxwToolViews*)views, (CmxwTool*)tool, container);
 		*(int*)((byte*)views + 112) = (int)tool;
 		return 0;
 	}
 
 	internal unsafe static void ToolboxToolReadFrom(CmxwToolboxTool* self, CmxwInStream* ar)
 	{
-		zfc((CmxwTool*)self, ar);
+		ToolReadFrom((CmxwTool*)self, ar);
 	}
 
 	internal unsafe static void ToolboxToolWriteTo(CmxwToolboxTool* self, CmxwOutStream* ar)
 	{
-		zfd((CmxwTool*)self, ar);
+		ToolWriteTo((CmxwTool*)self, ar);
 	}
 
 	internal unsafe static int ToolboxToolCanClose(CmxwToolboxTool* self)
@@ -195,12 +195,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int ToolboxViewIsCommandEnabled(CmxwToolboxToolView* self, _mxCmdID* cmd)
 	{
-		return (zgt((CmxItemUITearoff*)self, cmd) == 0) ? 0 : 1;
+		return (ItemIsCommandEnabled((CmxItemUITearoff*)self, cmd) == 0) ? 0 : 1;
 	}
 
 	internal unsafe static int ToolboxViewIsCommandChecked(CmxwToolboxToolView* self, _mxCmdID* cmd)
 	{
-		return (zgs((CmxItemUITearoff*)self, cmd) == 0) ? 0 : 1;
+		return (ItemIsCommandChecked((CmxItemUITearoff*)self, cmd) == 0) ? 0 : 1;
 	}
 
 	internal unsafe static AFX_MSGMAP* ToolboxViewGetMessageMap(CmxwToolboxToolView* self)
@@ -210,7 +210,7 @@ internal partial class Module1
 
 	internal unsafe static void ToolboxFormsControlDestroy(ToolboxFormsControl* self)
 	{
-		zdh((CWnd*)self);
+		WindowDestroy((CWnd*)self);
 	}
 
 	/// <summary>
@@ -240,7 +240,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		control.Focus();
 	}
@@ -261,11 +261,11 @@ internal partial class Module1
 			Control control = default(Control);
 			if (site != null)
 			{
-				control = tyo(site);
+				control = GetSiteControl(site);
 			}
 			((Toolbox)control).ActivateMe -= new System.EventHandler(GetToolboxDelegateProxy((ToolboxDelegateMap*)((byte*)self + 152), self).OnActivateMe);
 		}
-		zdf((CWnd*)self);
+		WindowOnDestroy((CWnd*)self);
 	}
 
 	/// <summary>
@@ -321,12 +321,12 @@ internal partial class Module1
 
 	internal unsafe static void FreeToolboxMapNode(std.ToolboxMapNodeHolder* self)
 	{
-		osw((void*)*(int*)self, 1u, 80u);
+		Deallocate((void*)*(int*)self, 1u, 80u);
 	}
 
 	internal unsafe static void FreeToolboxSetNode(std.ToolboxSetNodeHolder* self)
 	{
-		osw((void*)*(int*)self, 1u, 72u);
+		Deallocate((void*)*(int*)self, 1u, 72u);
 	}
 
 	/// <summary>
@@ -389,7 +389,7 @@ internal partial class Module1
 		uint first = *(uint*)self;
 		if (first != 0)
 		{
-			osw((void*)first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
+			Deallocate((void*)first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
 			*(int*)self = 0;
 			*(int*)((byte*)self + 4) = 0;
 			*(int*)((byte*)self + 8) = 0;
@@ -409,7 +409,7 @@ internal partial class Module1
 			{
 				ToolboxMapErase(self, (std.ToolboxMapNode*)*(int*)((byte*)node + 8));
 				node = (std.ToolboxMapNode*)*(int*)node;
-				osw((void*)rootNode, 1u, 80u);
+				Deallocate((void*)rootNode, 1u, 80u);
 				rootNode = node;
 			}
 			while (*((sbyte*)node + 13) == 0);
@@ -444,7 +444,7 @@ internal partial class Module1
 	{
 		EventViewerToolViews* views = CreateEventViewerToolViews(outer, toolViews);
 		CmxwBaseEventViewer* viewer = (CmxwBaseEventViewer*)((byte*)self - 4);
-		zhi((CmxwToolViews*)views, (CmxwTool*)viewer, container);
+		InitToolViews((CmxwToolViews*)views, (CmxwTool*)viewer, container);
 		*(int*)((byte*)views + 112) = (int)viewer;
 		return 0;
 	}
@@ -565,12 +565,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int EventViewIsCommandEnabled(CmxwEventView* self, _mxCmdID* cmd)
 	{
-		return (zgt((CmxItemUITearoff*)self, cmd) == 0) ? 0 : 1;
+		return (ItemIsCommandEnabled((CmxItemUITearoff*)self, cmd) == 0) ? 0 : 1;
 	}
 
 	internal unsafe static int EventViewIsCommandChecked(CmxwEventView* self, _mxCmdID* cmd)
 	{
-		return (zgs((CmxItemUITearoff*)self, cmd) == 0) ? 0 : 1;
+		return (ItemIsCommandChecked((CmxItemUITearoff*)self, cmd) == 0) ? 0 : 1;
 	}
 
 	internal unsafe static AFX_MSGMAP* EventViewGetMessageMap(CmxwEventView* self)
@@ -580,7 +580,7 @@ internal partial class Module1
 
 	internal unsafe static void EventViewFormsControlDestroy(EventViewFormsControl* self)
 	{
-		zdh((CWnd*)self);
+		WindowDestroy((CWnd*)self);
 	}
 
 	internal unsafe static int EventViewOnEraseBackground(CmxwEventView* self, CDC* _dc)
@@ -602,7 +602,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		control.Focus();
 	}
@@ -618,24 +618,24 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		((EventViewer)control).GoToItemSource -= new EventItem.GoToEventSourceHandler(GetEventViewDelegateProxy((EventDelegateMap*)((byte*)self + 152), self).OnGoToItem);
 		CWinFormsControlSite* site2 = (CWinFormsControlSite*)*(int*)((byte*)self + 316);
 		Control control2 = default(Control);
 		if (site2 != null)
 		{
-			control2 = tyo(site2);
+			control2 = GetSiteControl(site2);
 		}
 		((EventViewer)control2).ViewCleared -= new System.EventHandler(GetEventViewDelegateProxy((EventDelegateMap*)((byte*)self + 152), self).OnViewCleared);
 		CWinFormsControlSite* site3 = (CWinFormsControlSite*)*(int*)((byte*)self + 316);
 		Control control3 = default(Control);
 		if (site3 != null)
 		{
-			control3 = tyo(site3);
+			control3 = GetSiteControl(site3);
 		}
 		((EventViewer)control3).ItemDoubleClicked -= new System.EventHandler(GetEventViewDelegateProxy((EventDelegateMap*)((byte*)self + 152), self).OnItemDoubleClicked);
-		zdf((CWnd*)self);
+		WindowOnDestroy((CWnd*)self);
 	}
 
 	/// <summary>
@@ -650,7 +650,7 @@ internal partial class Module1
 			Control control = default(Control);
 			if (site != null)
 			{
-				control = tyo(site);
+				control = GetSiteControl(site);
 			}
 			((EventViewer)control).Clear();
 		}
@@ -665,14 +665,14 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		_ = ((EventViewer)control).LogSize;
 		CWinFormsControlSite* site2 = (CWinFormsControlSite*)*(int*)((byte*)self + 316);
 		Control control2 = default(Control);
 		if (site2 != null)
 		{
-			control2 = tyo(site2);
+			control2 = GetSiteControl(site2);
 		}
 		((EventViewer)control2).LogSize = (int)logSize;
 	}
@@ -705,7 +705,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		if (control != null)
 		{
@@ -713,7 +713,7 @@ internal partial class Module1
 			Control control2 = default(Control);
 			if (site2 != null)
 			{
-				control2 = tyo(site2);
+				control2 = GetSiteControl(site2);
 			}
 			((EventViewer)control2).ViewOnly = ((EventViewer)control2).ViewOnly ^ StatusEventFilter;
 		}
@@ -725,7 +725,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		if (control != null)
 		{
@@ -733,7 +733,7 @@ internal partial class Module1
 			Control control2 = default(Control);
 			if (site2 != null)
 			{
-				control2 = tyo(site2);
+				control2 = GetSiteControl(site2);
 			}
 			((EventViewer)control2).ViewOnly = ((EventViewer)control2).ViewOnly ^ WarningEventFilter;
 		}
@@ -748,7 +748,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		if (control != null)
 		{
@@ -756,7 +756,7 @@ internal partial class Module1
 			Control control2 = default(Control);
 			if (site2 != null)
 			{
-				control2 = tyo(site2);
+				control2 = GetSiteControl(site2);
 			}
 			((EventViewer)control2).ViewOnly = ((EventViewer)control2).ViewOnly ^ InformationEventFilter;
 		}
@@ -771,7 +771,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		if (control != null)
 		{
@@ -779,7 +779,7 @@ internal partial class Module1
 			Control control2 = default(Control);
 			if (site2 != null)
 			{
-				control2 = tyo(site2);
+				control2 = GetSiteControl(site2);
 			}
 			((EventViewer)control2).ViewOnly = ((EventViewer)control2).ViewOnly ^ DataEventFilter;
 		}
@@ -794,7 +794,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		if (control != null)
 		{
@@ -802,7 +802,7 @@ internal partial class Module1
 			Control control2 = default(Control);
 			if (site2 != null)
 			{
-				control2 = tyo(site2);
+				control2 = GetSiteControl(site2);
 			}
 			((EventViewer)control2).ViewOnly = ((EventViewer)control2).ViewOnly ^ ErrorEventFilter;
 		}
@@ -817,7 +817,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		if (control != null)
 		{
@@ -825,7 +825,7 @@ internal partial class Module1
 			Control control2 = default(Control);
 			if (site2 != null)
 			{
-				control2 = tyo(site2);
+				control2 = GetSiteControl(site2);
 			}
 			((EventViewer)control2).ViewOnly = ((EventViewer)control2).ViewOnly ^ DebugEventFilter;
 		}
@@ -840,7 +840,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		if (control != null)
 		{
@@ -848,7 +848,7 @@ internal partial class Module1
 			Control control2 = default(Control);
 			if (site2 != null)
 			{
-				control2 = tyo(site2);
+				control2 = GetSiteControl(site2);
 			}
 			((EventViewer)control2).ViewProperties();
 		}
@@ -863,7 +863,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		if (control != null)
 		{
@@ -871,7 +871,7 @@ internal partial class Module1
 			Control control2 = default(Control);
 			if (site2 != null)
 			{
-				control2 = tyo(site2);
+				control2 = GetSiteControl(site2);
 			}
 			EventItem selectedItem = ((EventViewer)control2).SelectedItem;
 			if ((object)selectedItem != null)
@@ -892,14 +892,14 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		byte showSummary = (byte)((!((EventViewer)control).ShowSummary) ? 1 : 0);
 		CWinFormsControlSite* site2 = (CWinFormsControlSite*)*(int*)((byte*)self + 316);
 		Control control2 = default(Control);
 		if (site2 != null)
 		{
-			control2 = tyo(site2);
+			control2 = GetSiteControl(site2);
 		}
 		((EventViewer)control2).ShowSummary = ((showSummary != 0) ? true : false);
 	}
@@ -913,7 +913,7 @@ internal partial class Module1
 		Control control = default(Control);
 		if (site != null)
 		{
-			control = tyo(site);
+			control = GetSiteControl(site);
 		}
 		if (control != null)
 		{
@@ -921,7 +921,7 @@ internal partial class Module1
 			Control control2 = default(Control);
 			if (site2 != null)
 			{
-				control2 = tyo(site2);
+				control2 = GetSiteControl(site2);
 			}
 			((EventViewer)control2).ShowSummary = show;
 		}
@@ -977,12 +977,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void FreeEventMapNode(std.EventMapNodeHolder* self)
 	{
-		osw((void*)*(int*)self, 1u, 80u);
+		Deallocate((void*)*(int*)self, 1u, 80u);
 	}
 
 	internal unsafe static void FreeEventSetNode(std.EventSetNodeHolder* self)
 	{
-		osw((void*)*(int*)self, 1u, 72u);
+		Deallocate((void*)*(int*)self, 1u, 72u);
 	}
 
 	[SecuritySafeCritical]
@@ -1036,7 +1036,7 @@ internal partial class Module1
 		uint first = *(uint*)self;
 		if (first != 0)
 		{
-			osw((void*)first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
+			Deallocate((void*)first, (uint)((int)(*(uint*)((byte*)self + 8) - first) >> 2), 4u);
 			*(int*)self = 0;
 			*(int*)((byte*)self + 4) = 0;
 			*(int*)((byte*)self + 8) = 0;
@@ -1048,7 +1048,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void FreeEventContainerProxy(std.EventContainerProxy* self)
 	{
-		osw((void*)*(int*)self, 1u, 8u);
+		Deallocate((void*)*(int*)self, 1u, 8u);
 		*(int*)self = 0;
 	}
 
@@ -1065,7 +1065,7 @@ internal partial class Module1
 			{
 				EventMapErase(self, (std.EventMapNode*)*(int*)((byte*)node + 8));
 				node = (std.EventMapNode*)*(int*)node;
-				osw((void*)rootNode, 1u, 80u);
+				Deallocate((void*)rootNode, 1u, 80u);
 				rootNode = node;
 			}
 			while (*((sbyte*)node + 13) == 0);
@@ -1193,7 +1193,7 @@ internal partial class Module1
 			uint start = *(uint*)self;
 			// The capacity count is (end-of-storage - first) / 96. For example, 960 bytes gives 10
 			// slots.
-			osw((void*)start, (uint)((*(int*)((byte*)self + 8) - (int)start) / 96), 96u);
+			Deallocate((void*)start, (uint)((*(int*)((byte*)self + 8) - (int)start) / 96), 96u);
 			*(int*)self = 0;
 			*(int*)((byte*)self + 4) = 0;
 			*(int*)((byte*)self + 8) = 0;

@@ -864,7 +864,7 @@ internal partial class Module1
 	internal static unsafe void tua(std.abt* self)
 	{
 		// Passes the pointer in the first field, with a count of 1 and a size of 48 bytes.
-		osw((void*)*(int*)self, 1u, 48u);
+		Deallocate((void*)*(int*)self, 1u, 48u);
 	}
 
 	internal static unsafe std.abg* tuf(std.abg* self, std.abg* _Right)
@@ -1004,7 +1004,7 @@ internal partial class Module1
 		*(int*)self = (int)hk;
 	}
 
-	internal static unsafe Control tyo(Microsoft.VisualC.MFC.CWinFormsControlSite* self)
+	internal static unsafe Control GetSiteControl(Microsoft.VisualC.MFC.CWinFormsControlSite* self)
 	{
 		eb* formSite = (eb*)((byte*)self + 244);
 		Control control = __FromHandle(formSite).m_pControl;
@@ -1051,7 +1051,7 @@ internal partial class Module1
 
 	internal static unsafe void tyx(Microsoft.VisualC.MFC.acj* self)
 	{
-		zdh((CWnd*)self);
+		WindowDestroy((CWnd*)self);
 	}
 
 	internal static unsafe void tza(CSharedVariableBlockView* self, tagRECT* rect)

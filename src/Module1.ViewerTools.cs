@@ -8,9 +8,9 @@ internal partial class Module1 {
         CmxwThermometerTool* e;
         CmxwThermometerToolViews* h = whf(outer, (IUnknown**) toolViews);
         // d points 4 bytes into the thermometer tool object. Subtracting 4 gets the address of the
-        // whole tool, and that address is what zhi and the back-pointer below expect.
+        // whole tool, and that address is what InitToolViews and the back-pointer below expect.
         e = (CmxwThermometerTool*)((nint)d + (nint)(-4));
-        zhi((CmxwToolViews*)h, (CmxwTool*)e, (ImxwToolViewsContainer*)container);
+        InitToolViews((CmxwToolViews*)h, (CmxwTool*)e, (ImxwToolViewsContainer*)container);
         *(int*)((nint)h + 112) = (int)e;
         return 0;
     }
@@ -48,7 +48,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)340);
         System.Windows.Forms.Control h = null;
         if (e != null) {
-            h = tyo(e);
+            h = GetSiteControl(e);
         }
         return (NationalInstruments.SignalExpress.Plugins.DataView)h;
     }
@@ -72,10 +72,10 @@ internal partial class Module1 {
         wki((std.ars*) d);
     }
     internal static unsafe void wkf(std.ase* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
     }
     internal static unsafe void wkg(std.asf* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
     }
     internal static unsafe void wki(std.ars* d) {
         // Offset 0 holds the start of the buffer. A zero start means nothing was ever allocated,
@@ -84,8 +84,8 @@ internal partial class Module1 {
         if (e != (uint)0) {
             // The element count is the capacity end at offset 8 minus the start, shifted right by
             // 2 for 4-byte elements. For example, start 0x1000 and end 0x1010 give 16 bytes, which
-            // is 4 elements, and osw receives count 4 and size 4.
-            osw((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
+            // is 4 elements, and Deallocate receives count 4 and size 4.
+            Deallocate((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
             *(int*)((nint)d + (nint)0) = 0;
             *(int*)((nint)d + (nint)4) = 0;
             *(int*)((nint)d + (nint)8) = 0;
@@ -102,11 +102,11 @@ internal partial class Module1 {
                 // tree only.
                 wkr((std.aru*) d, (std.asb*) *(int*)((nint)e + (nint)8));
                 // The next node is read before the current node is freed, because its fields are
-                // not valid after osw.
+                // not valid after Deallocate.
                 e = (std.asb*) *(int*)((nint)e + (nint)0);
                 // Each node is released as one 80-byte block. This size must match the size the
                 // nodes were allocated with.
-                osw((void*) _Rootnode, (uint)1, (uint)80);
+                Deallocate((void*) _Rootnode, (uint)1, (uint)80);
                 _Rootnode = e;
             } while (*(sbyte*)((nint)e + (nint)13) == (sbyte)0);
         }
@@ -208,19 +208,19 @@ internal partial class Module1 {
         wpf((std.atd*) d);
     }
     internal static unsafe void wou(std.aua* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)112);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)112);
     }
     internal static unsafe void wov(std.aub* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)88);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)88);
     }
     internal static unsafe void wox(std.atl* d) {
         wpk((std.atl*) d);
     }
     internal static unsafe void woy(std.aug* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)112);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)112);
     }
     internal static unsafe void woz(std.auh* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)88);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)88);
     }
     internal static unsafe void wpc(std.atv* d) {
         // Bit 1 of the flags word at offset 60 records that the buffer was allocated here. Only in
@@ -235,7 +235,7 @@ internal partial class Module1 {
             // The character count is the end pointer minus the base, shifted right by 1 because
             // the characters are 2 bytes wide. For example, 20 bytes give 10 characters.
             uint e = (uint)((int)((nint)h - (nint)zib((std.ee*) d) >> 1));
-            osw((void*) zib((std.ee*) d), e, (uint)2);
+            Deallocate((void*) zib((std.ee*) d), e, (uint)2);
         }
         // The get and put areas are reset to empty after the release, so no pointer into the freed
         // buffer remains.
@@ -247,7 +247,7 @@ internal partial class Module1 {
     internal static unsafe void wpf(std.atd* d) {
         uint e = (uint)(*(int*)((nint)d + (nint)0));
         if (e != (uint)0) {
-            osw((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
+            Deallocate((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
             *(int*)((nint)d + (nint)0) = 0;
             *(int*)((nint)d + (nint)4) = 0;
             *(int*)((nint)d + (nint)8) = 0;
@@ -256,7 +256,7 @@ internal partial class Module1 {
     internal static unsafe void wpk(std.atl* d) {
         uint e = (uint)(*(int*)((nint)d + (nint)0));
         if (e != (uint)0) {
-            osw((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
+            Deallocate((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
             *(int*)((nint)d + (nint)0) = 0;
             *(int*)((nint)d + (nint)4) = 0;
             *(int*)((nint)d + (nint)8) = 0;
@@ -294,7 +294,7 @@ internal partial class Module1 {
                 wpz((std.atf*) d, (std.atx*) *(int*)((nint)e + (nint)8));
                 e = (std.atx*) *(int*)((nint)e + (nint)0);
                 // The tree nodes here are 112-byte blocks, unlike the 80-byte nodes freed by wkr.
-                osw((void*) _Rootnode, (uint)1, (uint)112);
+                Deallocate((void*) _Rootnode, (uint)1, (uint)112);
                 _Rootnode = e;
             } while (*(sbyte*)((nint)e + (nint)13) == (sbyte)0);
         }
@@ -305,7 +305,7 @@ internal partial class Module1 {
             do {
                 wqh((std.atn*) d, (std.aud*) *(int*)((nint)e + (nint)8));
                 e = (std.aud*) *(int*)((nint)e + (nint)0);
-                osw((void*) _Rootnode, (uint)1, (uint)112);
+                Deallocate((void*) _Rootnode, (uint)1, (uint)112);
                 _Rootnode = e;
             } while (*(sbyte*)((nint)e + (nint)13) == (sbyte)0);
         }
@@ -379,15 +379,15 @@ internal partial class Module1 {
         wuz((std.avk*) d);
     }
     internal static unsafe void wuw(std.avw* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
     }
     internal static unsafe void wux(std.avx* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
     }
     internal static unsafe void wuz(std.avk* d) {
         uint e = (uint)(*(int*)((nint)d + (nint)0));
         if (e != (uint)0) {
-            osw((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
+            Deallocate((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
             *(int*)((nint)d + (nint)0) = 0;
             *(int*)((nint)d + (nint)4) = 0;
             *(int*)((nint)d + (nint)8) = 0;
@@ -399,7 +399,7 @@ internal partial class Module1 {
             do {
                 wvi((std.avm*) d, (std.avt*) *(int*)((nint)e + (nint)8));
                 e = (std.avt*) *(int*)((nint)e + (nint)0);
-                osw((void*) _Rootnode, (uint)1, (uint)80);
+                Deallocate((void*) _Rootnode, (uint)1, (uint)80);
                 _Rootnode = e;
             } while (*(sbyte*)((nint)e + (nint)13) == (sbyte)0);
         }
@@ -417,11 +417,11 @@ internal partial class Module1 {
         mhe = GUID_NULL;
     }
     internal static unsafe int wwd(CmxwDesignerTool* d, IniStream* storage) {
-        zfb((CmxwTool*)d, (IniStream*)storage);
+        ToolLoad((CmxwTool*)d, (IniStream*)storage);
         return 0;
     }
     internal static unsafe int wwe(CmxwDesignerTool* d, IniStream* storage) {
-        zhe((CmxwTool*)d, (IniStream*)storage);
+        ToolSave((CmxwTool*)d, (IniStream*)storage);
         return 0;
     }
     internal static unsafe int wwf(CmxwDesignerTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
@@ -430,7 +430,7 @@ internal partial class Module1 {
         // This uses the same minus-4 adjustment as the thermometer tool, and it relies on the same
         // object layout.
         e = (CmxwDesignerTool*)((nint)d + (nint)(-4));
-        zhi((CmxwToolViews*)h, (CmxwTool*)e, (ImxwToolViewsContainer*)container);
+        InitToolViews((CmxwToolViews*)h, (CmxwTool*)e, (ImxwToolViewsContainer*)container);
         *(int*)((nint)h + 112) = (int)e;
         return 0;
     }
@@ -468,7 +468,7 @@ internal partial class Module1 {
         return wzq();
     }
     internal static unsafe void wzt(Microsoft.VisualC.MFC.awv* d) {
-        zdh((CWnd*) d);
+        WindowDestroy((CWnd*) d);
     }
     /// <summary>
     /// This returns 1 without drawing anything; the hosted control paints the area itself.
@@ -487,7 +487,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* h = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control i = null;
         if (h != null) {
-            i = tyo(h);
+            i = GetSiteControl(h);
         }
         // Focus is given first, and DoSelect runs after it. The control is looked up from the site
         // again before the second call.
@@ -495,7 +495,7 @@ internal partial class Module1 {
         e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control o = null;
         if (e != null) {
-            o = tyo(e);
+            o = GetSiteControl(e);
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)o).DoSelect();
     }
@@ -503,7 +503,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)180);
         System.Windows.Forms.Control h = null;
         if (e != null) {
-            h = tyo(e);
+            h = GetSiteControl(e);
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).ValidateState();
         return 0;
@@ -514,7 +514,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
-            h = tyo(e);
+            h = GetSiteControl(e);
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Cut);
     }
@@ -522,7 +522,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
-            h = tyo(e);
+            h = GetSiteControl(e);
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Copy);
     }
@@ -530,7 +530,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
-            h = tyo(e);
+            h = GetSiteControl(e);
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Paste);
     }
@@ -538,7 +538,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
-            h = tyo(e);
+            h = GetSiteControl(e);
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.SelectAll);
     }
@@ -546,7 +546,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
-            h = tyo(e);
+            h = GetSiteControl(e);
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Delete);
     }
@@ -558,7 +558,7 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
-            h = tyo(e);
+            h = GetSiteControl(e);
         }
         return (NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h;
     }
@@ -591,10 +591,10 @@ internal partial class Module1 {
         xbz((std.awz*) d);
     }
     internal static unsafe void xbr(std.axm* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
     }
     internal static unsafe void xbs(std.axn* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
     }
     [System.Security.SecuritySafeCritical]
     internal static unsafe CmxwDesignerToolView.delegate_proxy_type xbt(awc* d) {
@@ -640,7 +640,7 @@ internal partial class Module1 {
     internal static unsafe void xbz(std.awz* d) {
         uint e = (uint)(*(int*)((nint)d + (nint)0));
         if (e != (uint)0) {
-            osw((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
+            Deallocate((void*)e, (uint)((int)((uint)(*(int*)((nint)d + (nint)8)) - e) >> 2), (uint)4);
             *(int*)((nint)d + (nint)0) = 0;
             *(int*)((nint)d + (nint)4) = 0;
             *(int*)((nint)d + (nint)8) = 0;
@@ -652,7 +652,7 @@ internal partial class Module1 {
             do {
                 xci((std.axc*) d, (std.axj*) *(int*)((nint)e + (nint)8));
                 e = (std.axj*) *(int*)((nint)e + (nint)0);
-                osw((void*) _Rootnode, (uint)1, (uint)80);
+                Deallocate((void*) _Rootnode, (uint)1, (uint)80);
                 _Rootnode = e;
             } while (*(sbyte*)((nint)e + (nint)13) == (sbyte)0);
         }
@@ -673,30 +673,30 @@ internal partial class Module1 {
         mrd = GUID_NULL;
     }
     internal static unsafe int xel(CmxwPropertiesTool* d) {
-        zfa((CmxwTool*)d);
+        ToolActivate((CmxwTool*)d);
         return 0;
     }
     internal static unsafe int xem(CmxwPropertiesTool* d, IniStream* storage) {
-        zfb((CmxwTool*)d, (IniStream*)storage);
+        ToolLoad((CmxwTool*)d, (IniStream*)storage);
         return 0;
     }
     internal static unsafe int xen(CmxwPropertiesTool* d, IniStream* storage) {
-        zhe((CmxwTool*)d, (IniStream*)storage);
+        ToolSave((CmxwTool*)d, (IniStream*)storage);
         return 0;
     }
     internal static unsafe int xeo(CmxwPropertiesTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
         CmxwPropertiesTool* e;
         CmxwPropertyGridToolViews* h = xft(outer, (IUnknown**) toolViews);
         e = (CmxwPropertiesTool*)((nint)d + (nint)(-4));
-        zhi((CmxwToolViews*)h, (CmxwTool*)e, (ImxwToolViewsContainer*)container);
+        InitToolViews((CmxwToolViews*)h, (CmxwTool*)e, (ImxwToolViewsContainer*)container);
         *(int*)((nint)h + 112) = (int)e;
         return 0;
     }
     internal static unsafe void xep(CmxwPropertiesTool* d, CmxwInStream* ar) {
-        zfc((CmxwTool*)d, (CmxwInStream*)ar);
+        ToolReadFrom((CmxwTool*)d, (CmxwInStream*)ar);
     }
     internal static unsafe void xeq(CmxwPropertiesTool* d, CmxwOutStream* ar) {
-        zfd((CmxwTool*)d, (CmxwOutStream*)ar);
+        ToolWriteTo((CmxwTool*)d, (CmxwOutStream*)ar);
     }
     internal static unsafe int xes(CmxwPropertiesTool* d) {
         return (int)1;
@@ -766,8 +766,8 @@ internal partial class Module1 {
     }
     internal static unsafe int xhw(CmxwPropertiesToolView* d, _mxCmdID* cmd) {
         int e;
-        // Any nonzero result from zgt becomes exactly 1, so callers see only 0 or 1.
-        if (zgt((CmxItemUITearoff*) d, (_mxCmdID*) cmd) != (int)0) {
+        // Any nonzero result from ItemIsCommandEnabled becomes exactly 1, so callers see only 0 or 1.
+        if (ItemIsCommandEnabled((CmxItemUITearoff*) d, (_mxCmdID*) cmd) != (int)0) {
             e = (int)1;
         } else {
             e = (int)0;
@@ -776,8 +776,8 @@ internal partial class Module1 {
     }
     internal static unsafe int xhx(CmxwPropertiesToolView* d, _mxCmdID* cmd) {
         int e;
-        // Any nonzero result from zgs becomes exactly 1 in the same way.
-        if (zgs((CmxItemUITearoff*) d, (_mxCmdID*) cmd) != (int)0) {
+        // Any nonzero result from ItemIsCommandChecked becomes exactly 1 in the same way.
+        if (ItemIsCommandChecked((CmxItemUITearoff*) d, (_mxCmdID*) cmd) != (int)0) {
             e = (int)1;
         } else {
             e = (int)0;
@@ -788,7 +788,7 @@ internal partial class Module1 {
         return xic();
     }
     internal static unsafe void xif(Microsoft.VisualC.MFC.ayh* d) {
-        zdh((CWnd*) d);
+        WindowDestroy((CWnd*) d);
     }
     internal static unsafe int xij(CmxwPropertiesToolView* d, CDC* _dc) {
         return (int)1;
@@ -802,15 +802,15 @@ internal partial class Module1 {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)300);
         System.Windows.Forms.Control h = null;
         if (e != null) {
-            h = tyo(e);
+            h = GetSiteControl(e);
         }
         h.Focus();
     }
     internal static unsafe void xin(CmxwPropertiesToolView* d) {
-        // Drag and drop is revoked on the window handle at offset 32 before zdf runs, while that
+        // Drag and drop is revoked on the window handle at offset 32 before WindowOnDestroy runs, while that
         // handle is still valid.
         RevokeDragDrop(*(int*)((nint)d + (nint)32));
-        zdf((CWnd*) d);
+        WindowOnDestroy((CWnd*) d);
     }
     internal static unsafe void xiq(CmxwPropertiesToolView* d) {
     }
@@ -839,9 +839,9 @@ internal partial class Module1 {
         xji((std.ayl*) d);
     }
     internal static unsafe void xjf(std.ayx* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);
     }
     internal static unsafe void xjg(std.ayy* d) {
-        osw((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
+        Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
     }
 }

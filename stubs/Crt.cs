@@ -135,7 +135,7 @@ internal partial class Module1
 	}
 
 	/// <summary>The allocator's deallocate of count elements of size bytes: frees the block.</summary>
-	internal static unsafe void osw(void* p, uint count, uint size)
+	internal static unsafe void Deallocate(void* p, uint count, uint size)
 	{
 		CoTaskMemFree(p);
 	}

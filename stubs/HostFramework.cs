@@ -151,7 +151,7 @@ internal partial class Module1
 {
     // ---- CmxwTool ----
 
-    internal static unsafe int zfa(CmxwTool* tool)
+    internal static unsafe int ToolActivate(CmxwTool* tool)
     {
         HostToolState.Of(tool).Active = true;
         return 0;
@@ -164,7 +164,7 @@ internal partial class Module1
     }
 
     /// <summary>Load: the tool's active flag is read back from the storage, when it holds one.</summary>
-    internal static unsafe int zfb(CmxwTool* tool, IniStream* storage)
+    internal static unsafe int ToolLoad(CmxwTool* tool, IniStream* storage)
     {
         int value;
         if (HostStream.Of(storage).TryRead(out value))
@@ -175,29 +175,29 @@ internal partial class Module1
     }
 
     /// <summary>Save: the tool's active flag is written to the storage.</summary>
-    internal static unsafe int zhe(CmxwTool* tool, IniStream* storage)
+    internal static unsafe int ToolSave(CmxwTool* tool, IniStream* storage)
     {
         HostStream.Of(storage).Values.Add(HostToolState.Of(tool).Active ? 1 : 0);
         return 0;
     }
 
-    /// <summary>Load with options: the options are kept, then the load runs as zfb's.</summary>
+    /// <summary>Load with options: the options are kept, then the load runs as ToolLoad's.</summary>
     internal static unsafe int zhf(CmxwTool* tool, IniStream* storage, __MIDL___MIDL_itf_PluginInterface_0000_0000_0003 options)
     {
         HostToolState.Of(tool).LoadOptions = (int)options;
-        return zfb(tool, storage);
+        return ToolLoad(tool, storage);
     }
 
-    /// <summary>Read from an archive stream: as zfb.</summary>
-    internal static unsafe int zfc(CmxwTool* tool, CmxwInStream* ar)
+    /// <summary>Read from an archive stream: as ToolLoad.</summary>
+    internal static unsafe int ToolReadFrom(CmxwTool* tool, CmxwInStream* ar)
     {
-        return zfb(tool, (IniStream*)ar);
+        return ToolLoad(tool, (IniStream*)ar);
     }
 
-    /// <summary>Write to an archive stream: as zhe.</summary>
-    internal static unsafe int zfd(CmxwTool* tool, CmxwOutStream* ar)
+    /// <summary>Write to an archive stream: as ToolSave.</summary>
+    internal static unsafe int ToolWriteTo(CmxwTool* tool, CmxwOutStream* ar)
     {
-        return zhe(tool, (IniStream*)ar);
+        return ToolSave(tool, (IniStream*)ar);
     }
 
     // ---- CmxwToolViews ----
@@ -207,7 +207,7 @@ internal partial class Module1
     /// fields start at +96 (the initializers reset +96 and +116, the create calls set +112 to
     /// the tool), so the base part ends there; its last two words hold these.
     /// </summary>
-    internal static unsafe void zhi(CmxwToolViews* views, CmxwTool* tool, ImxwToolViewsContainer* container)
+    internal static unsafe void InitToolViews(CmxwToolViews* views, CmxwTool* tool, ImxwToolViewsContainer* container)
     {
         *(int*)((byte*)views + 88) = (int)tool;
         *(int*)((byte*)views + 92) = (int)container;
@@ -215,13 +215,13 @@ internal partial class Module1
 
     // ---- CmxItemUITearoff ----
 
-    internal static unsafe int zgt(CmxItemUITearoff* tearoff, _mxCmdID* cmd)
+    internal static unsafe int ItemIsCommandEnabled(CmxItemUITearoff* tearoff, _mxCmdID* cmd)
     {
         bool enabled;
         return HostCommandState.Enabled.TryGetValue(((long)(nint)tearoff, *(uint*)cmd), out enabled) && enabled ? 1 : 0;
     }
 
-    internal static unsafe int zgs(CmxItemUITearoff* tearoff, _mxCmdID* cmd)
+    internal static unsafe int ItemIsCommandChecked(CmxItemUITearoff* tearoff, _mxCmdID* cmd)
     {
         bool isChecked;
         return HostCommandState.Checked.TryGetValue(((long)(nint)tearoff, *(uint*)cmd), out isChecked) && isChecked ? 1 : 0;

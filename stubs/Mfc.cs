@@ -49,7 +49,7 @@ internal static class MfcModuleState
 internal partial class Module1
 {
     /// <summary>CWnd::OnDestroy: the window has seen its destroy message.</summary>
-    internal static unsafe void zdf(CWnd* wnd)
+    internal static unsafe void WindowOnDestroy(CWnd* wnd)
     {
         MfcWindowState.Of(wnd).Destroyed = true;
     }
@@ -66,7 +66,7 @@ internal partial class Module1
     /// the GCHandle at +244 and the record itself) is released, the handle at +32 cleared and
     /// the window's MFC state dropped.
     /// </summary>
-    internal static unsafe void zdh(CWnd* wnd)
+    internal static unsafe void WindowDestroy(CWnd* wnd)
     {
         byte* site = (byte*)*(int*)((byte*)wnd + 116);
         if (site != null)
@@ -152,7 +152,7 @@ internal partial class Module1
     /// <summary>
     /// A control holder (CWinFormsControl&lt;T&gt;) gets its control and site: a new T, a 248-byte
     /// site record holding at +244 a GCHandle to the events helper whose m_pControl is the
-    /// control, the record's address at +116 of the holder (where tyo's callers read it), and the
+    /// control, the record's address at +116 of the holder (where GetSiteControl's callers read it), and the
     /// control's window handle at +32.
     /// </summary>
     internal static unsafe void AttachControlSite<T>(CWnd* wnd) where T : System.Windows.Forms.Control, new()

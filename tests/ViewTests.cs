@@ -81,7 +81,7 @@ public unsafe class ViewTests
         Module1._CreateControl((Microsoft.VisualC.MFC.bfm*)holder);
         byte* view = Native.Alloc(512);
         *(int*)(view + 308) = *(int*)(holder + 116);
-        channelView = (ChannelView)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 308));
+        channelView = (ChannelView)Module1.GetSiteControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 308));
         return view;
     }
 
@@ -90,7 +90,7 @@ public unsafe class ViewTests
     {
         byte* view = Native.Alloc(512);
         Assert.AreEqual(0, Module1.EventViewOnCreate((CmxwEventView*)view, null));
-        viewer = (EventViewer)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 316));
+        viewer = (EventViewer)Module1.GetSiteControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 316));
         return view;
     }
 
@@ -131,7 +131,7 @@ public unsafe class ViewTests
         *(int*)(view + 156) = (int)block;
         CSharedVariableBlockView* v = (CSharedVariableBlockView*)view;
         Assert.AreEqual(0, Module1.OnCreate(v, null));
-        var control = (mxwSharedVariableView)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 300));
+        var control = (mxwSharedVariableView)Module1.GetSiteControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 300));
         Assert.IsNotNull(Handlers(control, "MouseEnterEvent"));
         Assert.AreEqual(0, Module1.OnEData((CSharedVariableBlockView*)(view + 128), default));
         Assert.AreEqual(new[] { "//a/y", "//a/x" }, control.NetworkPathList.ToArray());
@@ -365,7 +365,7 @@ public unsafe class ViewTests
         CmxwToolboxToolView* v = (CmxwToolboxToolView*)view;
         *(int*)(view + 164) = (int)tool;
         Assert.AreEqual(0, Module1.ToolboxViewOnCreate(v, null));
-        var toolbox = (Toolbox)Module1.tyo((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 308));
+        var toolbox = (Toolbox)Module1.GetSiteControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)(view + 308));
         toolbox.RequestActivation();
         Assert.IsTrue(HostToolState.Of(tool).Active);
         HostCommandState.Set(view, 7u, true, false);

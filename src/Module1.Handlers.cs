@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using NationalInstruments.SignalExpress.Plugins;
 
-// The module's own behaviour behind the jobs: the shared variable block and its view handlers,
+// The module's own behaviour: the shared variable block and its view handlers,
 // Manage My Steps, the options dialog's apply, the event view and toolbox handlers, and the
 // destructors the Module1.UIManagerAndBlocks.cs thunks forward to.
 internal partial class Module1

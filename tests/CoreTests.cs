@@ -6,7 +6,7 @@ using NUnit.Framework;
 using Msg = __MIDL___MIDL_itf_PluginInterface_0000_0000_0049;
 
 /// <summary>
-/// The module's core jobs: message records, keys and GUIDs, spreadsheet export, LabVIEW data,
+/// The module's core: message records, keys and GUIDs, spreadsheet export, LabVIEW data,
 /// registry writing, native strings, 128-bit integers, error codes and checked memory.
 /// </summary>
 public unsafe class CoreTests
@@ -58,7 +58,7 @@ public unsafe class CoreTests
         return new string(chars, 0, *(int*)((byte*)s + 16));
     }
 
-    // ---- the jobs ----
+    // ---- one test for each thing the module does ----
 
     [Test]
     public void MessageRecordCopiesAMessageAndReleasesIt()
@@ -279,7 +279,7 @@ public unsafe class CoreTests
         Assert.IsFalse(Module1.IconDestroyed(0x7A02));
     }
 
-    // ---- rules the jobs rest on ----
+    // ---- the rules those rest on ----
 
     [Test]
     public void MessagesOf20And24BytesLeaveTheTailAsTheClearSetIt()

@@ -6,7 +6,7 @@ using NationalInstruments.SignalExpress.Plugins;
 using NUnit.Framework;
 using D = msclr.delegate_map.@internal;
 
-/// <summary>Jobs 15 to 20: containers, tool registration and views, the viewer tool base, module
+/// <summary>Containers, tool registration and views, the viewer tool base, module
 /// lifetime, managed objects held by native code, the floating item view.</summary>
 public unsafe class ModuleTests
 {
@@ -18,7 +18,7 @@ public unsafe class ModuleTests
 
     private static readonly _GUID Junk = Module1.MakeGuid(1, 2, 3, 4);
 
-    // ---- job 15: containers ----
+    // ---- containers ----
 
     [Test]
     public void VectorBeginEndMoveAndTidy()
@@ -203,7 +203,7 @@ public unsafe class ModuleTests
             Assert.AreEqual(flags[i], Module1.wpq(null, modes[i]), "mode " + modes[i]);
     }
 
-    // ---- job 16: tool registration and views ----
+    // ---- tool registration and views ----
 
     [Test]
     public void EachInitializeToolLeavesOneRecordInTheRegistry()
@@ -389,7 +389,7 @@ public unsafe class ModuleTests
         Assert.AreNotEqual(IntPtr.Zero, get[0]());
     }
 
-    // ---- job 17: viewer tool base and data view tool ----
+    // ---- viewer tool base and data view tool ----
 
     [Test]
     public void ViewerToolAddsListsDeletesRemovesClearsAndSimulatesItems()
@@ -502,7 +502,7 @@ public unsafe class ModuleTests
         Assert.AreEqual(last.NewTool, (int)made);
     }
 
-    // ---- job 18: module lifetime ----
+    // ---- module lifetime ----
 
     [Test]
     public void EnterAttachesTheModuleAndTheExitFunctionDetachesIt()
@@ -593,7 +593,7 @@ public unsafe class ModuleTests
         Assert.AreEqual(5000u, Module1.GetApplicationRecoveryPingInterval(a));
     }
 
-    // ---- job 19: managed objects held by native code ----
+    // ---- managed objects held by native code ----
 
     [Test]
     public void UIManagerGetsOneDelegateProxyHeldInItsMap()
@@ -676,7 +676,7 @@ public unsafe class ModuleTests
         Assert.AreEqual(0, *(int*)(info + 4));
     }
 
-    // ---- job 20: floating item view ----
+    // ---- floating item view ----
 
     [Test]
     public void FloatingItemViewReportsItsRectangleAndViewType()

@@ -8,7 +8,7 @@ using NationalInstruments.SignalExpress.Plugins.Designer;
 using NUnit.Framework;
 
 /// <summary>The views and dialogs: shared variable block, channel table, event viewer, designer,
-/// toolbox and properties tools, Manage My Steps and options (jobs 5 to 10).</summary>
+/// toolbox and properties tools, Manage My Steps and options.</summary>
 public unsafe class ViewTests
 {
     // ---- helpers ----
@@ -94,7 +94,7 @@ public unsafe class ViewTests
         return view;
     }
 
-    // ---- job 5: shared variable block and its view ----
+    // ---- shared variable block and its view ----
 
     [Test]
     public void SharedVariableBlockKeepsPathsAndRateAndItsViewShowsAndAppliesThem()
@@ -166,7 +166,7 @@ public unsafe class ViewTests
         Assert.IsTrue(MfcWindowState.Of(view).Destroyed);
     }
 
-    // ---- job 6: channel table tool ----
+    // ---- channel table tool ----
 
     [Test]
     public void ChannelTableToolAddsMachinesChangesViewAndExports()
@@ -218,7 +218,7 @@ public unsafe class ViewTests
         }
     }
 
-    // ---- job 7: event viewer ----
+    // ---- event viewer ----
 
     [Test]
     public void EventViewerFiltersSummarisesGoesToItemsAndClears()
@@ -294,7 +294,7 @@ public unsafe class ViewTests
         Assert.IsTrue(MfcWindowState.Of(view).Destroyed);
     }
 
-    // ---- job 8: designer tool ----
+    // ---- designer tool ----
 
     [Test]
     public void DesignerToolEditsItsSurfaceAndKeepsItsState()
@@ -339,7 +339,7 @@ public unsafe class ViewTests
         Assert.AreEqual((int)tool, *(int*)((byte*)views + 112));
     }
 
-    // ---- job 9: toolbox and properties tools ----
+    // ---- toolbox and properties tools ----
 
     [Test]
     public void ToolboxAndPropertiesToolsActivateSaveLoadAndTheirViewsHookUp()
@@ -420,7 +420,7 @@ public unsafe class ViewTests
         Assert.IsTrue(MfcWindowState.Of(pview).Destroyed);
     }
 
-    // ---- job 10: Manage My Steps and the options dialog ----
+    // ---- Manage My Steps and the options dialog ----
 
     [Test]
     public void ManageMyStepsOkWritesTheItemsBackAndOptionsApplyClearsTheDialog()

@@ -36,7 +36,7 @@ internal partial class Module1
         return g;
     }
 
-    // The view interface ids. The first commit does not hold the real values: these are stand-in
+    // The view interface ids. The module's code does not hold the real values: these are stand-in
     // constants, one per view class, each distinct.
     internal static _GUID wji() { return MakeGuid(0x990F3E2F, 0x49D0, 0x426E, 0x8207DFA92BCA03B0); } // thermometer tool view
     internal static _GUID wmc() { return MakeGuid(0xB7EB2E31, 0xF051, 0x4074, 0xD7A394C71F6987A4); } // floating item view
@@ -109,7 +109,7 @@ internal partial class Module1
     }
 
     // One pair per Initialize*Tool of Module1.Runtime.cs. The type index is the tool's place in that
-    // list. The first commit does not hold the real class ids: these are stand-in constants, one
+    // list. The module's code does not hold the real class ids: these are stand-in constants, one
     // per tool.
     internal static unsafe void pqt(CmxwToolInitInfo* info, CmxwHWTableTool* unused) { DescribeTool(info, MakeGuid(0xEB115BAB, 0x5A96, 0x4A2A, 0x3111465D7E7D608B), 0, "HWTable"); }
     internal static unsafe void pqu(CmxwToolInitInfo* info, CmxwHWTableTool* unused) { RegisterToolInfo(info); }

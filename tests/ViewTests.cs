@@ -74,7 +74,7 @@ public unsafe class ViewTests
             return Module1.tta(block, p);
     }
 
-    /// <summary>The table view holding a ChannelView made by the first commit's _CreateControl.</summary>
+    /// <summary>The table view holding a ChannelView made by the module's _CreateControl.</summary>
     private static byte* NewTableView(out ChannelView channelView)
     {
         byte* holder = Native.Alloc(256);

@@ -45,7 +45,7 @@ using System.Windows.Forms;
         internal static unsafe void OnSize(CSharedVariableBlockView* view, uint nType, int cx, int
           cy)
         {
-            tzf(view);
+            SharedVariableBlockViewLayout(view);
         }
 
         internal static unsafe int OnEData(CSharedVariableBlockView* view, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004
@@ -58,7 +58,7 @@ using System.Windows.Forms;
                 pathControl = GetSiteControl(pathSite);
             }
 
-            ((NationalInstruments.SignalExpress.Plugins.mxwSharedVariableView)pathControl).NetworkPathList = tsh(*(int*)((byte*)view + 28));
+            ((NationalInstruments.SignalExpress.Plugins.mxwSharedVariableView)pathControl).NetworkPathList = SharedVariableBlockPathList(*(int*)((byte*)view + 28));
 
             Microsoft.VisualC.MFC.CWinFormsControlSite* rateSite = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)view + 172);
             Control rateControl = null;
@@ -67,7 +67,7 @@ using System.Windows.Forms;
                 rateControl = GetSiteControl(rateSite);
             }
 
-            ((NationalInstruments.SignalExpress.Plugins.mxwSharedVariableView)rateControl).UpdateRate = tsl(*(int*)((byte*)view + 28));
+            ((NationalInstruments.SignalExpress.Plugins.mxwSharedVariableView)rateControl).UpdateRate = SharedVariableBlockUpdateRate(*(int*)((byte*)view + 28));
             return 0;
         }
 
@@ -222,17 +222,17 @@ using System.Windows.Forms;
 
         internal static unsafe void RegisterCleanup1()
         {
-            _atexit_m((delegate*<void>)&uam);
+            _atexit_m((delegate*<void>)&BaseViewerPopupMenuStaticCleanup);
         }
 
         internal static unsafe void RegisterCleanup2()
         {
-            _atexit_m((delegate*<void>)&uao);
+            _atexit_m((delegate*<void>)&BaseViewerPopupMenuManifestCleanup);
         }
 
         internal static void InitializeStaticData1()
         {
-            hgm = uav();
+            g_IID_CmxwBaseViewerPopupMenu = GetBaseViewerPopupMenuIid();
         }
 
         internal static unsafe void OnSendToCommand(CmxwBaseViewerPopupMenu* menu, uint id)
@@ -296,7 +296,7 @@ using System.Windows.Forms;
 
         internal static unsafe void DestroyVector(std.dz* vector)
         {
-            ucr(vector);
+            TidyVectorDz(vector);
         }
 
         internal static unsafe void FreeNode(std.ads* holder)
@@ -339,7 +339,7 @@ using System.Windows.Forms;
         {
             *(int*)holder = 0;
             *(int*)((byte*)holder + 4) = 0;
-            *(int*)holder = (int)udc(holder);
+            *(int*)holder = (int)_Buynode(holder);
             return holder;
         }
 
@@ -400,7 +400,7 @@ using System.Windows.Forms;
         internal static unsafe int GetEDataChildren(CmxwBaseViewerTool* tool, int recursive, int includeGroups, ImxwEData*** data,
           uint* count)
         {
-            return zfl((CewbSharedViewerHelper*)((byte*)tool + 4), recursive, includeGroups, data, count);
+            return ViewerHelperGetEDataChildren((CewbSharedViewerHelper*)((byte*)tool + 4), recursive, includeGroups, data, count);
         }
 
         internal static unsafe int RemoveEData(CmxwBaseViewerTool* tool, ImxwEData** data, uint count)
@@ -410,36 +410,36 @@ using System.Windows.Forms;
 
         internal static unsafe int DeleteFromDisplay(CmxwBaseViewerTool* tool, ImxwEData** data, uint count)
         {
-            return zfn((CewbSharedViewerHelper*)((byte*)tool + 4), data, count);
+            return ViewerHelperDeleteFromDisplay((CewbSharedViewerHelper*)((byte*)tool + 4), data, count);
         }
 
         internal static unsafe int Clear(CmxwBaseViewerTool* tool)
         {
-            return zfo((CewbSharedViewerHelper*)((byte*)tool + 4));
+            return ViewerHelperClear((CewbSharedViewerHelper*)((byte*)tool + 4));
         }
 
         internal static unsafe int AddIUnknownItems(CmxwBaseViewerTool* tool, IUnknown** items, uint count, int x, int y)
         {
-            return zfp((CewbSharedViewerHelper*)((byte*)tool + 4), items, count, x, y);
+            return ViewerHelperAddIUnknownItems((CewbSharedViewerHelper*)((byte*)tool + 4), items, count, x, y);
         }
 
         internal static unsafe void GetDisplayStorageRef(CmxwBaseViewerTool* tool)
         {
-            zfw((CewbSharedViewerHelper*)((byte*)tool + 52));
+            ViewerHelperGetDisplayStorageRef((CewbSharedViewerHelper*)((byte*)tool + 52));
         }
 
         internal static unsafe int IsValidEDataObject(CmxwBaseViewerTool* tool, std.dz* data, int x, int y)
         {
-            return zfy((CewbSharedViewerHelper*)((byte*)tool + 52), data, x, y) ? 1 : 0;
+            return ViewerHelperIsValidEDataObject((CewbSharedViewerHelper*)((byte*)tool + 52), data, x, y) ? 1 : 0;
         }
 
         internal static unsafe int OnUpdate(CmxwBaseViewerTool* tool, ImxwUpdateHint* hint)
         {
-            zfk((CewbSharedViewerHelper*)((byte*)tool + 8), hint);
+            ViewerHelperOnUpdate((CewbSharedViewerHelper*)((byte*)tool + 8), hint);
             uint helper = (uint)*(int*)((byte*)tool + 120);
             if (helper != 0U)
             {
-                uid(helper, hint);
+                ViewerToolUpdateView(helper, hint);
             }
 
             return 0;
@@ -448,7 +448,7 @@ using System.Windows.Forms;
         [ return: MarshalAs(UnmanagedType.U1) ]
         internal static unsafe bool CanAddEData(CmxwBaseViewerTool* tool, ImxwEData* data)
         {
-            return zft((CewbSharedViewerHelper*)((byte*)tool + 52), data);
+            return ViewerHelperCanAddEData((CewbSharedViewerHelper*)((byte*)tool + 52), data);
         }
 
         [ return: MarshalAs(UnmanagedType.U1) ]
@@ -460,30 +460,30 @@ using System.Windows.Forms;
         [ return: MarshalAs(UnmanagedType.U1) ]
         internal static unsafe bool CanAddToDisplay(CmxwBaseViewerTool* tool)
         {
-            return zfs((CewbSharedViewerHelper*)((byte*)tool + 52));
+            return ViewerHelperCanAddToDisplay((CewbSharedViewerHelper*)((byte*)tool + 52));
         }
 
         internal static unsafe int GetIndirectDataEx(CmxwBaseViewerTool* tool, char** exportStr)
         {
-            return zfq((CewbSharedViewerHelper*)((byte*)tool + 4), exportStr);
+            return ViewerHelperGetIndirectDataEx((CewbSharedViewerHelper*)((byte*)tool + 4), exportStr);
         }
 
         internal static unsafe int CanCut(CmxwBaseViewerTool* tool)
         {
-            zgb((CewbSharedViewerHelper*)((byte*)tool + 4));
+            ViewerHelperCanCut((CewbSharedViewerHelper*)((byte*)tool + 4));
             return 0;
         }
 
         internal static unsafe int CanCopy(CmxwBaseViewerTool* tool)
         {
-            zgc((CewbSharedViewerHelper*)((byte*)tool + 4));
+            ViewerHelperCanCopy((CewbSharedViewerHelper*)((byte*)tool + 4));
             return 0;
         }
 
         internal static unsafe int CanClear(CmxwBaseViewerTool* tool)
         {
             int L__unnamed;
-            if (!zfx((CewbSharedViewerHelper*)((byte*)tool + 4)))
+            if (!ViewerHelperCanClear((CewbSharedViewerHelper*)((byte*)tool + 4)))
             {
                 L__unnamed = 1;
             }
@@ -522,7 +522,7 @@ using System.Windows.Forms;
 
         internal static unsafe void SimulateDisplayItems(CmxwBaseViewerTool* tool, ImxwEData** data, uint count)
         {
-            zgd((CewbSharedViewerHelper*)((byte*)tool + 52), data, count);
+            ViewerHelperSimulateDisplayItems((CewbSharedViewerHelper*)((byte*)tool + 52), data, count);
         }
 
         [ SecuritySafeCriticalAttribute() ]
@@ -578,17 +578,17 @@ using System.Windows.Forms;
 
         internal static unsafe void RegisterCleanup3()
         {
-            _atexit_m((delegate*<void>)&ugy);
+            _atexit_m((delegate*<void>)&BaseViewerViewMapCleanup);
         }
 
         internal static unsafe void RegisterCleanup4()
         {
-            _atexit_m((delegate*<void>)&uha);
+            _atexit_m((delegate*<void>)&BaseViewerViewManifestCleanup);
         }
 
         internal static void InitializeStaticData2()
         {
-            hna = uhh();
+            g_IID_CmxwBaseViewerView = GetBaseViewerViewIid();
         }
 
         internal static unsafe int QueryCommand(CmxwBaseViewerView* view, _mxCmdID* cmd)
@@ -623,7 +623,7 @@ using System.Windows.Forms;
 
         internal static unsafe AFX_MSGMAP* GetMessageMap(CmxwBaseViewerView* view)
         {
-            return uhp();
+            return BaseViewerViewGetThisMessageMap();
         }
 
         internal static unsafe void AttachWindow(CmxwBaseViewerView* view, CWnd* A_0)
@@ -646,7 +646,7 @@ using System.Windows.Forms;
 
         internal static unsafe void OnApplyEvent(CmxwBaseViewerView* view, object sender, EventArgs empty)
         {
-            uik(view);
+            BaseViewerViewApply(view);
         }
 
         internal static unsafe void OnMouseEnter(CmxwBaseViewerView* view, object sender, EventArgs args)
@@ -800,7 +800,7 @@ using System.Windows.Forms;
 
         internal static unsafe AFX_MSGMAP* GetMessageMap(CmxwDataViewClosedDlg* dialog)
         {
-            return ums();
+            return DataViewClosedDlgGetThisMessageMap();
         }
 
         internal static unsafe void DoDataExchange(CmxwDataViewClosedDlg* dialog, CDataExchange* pDX)
@@ -839,13 +839,13 @@ using System.Windows.Forms;
         internal static unsafe int Load(CmxwDataViewTool* tool, IniStream* storage, __MIDL___MIDL_itf_PluginInterface_0000_0000_0003
           options)
         {
-            return zhf((CmxwTool*)tool, storage, options);
+            return ToolLoadWithOptions((CmxwTool*)tool, storage, options);
         }
 
         internal static unsafe int InvokeCreateToolView(CmxwDataViewTool* tool, ImxwToolViewsContainer* container, IUnknown* outer,
           IUnknown** toolViews)
         {
-            aha* mergedThis = upq(outer, toolViews);
+            aha* mergedThis = CreateDataViewToolViews(outer, toolViews);
             CmxwDataViewTool* pThis = (CmxwDataViewTool*)((byte*)tool - 4);
             InitToolViews((CmxwToolViews*)mergedThis, (CmxwTool*)pThis, container);
             *(int*)((byte*)mergedThis + 112) = (int)pThis;
@@ -864,7 +864,7 @@ using System.Windows.Forms;
 
         internal static unsafe int GetNewTool(CmxwDataViewTool* tool, _GUID id, ImxwETool** newTool)
         {
-            unn((CmxwDataViewTool*)((byte*)tool - 44), id, newTool);
+            DataViewToolGetNewTool((CmxwDataViewTool*)((byte*)tool - 44), id, newTool);
             return 0;
         }
 
@@ -940,7 +940,7 @@ using System.Windows.Forms;
 
         internal static unsafe void Destroy(ahf* toolViews)
         {
-            uou((aha*)toolViews);
+            DataViewToolViewsDestroy((aha*)toolViews);
         }
 
         internal static unsafe void FillSolidRect(CniDC* dc, CniRect* rect, uint color)
@@ -958,17 +958,17 @@ using System.Windows.Forms;
 
         internal static unsafe void RegisterCleanup5()
         {
-            _atexit_m((delegate*<void>)&use);
+            _atexit_m((delegate*<void>)&DataViewToolViewMapCleanup);
         }
 
         internal static unsafe void RegisterCleanup6()
         {
-            _atexit_m((delegate*<void>)&usg);
+            _atexit_m((delegate*<void>)&DataViewToolViewManifestCleanup);
         }
 
         internal static void InitializeStaticData3()
         {
-            idh = usn();
+            g_IID_CmxwDataViewToolView = GetDataViewToolViewIid();
         }
 
         internal static unsafe int QueryCommand(CmxwDataViewToolView* view, _mxCmdID* cmd)
@@ -1003,7 +1003,7 @@ using System.Windows.Forms;
 
         internal static unsafe AFX_MSGMAP* GetMessageMap(CmxwDataViewToolView* view)
         {
-            return usv();
+            return DataViewToolViewGetThisMessageMap();
         }
 
         internal static unsafe int OnEraseBkgnd(CmxwDataViewToolView* view, CDC* _dc)
@@ -1017,7 +1017,7 @@ using System.Windows.Forms;
 
         internal static unsafe int OnCreate(CmxwDataViewToolView* view, tagCREATESTRUCTW* cs)
         {
-            return zdg((CWnd*)view);
+            return WindowOnCreate((CWnd*)view);
         }
 
         internal static unsafe void OnSetFocus(CmxwDataViewToolView* view, CWnd* A_0)

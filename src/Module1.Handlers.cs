@@ -16,7 +16,7 @@ internal partial class Module1
 	/// The block's path list (the list tta, ttb, tte and ttg keep through the GCHandle at +64),
 	/// as a copy, so the view's edits reach the block only through Apply.
 	/// </summary>
-	internal static unsafe List<string> tsh(int block)
+	internal static unsafe List<string> SharedVariableBlockPathList(int block)
 	{
 		return new List<string>(tti((abm*)((byte*)block + 64)));
 	}
@@ -24,7 +24,7 @@ internal partial class Module1
 	/// <summary>
 	/// The block's update rate, the double at +72 that ttc writes and ttd reads.
 	/// </summary>
-	internal static unsafe double tsl(int block)
+	internal static unsafe double SharedVariableBlockUpdateRate(int block)
 	{
 		return *(double*)((byte*)block + 72);
 	}
@@ -33,7 +33,7 @@ internal partial class Module1
 	/// Tells the host the block's configuration changed. Only the address is recorded, because
 	/// the callers pass the block at -4 and -72 of their own pointers.
 	/// </summary>
-	internal static unsafe void tsg(CSharedVariableBlock* block)
+	internal static unsafe void SharedVariableBlockConfigurationChanged(CSharedVariableBlock* block)
 	{
 		HostCalls.BlockConfigurationChanges.Add((long)(nint)block);
 	}
@@ -79,7 +79,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int OnCreate(CSharedVariableBlockView* view, tagCREATESTRUCTW* cs)
 	{
-		int result = zdg((CWnd*)view);
+		int result = WindowOnCreate((CWnd*)view);
 		mxwSharedVariableView control = CreateViewControl<mxwSharedVariableView>(view, 184);
 		if (*(int*)((byte*)view + 152) == 0)
 		{
@@ -107,7 +107,7 @@ internal partial class Module1
 	/// <summary>
 	/// The dialog's items: one per step of the host task, in order.
 	/// </summary>
-	internal static unsafe List<MyStepTreeItem> tof(CmxwDotNetUIManager* self, ImxwTask* task)
+	internal static unsafe List<MyStepTreeItem> ManageMyStepsGetItems(CmxwDotNetUIManager* self, ImxwTask* task)
 	{
 		return StepItems(HostTask.Of(task));
 	}
@@ -115,7 +115,7 @@ internal partial class Module1
 	/// <summary>
 	/// Writes the edited items back: the task's steps become the items' names, in order.
 	/// </summary>
-	internal static unsafe void tog(CmxwDotNetUIManager* self, ImxwTask* task, List<MyStepTreeItem> items)
+	internal static unsafe void ManageMyStepsSetItems(CmxwDotNetUIManager* self, ImxwTask* task, List<MyStepTreeItem> items)
 	{
 		List<string> steps = HostTask.Of(task).Steps;
 		steps.Clear();
@@ -127,7 +127,7 @@ internal partial class Module1
 
 	/// <summary>
 	/// Import: the dialog (sender) shows the steps of the file the event names, one per non-empty
-	/// line. The task takes them only through tog, when the dialog closes with OK.
+	/// line. The task takes them only through ManageMyStepsSetItems, when the dialog closes with OK.
 	/// </summary>
 	internal static unsafe void ManageMyStepsImport(CmxwDotNetUIManager* self, object sender, StringEventArgs e)
 	{
@@ -173,7 +173,7 @@ internal partial class Module1
 	/// HostCalls.OptionsApplied). The files show neither where the dialog keeps its managed values
 	/// nor the host's options.
 	/// </summary>
-	internal static unsafe void tpb(CmxwOptionsDlg* self)
+	internal static unsafe void OptionsDlgApply(CmxwOptionsDlg* self)
 	{
 		HostCalls.OptionsApplied.Add((long)(nint)self);
 	}
@@ -181,7 +181,7 @@ internal partial class Module1
 	/// <summary>
 	/// Clears the tree: every node is freed and the head (at +0) links to itself again, size 0.
 	/// </summary>
-	internal static unsafe void pex(std.np* self)
+	internal static unsafe void ClearTreeNp(std.np* self)
 	{
 		int head = *(int*)self;
 		EraseTreeNodes(self, (std.oc*)*(int*)((byte*)head + 4));
@@ -195,21 +195,21 @@ internal partial class Module1
 	/// Clears the vector: its elements are plain bytes, so the end (+4) goes back to the first
 	/// (+0) and the storage is kept.
 	/// </summary>
-	internal static unsafe void pez(std.nr* self)
+	internal static unsafe void ClearVectorNr(std.nr* self)
 	{
 		*(int*)((byte*)self + 4) = *(int*)self;
 	}
 
 	/// <summary>
-	/// Clears the vector, as pez does.
+	/// Clears the vector, as ClearVectorNr does.
 	/// </summary>
-	internal static unsafe void pey(std.nq* self)
+	internal static unsafe void ClearVectorNq(std.nq* self)
 	{
 		*(int*)((byte*)self + 4) = *(int*)self;
 	}
 
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe CmxwOptionsDlg.delegate_proxy_type pee(ny* self)
+	internal static unsafe CmxwOptionsDlg.delegate_proxy_type Get(ny* self)
 	{
 		return (CmxwOptionsDlg.delegate_proxy_type)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
 	}
@@ -249,7 +249,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int EventViewOnCreate(CmxwEventView* self, tagCREATESTRUCTW* cs)
 	{
-		int result = zdg((CWnd*)self);
+		int result = WindowOnCreate((CWnd*)self);
 		EventViewer viewer = CreateViewControl<EventViewer>(self, 200);
 		if (*(int*)((byte*)self + 156) == 0)
 		{
@@ -270,7 +270,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe int ToolboxViewOnCreate(CmxwToolboxToolView* self, tagCREATESTRUCTW* cs)
 	{
-		int result = zdg((CWnd*)self);
+		int result = WindowOnCreate((CWnd*)self);
 		Toolbox toolbox = CreateViewControl<Toolbox>(self, 192);
 		if (*(int*)((byte*)self + 156) == 0)
 		{
@@ -312,26 +312,26 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void qmh(sv* self) { FreeIconFileName(self); }
-	internal static unsafe void qpd(ta* self) { FreeIconFileName(self); }
-	internal static unsafe void qpv(tb* self) { FreeIconFileName(self); }
-	internal static unsafe void qqn(tc* self) { FreeIconFileName(self); }
-	internal static unsafe void qrf(td* self) { FreeIconFileName(self); }
-	internal static unsafe void qrx(te* self) { FreeIconFileName(self); }
-	internal static unsafe void qsp(tf* self) { FreeIconFileName(self); }
-	internal static unsafe void qth(tg* self) { FreeIconFileName(self); }
-	internal static unsafe void qtz(th* self) { FreeIconFileName(self); }
-	internal static unsafe void qur(ti* self) { FreeIconFileName(self); }
-	internal static unsafe void qvj(tj* self) { FreeIconFileName(self); }
-	internal static unsafe void qwb(tk* self) { FreeIconFileName(self); }
-	internal static unsafe void qwt(tl* self) { FreeIconFileName(self); }
-	internal static unsafe void qxl(tm* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(sv* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(ta* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(tb* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(tc* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(td* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(te* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(tf* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(tg* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(th* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(ti* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(tj* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(tk* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(tl* self) { FreeIconFileName(self); }
+	internal static unsafe void IconObjectDestroy(tm* self) { FreeIconFileName(self); }
 
 	/// <summary>
 	/// The thermometer tool is a base viewer tool (its view is a CmxwBaseViewerView): its state
 	/// bytes are the GCHandle slot at +160 (SetState, GetState).
 	/// </summary>
-	internal static unsafe void wgl(CmxwThermometerTool* self)
+	internal static unsafe void ThermometerToolDestroy(CmxwThermometerTool* self)
 	{
 		FreeStateSlot((aep*)((byte*)self + 160));
 	}
@@ -339,7 +339,7 @@ internal partial class Module1
 	/// <summary>
 	/// The designer tool's state bytes are the GCHandle slot at +52 (wwi).
 	/// </summary>
-	internal static unsafe void wwa(CmxwDesignerTool* self)
+	internal static unsafe void DesignerToolDestroy(CmxwDesignerTool* self)
 	{
 		FreeStateSlot((aep*)((byte*)self + 52));
 	}
@@ -347,7 +347,7 @@ internal partial class Module1
 	/// <summary>
 	/// The block's path list is the GCHandle slot at +64 (tta ... ttg).
 	/// </summary>
-	internal static unsafe void tsd(CSharedVariableBlock* self)
+	internal static unsafe void SharedVariableBlockDestroy(CSharedVariableBlock* self)
 	{
 		if (*(int*)((byte*)self + 64) != 0)
 		{
@@ -355,31 +355,31 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void xzk(CmxwLogEventViewer* self) { }
-	internal static unsafe void ygt(CmxwLogTableTool* self) { }
-	internal static unsafe void wbj(CmxwTankTool* self) { }
-	internal static unsafe void vwg(CmxwTableDisplayTool* self) { }
-	internal static unsafe void vre(CmxwSliderTool* self) { }
-	internal static unsafe void vlx(CmxwMeterTool* self) { }
-	internal static unsafe void vgu(CmxwLEDTool* self) { }
-	internal static unsafe void vbr(CmxwLargeDisplayTool* self) { }
-	internal static unsafe void uwj(CmxwGaugeTool* self) { }
-	internal static unsafe void xkp(CmxwToolboxTool* self) { }
-	internal static unsafe void xej(CmxwPropertiesTool* self) { }
-	internal static unsafe void unk(CmxwDataViewTool* self) { }
-	internal static unsafe void xyv(CmxwEventViewer* self) { }
-	internal static unsafe void ygm(CmxwHWTableTool* self) { }
-	internal static unsafe void yee(CmxwChannelViewStyle* self) { }
-	internal static unsafe void zcc(CewbFrequencyGraphSubclass* self) { }
-	internal static unsafe void zch(CewbTimeWaveformGraphSubclass* self) { }
-	internal static unsafe void zcj(CewbScalarGraphSubclass* self) { }
-	internal static unsafe void zcm(CewbReplacementContainerSubclass* self) { }
-	internal static unsafe void zco(CewbXYGraphSubclass* self) { }
-	internal static unsafe void zcq(CewbScalarChartSubclass* self) { }
-	internal static unsafe void zcs(CewbDigitalGraphSubclass* self) { }
-	internal static unsafe void zcv(CewbConfigurationViewSubclass* self) { }
-	internal static unsafe void wtp(CewbMainViewer* self) { }
-	internal static unsafe void wmh(CmxwViewerIntegratedStyle* self) { }
-	internal static unsafe void ouq(CmxwAnalyzer* self) { }
-	internal static unsafe void tus(abv* self) { }
+	internal static unsafe void LogEventViewerDestroy(CmxwLogEventViewer* self) { }
+	internal static unsafe void LogTableToolDestroy(CmxwLogTableTool* self) { }
+	internal static unsafe void TankToolDestroy(CmxwTankTool* self) { }
+	internal static unsafe void TableDisplayToolDestroy(CmxwTableDisplayTool* self) { }
+	internal static unsafe void SliderToolDestroy(CmxwSliderTool* self) { }
+	internal static unsafe void MeterToolDestroy(CmxwMeterTool* self) { }
+	internal static unsafe void LEDToolDestroy(CmxwLEDTool* self) { }
+	internal static unsafe void LargeDisplayToolDestroy(CmxwLargeDisplayTool* self) { }
+	internal static unsafe void GaugeToolDestroy(CmxwGaugeTool* self) { }
+	internal static unsafe void ToolboxToolDestroy(CmxwToolboxTool* self) { }
+	internal static unsafe void PropertiesToolDestroy(CmxwPropertiesTool* self) { }
+	internal static unsafe void DataViewToolDestroy(CmxwDataViewTool* self) { }
+	internal static unsafe void EventViewerDestroy(CmxwEventViewer* self) { }
+	internal static unsafe void HWTableToolDestroy(CmxwHWTableTool* self) { }
+	internal static unsafe void ChannelViewStyleDestroy(CmxwChannelViewStyle* self) { }
+	internal static unsafe void FrequencyGraphSubclassDestroy(CewbFrequencyGraphSubclass* self) { }
+	internal static unsafe void TimeWaveformGraphSubclassDestroy(CewbTimeWaveformGraphSubclass* self) { }
+	internal static unsafe void ScalarGraphSubclassDestroy(CewbScalarGraphSubclass* self) { }
+	internal static unsafe void ReplacementContainerSubclassDestroy(CewbReplacementContainerSubclass* self) { }
+	internal static unsafe void XYGraphSubclassDestroy(CewbXYGraphSubclass* self) { }
+	internal static unsafe void ScalarChartSubclassDestroy(CewbScalarChartSubclass* self) { }
+	internal static unsafe void DigitalGraphSubclassDestroy(CewbDigitalGraphSubclass* self) { }
+	internal static unsafe void ConfigurationViewSubclassDestroy(CewbConfigurationViewSubclass* self) { }
+	internal static unsafe void MainViewerDestroy(CewbMainViewer* self) { }
+	internal static unsafe void ViewerIntegratedStyleDestroy(CmxwViewerIntegratedStyle* self) { }
+	internal static unsafe void AnalyzerDestroy(CmxwAnalyzer* self) { }
+	internal static unsafe void BlockViewsDestroy(abv* self) { }
 }

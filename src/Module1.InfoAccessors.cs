@@ -72,13 +72,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Returns S_OK no matter what rxu does.
+    /// Returns S_OK no matter what CopyGuidVector does.
     /// </summary>
     internal static unsafe int ptn(ro* self, _GUID** categoryIDs, uint* numCategoryIDs)
     {
-        // rxu is given the address of the +176 field as an int, so this also assumes 32-bit
-        // pointers. Whatever categoryIDs and numCategoryIDs receive comes from rxu alone.
-        rxu(*(int*)((byte*)self + 16) + 176, categoryIDs, numCategoryIDs);
+        // CopyGuidVector is given the address of the +176 field as an int, so this also assumes 32-bit
+        // pointers. Whatever categoryIDs and numCategoryIDs receive comes from CopyGuidVector alone.
+        CopyGuidVector(*(int*)((byte*)self + 16) + 176, categoryIDs, numCategoryIDs);
         return 0;
     }
 
@@ -153,7 +153,7 @@ internal partial class Module1
 
     internal static unsafe int pvc(rq* self, _GUID** categoryIDs, uint* numCategoryIDs)
     {
-        rxu(*(int*)((byte*)self + 16) + 176, categoryIDs, numCategoryIDs);
+        CopyGuidVector(*(int*)((byte*)self + 16) + 176, categoryIDs, numCategoryIDs);
         return 0;
     }
 
@@ -780,11 +780,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Same +176 hand-off to rxu as ptn and pvc.
+    /// Same +176 hand-off to CopyGuidVector as ptn and pvc.
     /// </summary>
     internal static unsafe int qyu(tn* self, _GUID** categoryIDs, uint* numCategoryIDs)
     {
-        rxu(*(int*)((byte*)self + 16) + 176, categoryIDs, numCategoryIDs);
+        CopyGuidVector(*(int*)((byte*)self + 16) + 176, categoryIDs, numCategoryIDs);
         return 0;
     }
 

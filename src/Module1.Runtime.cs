@@ -20,7 +20,7 @@ internal unsafe partial class Module1
                 // lines below.
                 node = (std.oc*)*(int*)node;
                 // Destroy the value stored at offset 16 first, then free the 80-byte node.
-                pgb((std.os*)((byte*)_Rootnode + 16), 0);
+                _Destroy((std.os*)((byte*)_Rootnode + 16), 0);
                 Deallocate((void*)_Rootnode, 1, 80);
                 _Rootnode = node;
             }
@@ -131,7 +131,7 @@ internal unsafe partial class Module1
 
     internal static void DestroyVectorPi(std.pi* d)
     {
-        phx(d);
+        TidyVectorPi(d);
     }
 
     internal static std.ca* AssignCString(std.ca* d, char* _Ptr)
@@ -152,7 +152,7 @@ internal unsafe partial class Module1
             while (*end != '\0');
             length = (uint)(end - _Ptr);
         }
-        return phq(d, _Ptr, length);
+        return StlStringAssignChars(d, _Ptr, length);
     }
 
     internal static std.ca* AssignString(std.ca* d, std.ca* _Right)
@@ -161,7 +161,7 @@ internal unsafe partial class Module1
         // the count.
         if (d != _Right)
         {
-            oxd(d, _Right, 0, 0xffffffff);
+            StlStringAssignSubstring(d, _Right, 0, 0xffffffff);
         }
         return d;
     }
@@ -273,8 +273,8 @@ internal unsafe partial class Module1
             num = (uint)(chPtr - src);
         }
         // Sizes are in bytes: the capacity is maxSize * 2 and the copy is the length * 2 + 2 with
-        // its terminator. "abc" copies 8 bytes. It returns true only when pjb returns 0.
-        return (0 == pjb((void*)dest, maxSize << 1, (void*)src, (uint) ((num * 2) + 2)));
+        // its terminator. "abc" copies 8 bytes. It returns true only when memcpy_s returns 0.
+        return (0 == memcpy_s((void*)dest, maxSize << 1, (void*)src, (uint) ((num * 2) + 2)));
     }
 
     internal static int HResultFromLastError()
@@ -364,12 +364,12 @@ internal unsafe partial class Module1
 
     internal static int UpdateRegistryFromResourceDynamic(ATL.CComModule* d, char* lpszRes, int bRegister, ATL._ATL_REGMAP_ENTRY* pMapEntries)
     {
-        return plj((ATL.CAtlModule*)d, lpszRes, bRegister, pMapEntries);
+        return UpdateRegistryFromResourceD((ATL.CAtlModule*)d, lpszRes, bRegister, pMapEntries);
     }
 
     internal static int UpdateRegistryFromResourceDynamic(ATL.CComModule* d, uint nResID, int bRegister, ATL._ATL_REGMAP_ENTRY* pMapEntries)
     {
-        return plj((ATL.CAtlModule*)d, nResID, bRegister, pMapEntries);
+        return UpdateRegistryFromResourceD((ATL.CAtlModule*)d, nResID, bRegister, pMapEntries);
     }
 
     internal static void CloseRegKey(ATL.CRegKey* d)
@@ -484,7 +484,7 @@ internal unsafe partial class Module1
         // The clear runs under the critical section at offset 0x10. The lock is released before
         // the result is returned.
         EnterCriticalSection(lpCriticalSection);
-        int num = pkg((ATL.CExpansionVector*)((byte*)d + 4));
+        int num = ExpansionVectorClearReplacements((ATL.CExpansionVector*)((byte*)d + 4));
         LeaveCriticalSection(lpCriticalSection);
         return num;
     }
@@ -610,14 +610,14 @@ internal unsafe partial class Module1
 
     internal static void DestroyPluginsApp(CmxwDotNetPluginsApp* d)
     {
-        zda((CWinApp*)d);
+        WinAppDestroy((CWinApp*)d);
     }
 
     internal static void mxwFinalize()
     {
         NationalInstruments.SignalExpress.Plugins.DotNetCSHelpers.Uninitialize();
         mxwSetNetUIManager(0);
-        tny();
+        ShutdownHostUI();
     }
 
     /// <summary>
@@ -663,7 +663,7 @@ internal unsafe partial class Module1
 
     internal static void ReleaseEjPointer(ATL.ej* d)
     {
-        zbq((int*)*((int*) d));
+        DeleteHeldBlock((int*)*((int*) d));
         *((int*) d) = 0;
     }
 
@@ -817,7 +817,7 @@ internal unsafe partial class Module1
         byte* lpMem = (byte*) malloc(nBytes);
         if (lpMem == null)
         {
-            orh(-2147024882);
+            AtlThrow(-2147024882);
         }
         *(int*)d = (int)lpMem;
     }
@@ -827,7 +827,7 @@ internal unsafe partial class Module1
         char* lpMem = (char*) malloc(nBytes);
         if (lpMem == null)
         {
-            orh(-2147024882);
+            AtlThrow(-2147024882);
         }
         *(int*)d = (int)lpMem;
     }
@@ -837,7 +837,7 @@ internal unsafe partial class Module1
         char* lpMem = (char*) malloc(nBytes);
         if (lpMem == null)
         {
-            orh(-2147024882);
+            AtlThrow(-2147024882);
         }
         *(int*)d = (int)lpMem;
     }
@@ -849,7 +849,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -860,8 +860,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        pqt(pInfo, unused);
-        pqu(pInfo, unused);
+        DescribeHWTableTool(pInfo, unused);
+        RegisterHWTableToolInfo(pInfo, unused);
     }
 
     internal static void InitializeEventViewer(CmxwEventViewer* unused)
@@ -871,7 +871,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -881,8 +881,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        pqv(pInfo, unused);
-        pqw(pInfo, unused);
+        DescribeEventViewer(pInfo, unused);
+        RegisterEventViewerInfo(pInfo, unused);
     }
 
     internal static void InitializeDataViewTool(CmxwDataViewTool* unused)
@@ -892,7 +892,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -902,8 +902,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        pqx(pInfo, unused);
-        pqy(pInfo, unused);
+        DescribeDataViewTool(pInfo, unused);
+        RegisterDataViewToolInfo(pInfo, unused);
     }
 
     internal static void InitializeDesignerTool(CmxwDesignerTool* unused)
@@ -913,7 +913,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -923,8 +923,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        pqz(pInfo, unused);
-        pra(pInfo, unused);
+        DescribeDesignerTool(pInfo, unused);
+        RegisterDesignerToolInfo(pInfo, unused);
     }
 
     internal static void InitializePropertiesTool(CmxwPropertiesTool* unused)
@@ -934,7 +934,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -944,8 +944,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prb(pInfo, unused);
-        prc(pInfo, unused);
+        DescribePropertiesTool(pInfo, unused);
+        RegisterPropertiesToolInfo(pInfo, unused);
     }
 
     internal static void InitializeToolboxTool(CmxwToolboxTool* unused)
@@ -955,7 +955,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -965,8 +965,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prd(pInfo, unused);
-        pre(pInfo, unused);
+        DescribeToolboxTool(pInfo, unused);
+        RegisterToolboxToolInfo(pInfo, unused);
     }
 
     internal static void InitializeGaugeTool(CmxwGaugeTool* unused)
@@ -976,7 +976,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -986,8 +986,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prf(pInfo, unused);
-        prg(pInfo, unused);
+        DescribeGaugeTool(pInfo, unused);
+        RegisterGaugeToolInfo(pInfo, unused);
     }
 
     internal static void InitializeLargeDisplayTool(CmxwLargeDisplayTool* unused)
@@ -997,7 +997,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -1007,8 +1007,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prh(pInfo, unused);
-        pri(pInfo, unused);
+        DescribeLargeDisplayTool(pInfo, unused);
+        RegisterLargeDisplayToolInfo(pInfo, unused);
     }
 
     internal static void InitializeLEDTool(CmxwLEDTool* unused)
@@ -1018,7 +1018,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -1028,8 +1028,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prj(pInfo, unused);
-        prk(pInfo, unused);
+        DescribeLEDTool(pInfo, unused);
+        RegisterLEDToolInfo(pInfo, unused);
     }
 
     internal static void InitializeMeterTool(CmxwMeterTool* unused)
@@ -1039,7 +1039,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -1049,8 +1049,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prl(pInfo, unused);
-        prm(pInfo, unused);
+        DescribeMeterTool(pInfo, unused);
+        RegisterMeterToolInfo(pInfo, unused);
     }
 
     internal static void InitializeSliderTool(CmxwSliderTool* unused)
@@ -1060,7 +1060,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -1070,8 +1070,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prn(pInfo, unused);
-        pro(pInfo, unused);
+        DescribeSliderTool(pInfo, unused);
+        RegisterSliderToolInfo(pInfo, unused);
     }
 
     internal static void InitializeTableDisplayTool(CmxwTableDisplayTool* unused)
@@ -1081,7 +1081,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -1091,8 +1091,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prp(pInfo, unused);
-        prq(pInfo, unused);
+        DescribeTableDisplayTool(pInfo, unused);
+        RegisterTableDisplayToolInfo(pInfo, unused);
     }
 
     internal static void InitializeTankTool(CmxwTankTool* unused)
@@ -1102,7 +1102,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -1112,8 +1112,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prr(pInfo, unused);
-        prs(pInfo, unused);
+        DescribeTankTool(pInfo, unused);
+        RegisterTankToolInfo(pInfo, unused);
     }
 
     internal static void InitializeThermometerTool(CmxwThermometerTool* unused)
@@ -1123,7 +1123,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -1133,8 +1133,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prt(pInfo, unused);
-        pru(pInfo, unused);
+        DescribeThermometerTool(pInfo, unused);
+        RegisterThermometerToolInfo(pInfo, unused);
     }
 
     internal static void InitializeLogTableTool(CmxwLogTableTool* unused)
@@ -1144,7 +1144,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -1154,8 +1154,8 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        prw(pInfo, unused);
-        prx(pInfo, unused);
+        DescribeLogTableTool(pInfo, unused);
+        RegisterLogTableToolInfo(pInfo, unused);
     }
 
     internal static void InitializeLogEventViewer(CmxwLogEventViewer* unused)
@@ -1165,7 +1165,7 @@ internal unsafe partial class Module1
         bool constructed = false;
         try
         {
-            pInfo = (info != null) ? zct(info, 1) : null;
+            pInfo = (info != null) ? ToolInitInfoConstruct(info, 1) : null;
             constructed = true;
         }
         finally
@@ -1175,12 +1175,12 @@ internal unsafe partial class Module1
                 delete((void*) info, 300);
             }
         }
-        pry(pInfo, unused);
-        prz(pInfo, unused);
+        DescribeLogEventViewer(pInfo, unused);
+        RegisterLogEventViewerInfo(pInfo, unused);
     }
 
     /// <summary>
-    /// Same 64-bit check as CoTaskMemAllocArray. On overflow it reports through orh and returns 0.
+    /// Same 64-bit check as CoTaskMemAllocArray. On overflow it reports through AtlThrow and returns 0.
     /// </summary>
     internal static uint MultiplyChecked(uint tLeft, uint tRight)
     {
@@ -1189,7 +1189,7 @@ internal unsafe partial class Module1
         {
             return (uint) num;
         }
-        orh(-2147024362);
+        AtlThrow(-2147024362);
         return 0;
     }
 
@@ -1210,7 +1210,7 @@ internal unsafe partial class Module1
     internal static void PushBackString(std.rb* d, std.ca* _Val)
     {
         byte* last = (byte*)*(int*)((byte*)d + 4);
-        // _Val may point at an element of this same vector. Growing it through pnu can move the
+        // _Val may point at an element of this same vector. Growing it through StlStringVectorReserve can move the
         // storage, so this case must not keep using the raw _Val pointer after growth.
         bool inside = ((byte*)_Val < last) && ((byte*)*(int*)d <= (byte*)_Val);
         if (inside)
@@ -1222,7 +1222,7 @@ internal unsafe partial class Module1
             if (last == (byte*)*(int*)((byte*)d + 8))
             {
                 // Grow only when the end pointer has reached the end of capacity.
-                pnu(d, 1);
+                StlStringVectorReserve(d, 1);
             }
             std.ca* slot = (std.ca*)*(int*)((byte*)d + 4);
             // Rebuild the source address from the index after any growth, so the copy reads from
@@ -1232,10 +1232,10 @@ internal unsafe partial class Module1
             try
             {
                 // The element is built in place at the old end. The end pointer advances only
-                // after oxg has returned.
+                // after StlStringCopyConstruct has returned.
                 if (slot != null)
                 {
-                    oxg(slot, source);
+                    StlStringCopyConstruct(slot, source);
                 }
                 constructed = true;
             }
@@ -1252,10 +1252,10 @@ internal unsafe partial class Module1
         {
             if (last == (byte*)*(int*)((byte*)d + 8))
             {
-                pnu(d, 1);
+                StlStringVectorReserve(d, 1);
             }
             // _Val lies outside the vector, so growing cannot move it and it is passed as it is.
-            rzv((std.rg*) d, (std.ca*)*(int*)((byte*)d + 4), _Val);
+            StlStringAllocatorConstruct((std.rg*) d, (std.ca*)*(int*)((byte*)d + 4), _Val);
             *(int*)((byte*)d + 4) += 0x18;
         }
     }

@@ -52,7 +52,7 @@ internal partial class Module1
     /// the object. It returns true when there are chars to write (_Newsize above 0); false when
     /// there are none, or when no buffer could be allocated (the text is then left as it was).
     /// </summary>
-    internal static unsafe bool oyd(std.ca* self, uint _Newsize, bool _Trim)
+    internal static unsafe bool StlStringGrow(std.ca* self, uint _Newsize, bool _Trim)
     {
         const uint maxSize = 0x7ffffffe;
         if (maxSize < _Newsize)
@@ -131,14 +131,14 @@ internal partial class Module1
     /// Assigns _Count chars from _Ptr. Chars taken from this same string are assigned as a
     /// substring, so they are read before the buffer changes.
     /// </summary>
-    internal static unsafe std.ca* phq(std.ca* d, char* _Ptr, uint _Count)
+    internal static unsafe std.ca* StlStringAssignChars(std.ca* d, char* _Ptr, uint _Count)
     {
         char* own = StlStringPtr(d);
         if (_Ptr != null && own <= _Ptr && _Ptr < own + *(uint*)((byte*)d + 16))
         {
-            return oxd(d, d, (uint)(_Ptr - own), _Count);
+            return StlStringAssignSubstring(d, d, (uint)(_Ptr - own), _Count);
         }
-        if (oyd(d, _Count, false))
+        if (StlStringGrow(d, _Count, false))
         {
             memmove((void*)StlStringPtr(d), (void*)_Ptr, _Count * 2);
             StlStringEos(d, _Count);
@@ -150,7 +150,7 @@ internal partial class Module1
     /// Assigns up to _Count chars of _Right from _Roff (0xffffffff: to the end). An offset past
     /// the end of _Right throws, as std::out_of_range does.
     /// </summary>
-    internal static unsafe std.ca* oxd(std.ca* d, std.ca* _Right, uint _Roff, uint _Count)
+    internal static unsafe std.ca* StlStringAssignSubstring(std.ca* d, std.ca* _Right, uint _Roff, uint _Count)
     {
         uint rightSize = *(uint*)((byte*)_Right + 16);
         if (rightSize < _Roff)
@@ -169,7 +169,7 @@ internal partial class Module1
             memmove((void*)own, (void*)(own + _Roff), num * 2);
             StlStringEos(d, num);
         }
-        else if (oyd(d, num, false))
+        else if (StlStringGrow(d, num, false))
         {
             memmove((void*)StlStringPtr(d), (void*)(StlStringPtr(_Right) + _Roff), num * 2);
             StlStringEos(d, num);
@@ -180,11 +180,11 @@ internal partial class Module1
     /// <summary>
     /// Copy-constructs a wstring in raw memory: starts empty and inline, then takes all of source.
     /// </summary>
-    internal static unsafe std.ca* oxg(std.ca* slot, std.ca* source)
+    internal static unsafe std.ca* StlStringCopyConstruct(std.ca* slot, std.ca* source)
     {
         *(int*)((byte*)slot + 20) = 7;
         StlStringEos(slot, 0);
-        return oxd(slot, source, 0, 0xffffffff);
+        return StlStringAssignSubstring(slot, source, 0, 0xffffffff);
     }
 
     // ---- vector<wstring> (24-byte elements) ----
@@ -194,7 +194,7 @@ internal partial class Module1
     /// to 1.5 times its capacity or to what is needed, whichever is more. Elements move by their
     /// bytes (a wstring holds no pointer to itself), and the old block is freed.
     /// </summary>
-    internal static unsafe void pnu(std.rb* d, uint _Count)
+    internal static unsafe void StlStringVectorReserve(std.rb* d, uint _Count)
     {
         uint first = *(uint*)d;
         uint size = (uint)((*(int*)((byte*)d + 4) - (int)first) / 24);
@@ -222,18 +222,18 @@ internal partial class Module1
     /// <summary>
     /// Constructs a copy of _Val in the slot at the end of the vector; the caller moves the end.
     /// </summary>
-    internal static unsafe void rzv(std.rg* d, std.ca* slot, std.ca* _Val)
+    internal static unsafe void StlStringAllocatorConstruct(std.rg* d, std.ca* slot, std.ca* _Val)
     {
         if (slot != null)
         {
-            oxg(slot, _Val);
+            StlStringCopyConstruct(slot, _Val);
         }
     }
 
     /// <summary>
     /// Destroys every string from first to last, frees the storage and zeroes the three words.
     /// </summary>
-    internal static unsafe void tqb(std.rb* self)
+    internal static unsafe void StlStringVectorTidy(std.rb* self)
     {
         uint first = *(uint*)self;
         if (first != 0)
@@ -263,12 +263,12 @@ internal partial class Module1
 
     // ---- vectors of 4-byte elements: the same release as TidyVectorPj ----
 
-    internal static unsafe void phx(std.pi* d)
+    internal static unsafe void TidyVectorPi(std.pi* d)
     {
         TidyVectorPj((std.pj*)d);
     }
 
-    internal static unsafe void ucr(std.dz* vector)
+    internal static unsafe void TidyVectorDz(std.dz* vector)
     {
         TidyVectorPj((std.pj*)vector);
     }
@@ -371,12 +371,12 @@ internal partial class Module1
         return (void*)StlTreeHead(32u);
     }
 
-    internal static unsafe int tuk(std.abt* self)
+    internal static unsafe int _Buynode(std.abt* self)
     {
         return StlTreeHead(48u);
     }
 
-    internal static unsafe void* udc(std.ads* holder)
+    internal static unsafe void* _Buynode(std.ads* holder)
     {
         return (void*)StlTreeHead(32u);
     }
@@ -404,12 +404,12 @@ internal partial class Module1
         return pThis;
     }
 
-    // ---- the tree of 48-byte nodes (head made by tuk, freed by tua) ----
+    // ---- the tree of 48-byte nodes (head made by _Buynode, freed by tua) ----
 
     /// <summary>
     /// clear(): frees every node, points the head at itself and sets the size at +4 to 0.
     /// </summary>
-    internal static unsafe void tto(std.abg* self)
+    internal static unsafe void ClearTreeAbg(std.abg* self)
     {
         int head = *(int*)self;
         StlTreeErase(*(int*)((byte*)head + 4), 48u);
@@ -422,7 +422,7 @@ internal partial class Module1
     /// <summary>
     /// Copies the nodes of _Right into this (emptied) tree, then the size and both ends.
     /// </summary>
-    internal static unsafe void tvw(std.abg* self, std.abg* _Right, std.abg._Copy_tag tag)
+    internal static unsafe void CopyTreeAbg(std.abg* self, std.abg* _Right, std.abg._Copy_tag tag)
     {
         int head = *(int*)self;
         int root = StlTreeCopy(*(int*)(*(int*)_Right + 4), head, head, 48u);
@@ -450,9 +450,9 @@ internal partial class Module1
     /// <summary>
     /// The tree's destructor: all nodes, then the head.
     /// </summary>
-    internal static unsafe void tug(std.abo* self)
+    internal static unsafe void DestroyTreeAbo(std.abo* self)
     {
-        tto((std.abg*)self);
+        ClearTreeAbg((std.abg*)self);
         Deallocate((void*)*(int*)self, 1u, 48u);
     }
 
@@ -461,14 +461,14 @@ internal partial class Module1
     /// <summary>
     /// Destroys the 64-byte value of an 80-byte node: plain bytes hold nothing to free.
     /// </summary>
-    internal static unsafe void pgb(std.os* d, uint flags)
+    internal static unsafe void _Destroy(std.os* d, uint flags)
     {
     }
 
     /// <summary>
     /// Constructs a copy of the 64-byte value _Val at _Ptr.
     /// </summary>
-    internal static unsafe void trp(std.os* _Ptr, std.os* _Val)
+    internal static unsafe void construct(std.os* _Ptr, std.os* _Val)
     {
         memmove((void*)_Ptr, (void*)_Val, 64u);
     }
@@ -512,7 +512,7 @@ internal partial class Module1
     /// <summary>
     /// The destructor: deletes the locale object the buffer holds.
     /// </summary>
-    internal static unsafe void zhs(std.ef* d)
+    internal static unsafe void StreambufDestroy(std.ef* d)
     {
         int locale = *(int*)((byte*)d + 52);
         if (locale != 0)
@@ -525,7 +525,7 @@ internal partial class Module1
     /// <summary>
     /// setp(first, last): the put area runs from first to last and starts at first.
     /// </summary>
-    internal static unsafe void zhu(std.ee* d, nuint _First, nuint _Last)
+    internal static unsafe void StreambufSetp(std.ee* d, nuint _First, nuint _Last)
     {
         *(int*)((byte*)d + 8) = (int)_First;
         *(int*)((byte*)d + 24) = (int)_First;
@@ -535,7 +535,7 @@ internal partial class Module1
     /// <summary>
     /// setg(first, next, last): the get area runs from first to last, reading at next.
     /// </summary>
-    internal static unsafe void zhw(std.ee* d, nuint _First, nuint _Next, nuint _Last)
+    internal static unsafe void StreambufSetg(std.ee* d, nuint _First, nuint _Next, nuint _Last)
     {
         *(int*)((byte*)d + 4) = (int)_First;
         *(int*)((byte*)d + 20) = (int)_Next;
@@ -545,7 +545,7 @@ internal partial class Module1
     /// <summary>
     /// epptr(): the end of the put area, put next plus put count.
     /// </summary>
-    internal static unsafe char* zhv(std.ee* d)
+    internal static unsafe char* StreambufEpptr(std.ee* d)
     {
         return (char*)*(int*)((byte*)d + 24) + *(int*)((byte*)d + 40);
     }
@@ -553,7 +553,7 @@ internal partial class Module1
     /// <summary>
     /// egptr(): the end of the get area, get next plus get count.
     /// </summary>
-    internal static unsafe char* zhx(std.ee* d)
+    internal static unsafe char* StreambufEgptr(std.ee* d)
     {
         return (char*)*(int*)((byte*)d + 20) + *(int*)((byte*)d + 36);
     }
@@ -561,7 +561,7 @@ internal partial class Module1
     /// <summary>
     /// pptr(): the next put position.
     /// </summary>
-    internal static unsafe char* zhy(std.ee* d)
+    internal static unsafe char* StreambufPptr(std.ee* d)
     {
         return (char*)*(int*)((byte*)d + 24);
     }
@@ -569,7 +569,7 @@ internal partial class Module1
     /// <summary>
     /// eback(): the start of the get area.
     /// </summary>
-    internal static unsafe char* zib(std.ee* d)
+    internal static unsafe char* StreambufEback(std.ee* d)
     {
         return (char*)*(int*)((byte*)d + 4);
     }
@@ -579,7 +579,7 @@ internal partial class Module1
     /// <summary>
     /// Deletes the block an ATL auto pointer holds; the caller clears the pointer.
     /// </summary>
-    internal static unsafe void zbq(int* p)
+    internal static unsafe void DeleteHeldBlock(int* p)
     {
         delete((void*)p);
     }
@@ -588,7 +588,7 @@ internal partial class Module1
     /// ClearReplacements: the map (keys +0, values +4, count +8) holds CoTaskMem strings; each
     /// key and value is freed, then RemoveAllMapEntries frees both arrays. Returns S_OK.
     /// </summary>
-    internal static unsafe int pkg(ATL.CExpansionVector* d)
+    internal static unsafe int ExpansionVectorClearReplacements(ATL.CExpansionVector* d)
     {
         int count = *(int*)((byte*)d + 8);
         for (int i = 0; i < count; i++)
@@ -605,12 +605,12 @@ internal partial class Module1
     /// ships no such script, so both forms report the missing resource:
     /// HRESULT_FROM_WIN32(ERROR_RESOURCE_TYPE_NOT_FOUND) = 0x80070715.
     /// </summary>
-    internal static unsafe int plj(ATL.CAtlModule* d, char* lpszRes, int bRegister, ATL._ATL_REGMAP_ENTRY* pMapEntries)
+    internal static unsafe int UpdateRegistryFromResourceD(ATL.CAtlModule* d, char* lpszRes, int bRegister, ATL._ATL_REGMAP_ENTRY* pMapEntries)
     {
         return HResultFromWin32(1813u);
     }
 
-    internal static unsafe int plj(ATL.CAtlModule* d, uint nResID, int bRegister, ATL._ATL_REGMAP_ENTRY* pMapEntries)
+    internal static unsafe int UpdateRegistryFromResourceD(ATL.CAtlModule* d, uint nResID, int bRegister, ATL._ATL_REGMAP_ENTRY* pMapEntries)
     {
         return HResultFromWin32(1813u);
     }
@@ -621,7 +621,7 @@ internal partial class Module1
     /// Copies the vector of 16-byte GUIDs at address vector (first +0, last +4) into a new
     /// CoTaskMem array the caller frees; an empty vector gives null and 0.
     /// </summary>
-    internal static unsafe void rxu(int vector, _GUID** categoryIDs, uint* numCategoryIDs)
+    internal static unsafe void CopyGuidVector(int vector, _GUID** categoryIDs, uint* numCategoryIDs)
     {
         int first = *(int*)vector;
         uint count = (uint)((*(int*)(vector + 4) - first) >> 4);

@@ -20,7 +20,7 @@ internal partial class Module1
     internal static _GUID g_CLSID_CmxwChannelViewStyle, g_CLSID_CmxwExcelExportExt, g_CLSID_CmxwTableTool;
 
     // View interface ids, each set from its view's getter below.
-    internal static _GUID ljb, lrb, lqq, mcv, mkf, mtk, hgm, hna, idh;
+    internal static _GUID g_IID_CmxwThermometerToolView, g_IID_CmxwFloatingItemView, g_IID_CmxwDropBlockPopup, g_IID_CewbMainViewer, g_IID_CmxwDesignerToolView, g_IID_CmxwPropertiesToolView, g_IID_CmxwBaseViewerPopupMenu, g_IID_CmxwBaseViewerView, g_IID_CmxwDataViewToolView;
     internal static _GUID toolboxViewState, eventViewState, g_IID_CmxwTableToolView;
 
     // The host's model, as GetModel hands it.
@@ -38,24 +38,24 @@ internal partial class Module1
 
     // The view interface ids. The module's code does not hold the real values: these are stand-in
     // constants, one per view class, each distinct.
-    internal static _GUID wji() { return MakeGuid(0x990F3E2F, 0x49D0, 0x426E, 0x8207DFA92BCA03B0); } // thermometer tool view
-    internal static _GUID wmc() { return MakeGuid(0xB7EB2E31, 0xF051, 0x4074, 0xD7A394C71F6987A4); } // floating item view
-    internal static _GUID wnj() { return MakeGuid(0xCB60603B, 0x6872, 0x4416, 0x288261D6E0627B80); } // drop block popup
-    internal static _GUID wul() { return MakeGuid(0xD963230D, 0xB4AA, 0x4682, 0x36F03F4B9D6F9CAC); } // main viewer
-    internal static _GUID wzi() { return MakeGuid(0x3E5180E1, 0x1885, 0x41BC, 0xC05D545329D72496); } // designer tool view
-    internal static _GUID xhv() { return MakeGuid(0x90F423C9, 0x1A54, 0x479F, 0x89649D3C2C68B0B0); } // properties tool view
-    internal static _GUID uav() { return MakeGuid(0xEA0C1F2D, 0x8E52, 0x4BA9, 0x57F660C70F12E7A2); } // base viewer popup menu
-    internal static _GUID uhh() { return MakeGuid(0x37E475AA, 0x1068, 0x4B5F, 0x4D5CC06378A273A1); } // base viewer view
-    internal static _GUID usn() { return MakeGuid(0xF22FEF7D, 0x6038, 0x429E, 0x09DD367E9A9A3BA5); } // data view tool view
+    internal static _GUID GetThermometerToolViewIid() { return MakeGuid(0x990F3E2F, 0x49D0, 0x426E, 0x8207DFA92BCA03B0); } // thermometer tool view
+    internal static _GUID GetFloatingItemViewIid() { return MakeGuid(0xB7EB2E31, 0xF051, 0x4074, 0xD7A394C71F6987A4); } // floating item view
+    internal static _GUID GetDropBlockPopupIid() { return MakeGuid(0xCB60603B, 0x6872, 0x4416, 0x288261D6E0627B80); } // drop block popup
+    internal static _GUID GetMainViewerIid() { return MakeGuid(0xD963230D, 0xB4AA, 0x4682, 0x36F03F4B9D6F9CAC); } // main viewer
+    internal static _GUID GetDesignerToolViewIid() { return MakeGuid(0x3E5180E1, 0x1885, 0x41BC, 0xC05D545329D72496); } // designer tool view
+    internal static _GUID GetPropertiesToolViewIid() { return MakeGuid(0x90F423C9, 0x1A54, 0x479F, 0x89649D3C2C68B0B0); } // properties tool view
+    internal static _GUID GetBaseViewerPopupMenuIid() { return MakeGuid(0xEA0C1F2D, 0x8E52, 0x4BA9, 0x57F660C70F12E7A2); } // base viewer popup menu
+    internal static _GUID GetBaseViewerViewIid() { return MakeGuid(0x37E475AA, 0x1068, 0x4B5F, 0x4D5CC06378A273A1); } // base viewer view
+    internal static _GUID GetDataViewToolViewIid() { return MakeGuid(0xF22FEF7D, 0x6038, 0x429E, 0x09DD367E9A9A3BA5); } // data view tool view
     internal static _GUID CreateToolboxViewState() { return MakeGuid(0x2E00FA82, 0xC994, 0x4FB5, 0x16DF049AA3871BBC); } // toolbox tool view
     internal static _GUID CreateEventViewState() { return MakeGuid(0xA56E38D1, 0xFD4E, 0x4A44, 0x2FAE2A3A23206089); } // event view
     internal static _GUID _get_CmxwTableToolView_UIID() { return MakeGuid(0xEB4283E6, 0x1674, 0x472C, 0xB7F607107371BF94); } // table tool view
 
     /// <summary>
-    /// xji (the properties view file's vector destroy, xje, calls it) is not an interface-id
+    /// TidyVectorAyl (the properties view file's vector destroy, xje, calls it) is not an interface-id
     /// getter: it tidies a vector of 4-byte elements, as its twins wki and xbz do.
     /// </summary>
-    internal static unsafe void xji(std.ayl* d)
+    internal static unsafe void TidyVectorAyl(std.ayl* d)
     {
         uint first = (uint)(*(int*)d);
         if (first != 0)
@@ -72,7 +72,7 @@ internal partial class Module1
     // +24 tool type index, +28 flags, +32 tool name (UTF-16, 128 chars with its terminating 0),
     // +288 to +300 reserved. stubs/ToolRegistry.cs reads the same layout.
 
-    internal static unsafe CmxwToolInitInfo* zct(CmxwToolInitInfo* info, int version)
+    internal static unsafe CmxwToolInitInfo* ToolInitInfoConstruct(CmxwToolInitInfo* info, int version)
     {
         for (int i = 0; i < 300; i += 4)
         {
@@ -111,38 +111,38 @@ internal partial class Module1
     // One pair per Initialize*Tool of Module1.Runtime.cs. The type index is the tool's place in that
     // list. The module's code does not hold the real class ids: these are stand-in constants, one
     // per tool.
-    internal static unsafe void pqt(CmxwToolInitInfo* info, CmxwHWTableTool* unused) { DescribeTool(info, MakeGuid(0xEB115BAB, 0x5A96, 0x4A2A, 0x3111465D7E7D608B), 0, "HWTable"); }
-    internal static unsafe void pqu(CmxwToolInitInfo* info, CmxwHWTableTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void pqv(CmxwToolInitInfo* info, CmxwEventViewer* unused) { DescribeTool(info, MakeGuid(0xB852DF06, 0x275B, 0x4664, 0xCA1E2EFCDA4BF1B4), 1, "EventViewer"); }
-    internal static unsafe void pqw(CmxwToolInitInfo* info, CmxwEventViewer* unused) { RegisterToolInfo(info); }
-    internal static unsafe void pqx(CmxwToolInitInfo* info, CmxwDataViewTool* unused) { DescribeTool(info, MakeGuid(0x316FC6B0, 0x17B1, 0x472C, 0x8894680320FC4084), 2, "DataView"); }
-    internal static unsafe void pqy(CmxwToolInitInfo* info, CmxwDataViewTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void pqz(CmxwToolInitInfo* info, CmxwDesignerTool* unused) { DescribeTool(info, MakeGuid(0xCF756060, 0x9899, 0x4670, 0x7E342B8B8E726C87), 3, "Designer"); }
-    internal static unsafe void pra(CmxwToolInitInfo* info, CmxwDesignerTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prb(CmxwToolInitInfo* info, CmxwPropertiesTool* unused) { DescribeTool(info, MakeGuid(0x8806E015, 0xA591, 0x4768, 0x0270EC27E7EAECAC), 4, "Properties"); }
-    internal static unsafe void prc(CmxwToolInitInfo* info, CmxwPropertiesTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prd(CmxwToolInitInfo* info, CmxwToolboxTool* unused) { DescribeTool(info, MakeGuid(0x4EE4E94A, 0x04B5, 0x49A3, 0x70B72B3F9E1D919D), 5, "Toolbox"); }
-    internal static unsafe void pre(CmxwToolInitInfo* info, CmxwToolboxTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prf(CmxwToolInitInfo* info, CmxwGaugeTool* unused) { DescribeTool(info, MakeGuid(0xD4CC2E61, 0x234C, 0x463F, 0xB41906CE4D12DF8F), 6, "Gauge"); }
-    internal static unsafe void prg(CmxwToolInitInfo* info, CmxwGaugeTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prh(CmxwToolInitInfo* info, CmxwLargeDisplayTool* unused) { DescribeTool(info, MakeGuid(0xBEEF41DC, 0x5FE9, 0x41BF, 0x3F6316CDB93BCDAD), 7, "LargeDisplay"); }
-    internal static unsafe void pri(CmxwToolInitInfo* info, CmxwLargeDisplayTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prj(CmxwToolInitInfo* info, CmxwLEDTool* unused) { DescribeTool(info, MakeGuid(0x20152B2F, 0xECAB, 0x43A6, 0x3D770F7A05FBCF83), 8, "LED"); }
-    internal static unsafe void prk(CmxwToolInitInfo* info, CmxwLEDTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prl(CmxwToolInitInfo* info, CmxwMeterTool* unused) { DescribeTool(info, MakeGuid(0x0FCD67FA, 0x85A3, 0x4394, 0x6D7E7526A492A785), 9, "Meter"); }
-    internal static unsafe void prm(CmxwToolInitInfo* info, CmxwMeterTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prn(CmxwToolInitInfo* info, CmxwSliderTool* unused) { DescribeTool(info, MakeGuid(0x7682C757, 0xB8B6, 0x4CF8, 0x1B351B708966C891), 10, "Slider"); }
-    internal static unsafe void pro(CmxwToolInitInfo* info, CmxwSliderTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prp(CmxwToolInitInfo* info, CmxwTableDisplayTool* unused) { DescribeTool(info, MakeGuid(0x4562F72C, 0xFA8A, 0x4381, 0x01E08683291D34AA), 11, "TableDisplay"); }
-    internal static unsafe void prq(CmxwToolInitInfo* info, CmxwTableDisplayTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prr(CmxwToolInitInfo* info, CmxwTankTool* unused) { DescribeTool(info, MakeGuid(0xB8354351, 0x6922, 0x4F41, 0x099F2A11F9569F9C), 12, "Tank"); }
-    internal static unsafe void prs(CmxwToolInitInfo* info, CmxwTankTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prt(CmxwToolInitInfo* info, CmxwThermometerTool* unused) { DescribeTool(info, MakeGuid(0x0982A9FB, 0x39FF, 0x43D5, 0x274498A35E9BC09A), 13, "Thermometer"); }
-    internal static unsafe void pru(CmxwToolInitInfo* info, CmxwThermometerTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void prw(CmxwToolInitInfo* info, CmxwLogTableTool* unused) { DescribeTool(info, MakeGuid(0xDE4778FB, 0xE9CA, 0x4D8B, 0xDE68FF75092CCF80), 14, "LogTable"); }
-    internal static unsafe void prx(CmxwToolInitInfo* info, CmxwLogTableTool* unused) { RegisterToolInfo(info); }
-    internal static unsafe void pry(CmxwToolInitInfo* info, CmxwLogEventViewer* unused) { DescribeTool(info, MakeGuid(0xE50E53B2, 0xB48D, 0x4D7E, 0x195562B7F0A731AA), 15, "LogEventViewer"); }
-    internal static unsafe void prz(CmxwToolInitInfo* info, CmxwLogEventViewer* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeHWTableTool(CmxwToolInitInfo* info, CmxwHWTableTool* unused) { DescribeTool(info, MakeGuid(0xEB115BAB, 0x5A96, 0x4A2A, 0x3111465D7E7D608B), 0, "HWTable"); }
+    internal static unsafe void RegisterHWTableToolInfo(CmxwToolInitInfo* info, CmxwHWTableTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeEventViewer(CmxwToolInitInfo* info, CmxwEventViewer* unused) { DescribeTool(info, MakeGuid(0xB852DF06, 0x275B, 0x4664, 0xCA1E2EFCDA4BF1B4), 1, "EventViewer"); }
+    internal static unsafe void RegisterEventViewerInfo(CmxwToolInitInfo* info, CmxwEventViewer* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeDataViewTool(CmxwToolInitInfo* info, CmxwDataViewTool* unused) { DescribeTool(info, MakeGuid(0x316FC6B0, 0x17B1, 0x472C, 0x8894680320FC4084), 2, "DataView"); }
+    internal static unsafe void RegisterDataViewToolInfo(CmxwToolInitInfo* info, CmxwDataViewTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeDesignerTool(CmxwToolInitInfo* info, CmxwDesignerTool* unused) { DescribeTool(info, MakeGuid(0xCF756060, 0x9899, 0x4670, 0x7E342B8B8E726C87), 3, "Designer"); }
+    internal static unsafe void RegisterDesignerToolInfo(CmxwToolInitInfo* info, CmxwDesignerTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribePropertiesTool(CmxwToolInitInfo* info, CmxwPropertiesTool* unused) { DescribeTool(info, MakeGuid(0x8806E015, 0xA591, 0x4768, 0x0270EC27E7EAECAC), 4, "Properties"); }
+    internal static unsafe void RegisterPropertiesToolInfo(CmxwToolInitInfo* info, CmxwPropertiesTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeToolboxTool(CmxwToolInitInfo* info, CmxwToolboxTool* unused) { DescribeTool(info, MakeGuid(0x4EE4E94A, 0x04B5, 0x49A3, 0x70B72B3F9E1D919D), 5, "Toolbox"); }
+    internal static unsafe void RegisterToolboxToolInfo(CmxwToolInitInfo* info, CmxwToolboxTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeGaugeTool(CmxwToolInitInfo* info, CmxwGaugeTool* unused) { DescribeTool(info, MakeGuid(0xD4CC2E61, 0x234C, 0x463F, 0xB41906CE4D12DF8F), 6, "Gauge"); }
+    internal static unsafe void RegisterGaugeToolInfo(CmxwToolInitInfo* info, CmxwGaugeTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeLargeDisplayTool(CmxwToolInitInfo* info, CmxwLargeDisplayTool* unused) { DescribeTool(info, MakeGuid(0xBEEF41DC, 0x5FE9, 0x41BF, 0x3F6316CDB93BCDAD), 7, "LargeDisplay"); }
+    internal static unsafe void RegisterLargeDisplayToolInfo(CmxwToolInitInfo* info, CmxwLargeDisplayTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeLEDTool(CmxwToolInitInfo* info, CmxwLEDTool* unused) { DescribeTool(info, MakeGuid(0x20152B2F, 0xECAB, 0x43A6, 0x3D770F7A05FBCF83), 8, "LED"); }
+    internal static unsafe void RegisterLEDToolInfo(CmxwToolInitInfo* info, CmxwLEDTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeMeterTool(CmxwToolInitInfo* info, CmxwMeterTool* unused) { DescribeTool(info, MakeGuid(0x0FCD67FA, 0x85A3, 0x4394, 0x6D7E7526A492A785), 9, "Meter"); }
+    internal static unsafe void RegisterMeterToolInfo(CmxwToolInitInfo* info, CmxwMeterTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeSliderTool(CmxwToolInitInfo* info, CmxwSliderTool* unused) { DescribeTool(info, MakeGuid(0x7682C757, 0xB8B6, 0x4CF8, 0x1B351B708966C891), 10, "Slider"); }
+    internal static unsafe void RegisterSliderToolInfo(CmxwToolInitInfo* info, CmxwSliderTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeTableDisplayTool(CmxwToolInitInfo* info, CmxwTableDisplayTool* unused) { DescribeTool(info, MakeGuid(0x4562F72C, 0xFA8A, 0x4381, 0x01E08683291D34AA), 11, "TableDisplay"); }
+    internal static unsafe void RegisterTableDisplayToolInfo(CmxwToolInitInfo* info, CmxwTableDisplayTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeTankTool(CmxwToolInitInfo* info, CmxwTankTool* unused) { DescribeTool(info, MakeGuid(0xB8354351, 0x6922, 0x4F41, 0x099F2A11F9569F9C), 12, "Tank"); }
+    internal static unsafe void RegisterTankToolInfo(CmxwToolInitInfo* info, CmxwTankTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeThermometerTool(CmxwToolInitInfo* info, CmxwThermometerTool* unused) { DescribeTool(info, MakeGuid(0x0982A9FB, 0x39FF, 0x43D5, 0x274498A35E9BC09A), 13, "Thermometer"); }
+    internal static unsafe void RegisterThermometerToolInfo(CmxwToolInitInfo* info, CmxwThermometerTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeLogTableTool(CmxwToolInitInfo* info, CmxwLogTableTool* unused) { DescribeTool(info, MakeGuid(0xDE4778FB, 0xE9CA, 0x4D8B, 0xDE68FF75092CCF80), 14, "LogTable"); }
+    internal static unsafe void RegisterLogTableToolInfo(CmxwToolInitInfo* info, CmxwLogTableTool* unused) { RegisterToolInfo(info); }
+    internal static unsafe void DescribeLogEventViewer(CmxwToolInitInfo* info, CmxwLogEventViewer* unused) { DescribeTool(info, MakeGuid(0xE50E53B2, 0xB48D, 0x4D7E, 0x195562B7F0A731AA), 15, "LogEventViewer"); }
+    internal static unsafe void RegisterLogEventViewerInfo(CmxwToolInitInfo* info, CmxwLogEventViewer* unused) { RegisterToolInfo(info); }
 
     // ---- Tool-views objects ----------------------------------------------------------------------
     // One 120-byte block per tool-views object: +96 and +116 are reset by its initializer, +112
@@ -165,28 +165,28 @@ internal partial class Module1
         return views;
     }
 
-    internal static unsafe CmxwThermometerToolViews* whf(IUnknown* outer, IUnknown** toolViews)
+    internal static unsafe CmxwThermometerToolViews* CreateThermometerToolViews(IUnknown* outer, IUnknown** toolViews)
     {
         CmxwThermometerToolViews* views = (CmxwThermometerToolViews*)NewToolViews(toolViews);
         wgo(views);
         return views;
     }
 
-    internal static unsafe CmxwDesignerToolViews* wxf(IUnknown* outer, IUnknown** toolViews)
+    internal static unsafe CmxwDesignerToolViews* CreateDesignerToolViews(IUnknown* outer, IUnknown** toolViews)
     {
         CmxwDesignerToolViews* views = (CmxwDesignerToolViews*)NewToolViews(toolViews);
         wwo(views);
         return views;
     }
 
-    internal static unsafe CmxwPropertyGridToolViews* xft(IUnknown* outer, IUnknown** toolViews)
+    internal static unsafe CmxwPropertyGridToolViews* CreatePropertyGridToolViews(IUnknown* outer, IUnknown** toolViews)
     {
         CmxwPropertyGridToolViews* views = (CmxwPropertyGridToolViews*)NewToolViews(toolViews);
         xfc(views);
         return views;
     }
 
-    internal static unsafe aha* upq(IUnknown* outer, IUnknown** toolViews)
+    internal static unsafe aha* CreateDataViewToolViews(IUnknown* outer, IUnknown** toolViews)
     {
         aha* views = (aha*)NewToolViews(toolViews);
         Reset(views);
@@ -225,10 +225,10 @@ internal partial class Module1
         delete(views, ToolViewsSize);
     }
 
-    internal static unsafe void wgn(CmxwThermometerToolViews* views) { DeleteToolViews(views); }
-    internal static unsafe void wwn(CmxwDesignerToolViews* views) { DeleteToolViews(views); }
-    internal static unsafe void xfb(CmxwPropertyGridToolViews* views) { DeleteToolViews(views); }
-    internal static unsafe void uou(aha* views) { DeleteToolViews(views); }
+    internal static unsafe void ThermometerToolViewsDestroy(CmxwThermometerToolViews* views) { DeleteToolViews(views); }
+    internal static unsafe void DesignerToolViewsDestroy(CmxwDesignerToolViews* views) { DeleteToolViews(views); }
+    internal static unsafe void PropertyGridToolViewsDestroy(CmxwPropertyGridToolViews* views) { DeleteToolViews(views); }
+    internal static unsafe void DataViewToolViewsDestroy(aha* views) { DeleteToolViews(views); }
     internal static unsafe void DestroyToolViews(beo* views) { DeleteToolViews(views); }
     internal static unsafe void ToolboxToolViewsDestroy(ToolboxToolViews* views) { DeleteToolViews(views); }
     internal static unsafe void EventViewerToolViewsDestroy(EventViewerToolViews* views) { DeleteToolViews(views); }
@@ -254,9 +254,9 @@ internal partial class Module1
         control.SetBounds(0, 0, window.Right - window.Left, window.Bottom - window.Top);
     }
 
-    internal static unsafe void tzf(CSharedVariableBlockView* view) { FillClientWithControl(view, 300); }
-    internal static unsafe void xac(CmxwDesignerToolView* view) { FillClientWithControl(view, 308); }
-    internal static unsafe void xio(CmxwPropertiesToolView* view) { FillClientWithControl(view, 300); }
+    internal static unsafe void SharedVariableBlockViewLayout(CSharedVariableBlockView* view) { FillClientWithControl(view, 300); }
+    internal static unsafe void DesignerViewLayout(CmxwDesignerToolView* view) { FillClientWithControl(view, 308); }
+    internal static unsafe void PropertiesViewLayout(CmxwPropertiesToolView* view) { FillClientWithControl(view, 300); }
     internal static unsafe void ToolboxViewLayout(CmxwToolboxToolView* view) { FillClientWithControl(view, 308); }
     internal static unsafe void EventViewLayout(CmxwEventView* view) { FillClientWithControl(view, 316); }
     internal static unsafe void Adjust_ChannelPanel_Size(CmxwTableToolView* view) { FillClientWithControl(view, 308); }
@@ -299,13 +299,13 @@ internal partial class Module1
         return (AFX_MSGMAP*)slot;
     }
 
-    internal static unsafe AFX_MSGMAP* tyt() { return MessageMapOnce(ref blockViewMap); }
-    internal static unsafe AFX_MSGMAP* wjl() { return MessageMapOnce(ref thermometerViewMap); }
-    internal static unsafe AFX_MSGMAP* wzq() { return MessageMapOnce(ref designerViewMap); }
-    internal static unsafe AFX_MSGMAP* xic() { return MessageMapOnce(ref propertiesViewMap); }
-    internal static unsafe AFX_MSGMAP* uhp() { return MessageMapOnce(ref baseViewerViewMap); }
-    internal static unsafe AFX_MSGMAP* ums() { return MessageMapOnce(ref closedDialogMap); }
-    internal static unsafe AFX_MSGMAP* usv() { return MessageMapOnce(ref dataViewViewMap); }
+    internal static unsafe AFX_MSGMAP* SharedVariableBlockViewGetThisMessageMap() { return MessageMapOnce(ref blockViewMap); }
+    internal static unsafe AFX_MSGMAP* ThermometerViewGetThisMessageMap() { return MessageMapOnce(ref thermometerViewMap); }
+    internal static unsafe AFX_MSGMAP* DesignerViewGetThisMessageMap() { return MessageMapOnce(ref designerViewMap); }
+    internal static unsafe AFX_MSGMAP* PropertiesViewGetThisMessageMap() { return MessageMapOnce(ref propertiesViewMap); }
+    internal static unsafe AFX_MSGMAP* BaseViewerViewGetThisMessageMap() { return MessageMapOnce(ref baseViewerViewMap); }
+    internal static unsafe AFX_MSGMAP* DataViewClosedDlgGetThisMessageMap() { return MessageMapOnce(ref closedDialogMap); }
+    internal static unsafe AFX_MSGMAP* DataViewToolViewGetThisMessageMap() { return MessageMapOnce(ref dataViewViewMap); }
     internal static unsafe AFX_MSGMAP* GetThisMessageMap() { return MessageMapOnce(ref tableViewMap); }
     internal static unsafe AFX_MSGMAP* ToolboxViewGetThisMessageMap() { return MessageMapOnce(ref toolboxViewMap); }
     internal static unsafe AFX_MSGMAP* EventViewGetThisMessageMap() { return MessageMapOnce(ref eventViewMap); }
@@ -330,24 +330,24 @@ internal partial class Module1
         }
     }
 
-    internal static void wiz() { FreeStatic(ref thermometerViewMap); }
-    internal static void wjb() { FreeStatic(ref thermometerViewManifest); }
-    internal static void wlt() { FreeStatic(ref floatingViewStatic); }
-    internal static void wlv() { FreeStatic(ref floatingViewManifest); }
-    internal static void wmz() { FreeStatic(ref dropPopupStatic); }
-    internal static void wnb() { FreeStatic(ref dropPopupManifest); }
-    internal static void wuh() { FreeStatic(ref mainViewerStatic); }
-    internal static void wuj() { FreeStatic(ref mainViewerManifest); }
-    internal static void wyz() { FreeStatic(ref designerViewMap); }
-    internal static void wzb() { FreeStatic(ref designerViewManifest); }
-    internal static void xhm() { FreeStatic(ref propertiesViewMap); }
-    internal static void xho() { FreeStatic(ref propertiesViewManifest); }
-    internal static void uam() { FreeStatic(ref popupMenuStatic); }
-    internal static void uao() { FreeStatic(ref popupMenuManifest); }
-    internal static void ugy() { FreeStatic(ref baseViewerViewMap); }
-    internal static void uha() { FreeStatic(ref baseViewerViewManifest); }
-    internal static void use() { FreeStatic(ref dataViewViewMap); }
-    internal static void usg() { FreeStatic(ref dataViewViewManifest); }
+    internal static void ThermometerViewMapCleanup() { FreeStatic(ref thermometerViewMap); }
+    internal static void ThermometerViewManifestCleanup() { FreeStatic(ref thermometerViewManifest); }
+    internal static void FloatingItemViewStaticCleanup() { FreeStatic(ref floatingViewStatic); }
+    internal static void FloatingItemViewManifestCleanup() { FreeStatic(ref floatingViewManifest); }
+    internal static void DropBlockPopupStaticCleanup() { FreeStatic(ref dropPopupStatic); }
+    internal static void DropBlockPopupManifestCleanup() { FreeStatic(ref dropPopupManifest); }
+    internal static void MainViewerStaticCleanup() { FreeStatic(ref mainViewerStatic); }
+    internal static void MainViewerManifestCleanup() { FreeStatic(ref mainViewerManifest); }
+    internal static void DesignerViewMapCleanup() { FreeStatic(ref designerViewMap); }
+    internal static void DesignerViewManifestCleanup() { FreeStatic(ref designerViewManifest); }
+    internal static void PropertiesViewMapCleanup() { FreeStatic(ref propertiesViewMap); }
+    internal static void PropertiesViewManifestCleanup() { FreeStatic(ref propertiesViewManifest); }
+    internal static void BaseViewerPopupMenuStaticCleanup() { FreeStatic(ref popupMenuStatic); }
+    internal static void BaseViewerPopupMenuManifestCleanup() { FreeStatic(ref popupMenuManifest); }
+    internal static void BaseViewerViewMapCleanup() { FreeStatic(ref baseViewerViewMap); }
+    internal static void BaseViewerViewManifestCleanup() { FreeStatic(ref baseViewerViewManifest); }
+    internal static void DataViewToolViewMapCleanup() { FreeStatic(ref dataViewViewMap); }
+    internal static void DataViewToolViewManifestCleanup() { FreeStatic(ref dataViewViewManifest); }
     internal static void ToolboxViewCleanup() { FreeStatic(ref toolboxViewManifest); }
     internal static void ToolboxViewMapCleanup() { FreeStatic(ref toolboxViewMap); }
     internal static void EventViewCleanup() { FreeStatic(ref eventViewManifest); }

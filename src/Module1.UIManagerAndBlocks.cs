@@ -64,307 +64,307 @@ internal partial class Module1
 
 	internal static unsafe void rot(tq* self)
 	{
-		qxl((tm*)self);
+		IconObjectDestroy((tm*)self);
 	}
 
 	internal static unsafe void rov(ts* self)
 	{
-		qwt((tl*)self);
+		IconObjectDestroy((tl*)self);
 	}
 
 	internal static unsafe void rox(tu* self)
 	{
-		qwb((tk*)self);
+		IconObjectDestroy((tk*)self);
 	}
 
 	internal static unsafe void roz(tw* self)
 	{
-		qvj((tj*)self);
+		IconObjectDestroy((tj*)self);
 	}
 
 	internal static unsafe void rpb(ty* self)
 	{
-		qur((ti*)self);
+		IconObjectDestroy((ti*)self);
 	}
 
 	internal static unsafe void rpd(ua* self)
 	{
-		qtz((th*)self);
+		IconObjectDestroy((th*)self);
 	}
 
 	internal static unsafe void rpf(uc* self)
 	{
-		qth((tg*)self);
+		IconObjectDestroy((tg*)self);
 	}
 
 	internal static unsafe void rph(ue* self)
 	{
-		qsp((tf*)self);
+		IconObjectDestroy((tf*)self);
 	}
 
 	internal static unsafe void rpj(ug* self)
 	{
-		qrx((te*)self);
+		IconObjectDestroy((te*)self);
 	}
 
 	internal static unsafe void rpl(ui* self)
 	{
-		qrf((td*)self);
+		IconObjectDestroy((td*)self);
 	}
 
 	internal static unsafe void rpn(uk* self)
 	{
-		qqn((tc*)self);
+		IconObjectDestroy((tc*)self);
 	}
 
 	internal static unsafe void rpp(um* self)
 	{
-		qpv((tb*)self);
+		IconObjectDestroy((tb*)self);
 	}
 
 	internal static unsafe void rpr(uo* self)
 	{
-		qpd((ta*)self);
+		IconObjectDestroy((ta*)self);
 	}
 
 	internal static unsafe void rpu(ur* self)
 	{
-		xzk((CmxwLogEventViewer*)self);
+		LogEventViewerDestroy((CmxwLogEventViewer*)self);
 	}
 
 	internal static unsafe void rpx(uu* self)
 	{
-		ygt((CmxwLogTableTool*)self);
+		LogTableToolDestroy((CmxwLogTableTool*)self);
 	}
 
 	internal static unsafe void rpz(uw* self)
 	{
-		qmh((sv*)self);
+		IconObjectDestroy((sv*)self);
 	}
 
 	internal static unsafe void rqd(va* self)
 	{
-		wgl((CmxwThermometerTool*)self);
+		ThermometerToolDestroy((CmxwThermometerTool*)self);
 	}
 
 	internal static unsafe void rqh(ve* self)
 	{
-		wbj((CmxwTankTool*)self);
+		TankToolDestroy((CmxwTankTool*)self);
 	}
 
 	internal static unsafe void rql(vi* self)
 	{
-		vwg((CmxwTableDisplayTool*)self);
+		TableDisplayToolDestroy((CmxwTableDisplayTool*)self);
 	}
 
 	internal static unsafe void rqp(vm* self)
 	{
-		vre((CmxwSliderTool*)self);
+		SliderToolDestroy((CmxwSliderTool*)self);
 	}
 
 	internal static unsafe void rqt(vq* self)
 	{
-		vlx((CmxwMeterTool*)self);
+		MeterToolDestroy((CmxwMeterTool*)self);
 	}
 
 	internal static unsafe void rqx(vv* self)
 	{
-		vgu((CmxwLEDTool*)self);
+		LEDToolDestroy((CmxwLEDTool*)self);
 	}
 
 	internal static unsafe void rrb(vz* self)
 	{
-		vbr((CmxwLargeDisplayTool*)self);
+		LargeDisplayToolDestroy((CmxwLargeDisplayTool*)self);
 	}
 
 	internal static unsafe void rrf(wd* self)
 	{
-		uwj((CmxwGaugeTool*)self);
+		GaugeToolDestroy((CmxwGaugeTool*)self);
 	}
 
 	internal static unsafe void rri(wg* self)
 	{
-		xkp((CmxwToolboxTool*)self);
+		ToolboxToolDestroy((CmxwToolboxTool*)self);
 	}
 
 	internal static unsafe void rrl(wj* self)
 	{
-		xej((CmxwPropertiesTool*)self);
+		PropertiesToolDestroy((CmxwPropertiesTool*)self);
 	}
 
 	internal static unsafe void rro(wm* self)
 	{
-		wwa((CmxwDesignerTool*)self);
+		DesignerToolDestroy((CmxwDesignerTool*)self);
 	}
 
 	internal static unsafe void rrr(wp* self)
 	{
-		unk((CmxwDataViewTool*)self);
+		DataViewToolDestroy((CmxwDataViewTool*)self);
 	}
 
 	internal static unsafe void rru(ws* self)
 	{
-		xyv((CmxwEventViewer*)self);
+		EventViewerDestroy((CmxwEventViewer*)self);
 	}
 
 	internal static unsafe void rrx(wv* self)
 	{
-		ygm((CmxwHWTableTool*)self);
+		HWTableToolDestroy((CmxwHWTableTool*)self);
 	}
 
 	internal static unsafe void rrz(wx* self)
 	{
-		tsd((CSharedVariableBlock*)self);
+		SharedVariableBlockDestroy((CSharedVariableBlock*)self);
 	}
 
 	internal static unsafe void sfe(xf* self)
 	{
-		yee((CmxwChannelViewStyle*)self);
+		ChannelViewStyleDestroy((CmxwChannelViewStyle*)self);
 	}
 
 	internal static unsafe void sfg(xh* self)
 	{
-		zcv((CewbConfigurationViewSubclass*)self);
+		ConfigurationViewSubclassDestroy((CewbConfigurationViewSubclass*)self);
 	}
 
 	internal static unsafe void sfi(xj* self)
 	{
-		zcm((CewbReplacementContainerSubclass*)self);
+		ReplacementContainerSubclassDestroy((CewbReplacementContainerSubclass*)self);
 	}
 
 	internal static unsafe void sfk(xl* self)
 	{
-		zcs((CewbDigitalGraphSubclass*)self);
+		DigitalGraphSubclassDestroy((CewbDigitalGraphSubclass*)self);
 	}
 
 	internal static unsafe void sfm(xn* self)
 	{
-		zcj((CewbScalarGraphSubclass*)self);
+		ScalarGraphSubclassDestroy((CewbScalarGraphSubclass*)self);
 	}
 
 	internal static unsafe void sfo(xp* self)
 	{
-		zcj((CewbScalarGraphSubclass*)self);
+		ScalarGraphSubclassDestroy((CewbScalarGraphSubclass*)self);
 	}
 
 	internal static unsafe void sfq(xr* self)
 	{
-		zcq((CewbScalarChartSubclass*)self);
+		ScalarChartSubclassDestroy((CewbScalarChartSubclass*)self);
 	}
 
 	internal static unsafe void sfs(xt* self)
 	{
-		zcq((CewbScalarChartSubclass*)self);
+		ScalarChartSubclassDestroy((CewbScalarChartSubclass*)self);
 	}
 
 	internal static unsafe void sfu(xv* self)
 	{
-		zco((CewbXYGraphSubclass*)self);
+		XYGraphSubclassDestroy((CewbXYGraphSubclass*)self);
 	}
 
 	internal static unsafe void sfw(xx* self)
 	{
-		zcc((CewbFrequencyGraphSubclass*)self);
+		FrequencyGraphSubclassDestroy((CewbFrequencyGraphSubclass*)self);
 	}
 
 	internal static unsafe void sfy(xz* self)
 	{
-		zcc((CewbFrequencyGraphSubclass*)self);
+		FrequencyGraphSubclassDestroy((CewbFrequencyGraphSubclass*)self);
 	}
 
 	internal static unsafe void sga(yb* self)
 	{
-		zcc((CewbFrequencyGraphSubclass*)self);
+		FrequencyGraphSubclassDestroy((CewbFrequencyGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgc(yd* self)
 	{
-		zch((CewbTimeWaveformGraphSubclass*)self);
+		TimeWaveformGraphSubclassDestroy((CewbTimeWaveformGraphSubclass*)self);
 	}
 
 	internal static unsafe void sge(yf* self)
 	{
-		zch((CewbTimeWaveformGraphSubclass*)self);
+		TimeWaveformGraphSubclassDestroy((CewbTimeWaveformGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgg(yh* self)
 	{
-		wtp((CewbMainViewer*)self);
+		MainViewerDestroy((CewbMainViewer*)self);
 	}
 
 	internal static unsafe void sgi(yj* self)
 	{
-		wmh((CmxwViewerIntegratedStyle*)self);
+		ViewerIntegratedStyleDestroy((CmxwViewerIntegratedStyle*)self);
 	}
 
 	internal static unsafe void sgk(yl* self)
 	{
-		ouq((CmxwAnalyzer*)self);
+		AnalyzerDestroy((CmxwAnalyzer*)self);
 	}
 
 	internal static unsafe void sgl(CewbConfigurationView* self)
 	{
-		zcv((CewbConfigurationViewSubclass*)self);
+		ConfigurationViewSubclassDestroy((CewbConfigurationViewSubclass*)self);
 	}
 
 	internal static unsafe void sgm(CewbReplacementContainer* self)
 	{
-		zcm((CewbReplacementContainerSubclass*)self);
+		ReplacementContainerSubclassDestroy((CewbReplacementContainerSubclass*)self);
 	}
 
 	internal static unsafe void sgn(CewbDigitalGraph* self)
 	{
-		zcs((CewbDigitalGraphSubclass*)self);
+		DigitalGraphSubclassDestroy((CewbDigitalGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgo(CewbScalarXYGraph* self)
 	{
-		zcj((CewbScalarGraphSubclass*)self);
+		ScalarGraphSubclassDestroy((CewbScalarGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgp(CewbScalarGraph* self)
 	{
-		zcj((CewbScalarGraphSubclass*)self);
+		ScalarGraphSubclassDestroy((CewbScalarGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgq(CewbScalarChart* self)
 	{
-		zcq((CewbScalarChartSubclass*)self);
+		ScalarChartSubclassDestroy((CewbScalarChartSubclass*)self);
 	}
 
 	internal static unsafe void sgr(CewbWaveformChart* self)
 	{
-		zcq((CewbScalarChartSubclass*)self);
+		ScalarChartSubclassDestroy((CewbScalarChartSubclass*)self);
 	}
 
 	internal static unsafe void sgs(CewbXYGraph* self)
 	{
-		zco((CewbXYGraphSubclass*)self);
+		XYGraphSubclassDestroy((CewbXYGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgt(CewbNyquistGraph* self)
 	{
-		zcc((CewbFrequencyGraphSubclass*)self);
+		FrequencyGraphSubclassDestroy((CewbFrequencyGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgu(CewbHistogramGraph* self)
 	{
-		zcc((CewbFrequencyGraphSubclass*)self);
+		FrequencyGraphSubclassDestroy((CewbFrequencyGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgv(CewbFrequencyGraph* self)
 	{
-		zcc((CewbFrequencyGraphSubclass*)self);
+		FrequencyGraphSubclassDestroy((CewbFrequencyGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgw(CewbTimeXYGraph* self)
 	{
-		zch((CewbTimeWaveformGraphSubclass*)self);
+		TimeWaveformGraphSubclassDestroy((CewbTimeWaveformGraphSubclass*)self);
 	}
 
 	internal static unsafe void sgx(CewbTimeWaveformGraph* self)
 	{
-		zch((CewbTimeWaveformGraphSubclass*)self);
+		TimeWaveformGraphSubclassDestroy((CewbTimeWaveformGraphSubclass*)self);
 	}
 
 	internal static unsafe _GUID* slm(_GUID* _First, _GUID* _Last, _GUID* _Dest)
@@ -392,18 +392,18 @@ internal partial class Module1
 	internal static unsafe int toe(CmxwDotNetUIManager* self, ImxwTask* task)
 	{
 		ManageMyStepsDlg dialog = new ManageMyStepsDlg();
-		dialog.Task = (long)(nint)pao(task);
+		dialog.Task = (long)(nint)GetTaskHandle(task);
 		// The delegate map sits 12 bytes into the manager object.
 		msclr.delegate_map.@internal.qy* delegates = (msclr.delegate_map.@internal.qy*)((byte*)self + 12);
 		dialog.ImportClicked += new EventHandler<StringEventArgs>(tok(delegates, self).OnImport);
 		dialog.ExportClicked += new EventHandler<StringEventArgs>(tok(delegates, self).OnExport);
-		List<MyStepTreeItem> list = tof(self, task);
+		List<MyStepTreeItem> list = ManageMyStepsGetItems(self, task);
 		dialog.Init(list);
 		// Changes to the steps are written back only when the dialog closes with OK; Cancel leaves
 		// the task as it was.
 		if (((Form)dialog).ShowDialog() == DialogResult.OK)
 		{
-			tog(self, task, dialog.Items);
+			ManageMyStepsSetItems(self, task, dialog.Items);
 		}
 		dialog.Dispose();
 		return 0;
@@ -500,10 +500,10 @@ internal partial class Module1
 	internal static unsafe void tph(CmxwOptionsDlg* self, object sender, EventArgs args)
 	{
 		*(sbyte*)((byte*)self + 48) = 1;
-		tpb(self);
-		pex((std.np*)((byte*)self + 32));
-		pez((std.nr*)((byte*)self + 16));
-		pey((std.nq*)((byte*)self + 24));
+		OptionsDlgApply(self);
+		ClearTreeNp((std.np*)((byte*)self + 32));
+		ClearVectorNr((std.nr*)((byte*)self + 16));
+		ClearVectorNq((std.nq*)((byte*)self + 24));
 	}
 
 	[System.Security.SecuritySafeCritical]
@@ -581,16 +581,16 @@ internal partial class Module1
 	internal static unsafe CmxwOptionsDlg.delegate_proxy_type tpx(msclr.delegate_map.@internal.ns* self, CmxwOptionsDlg* pNativeTarget)
 	{
 		ny* handle = (ny*)((byte*)self + 4);
-		if (pee(handle) == null)
+		if (Get(handle) == null)
 		{
 			tpz(handle, new CmxwOptionsDlg.delegate_proxy_type(pNativeTarget));
 		}
-		return pee(handle);
+		return Get(handle);
 	}
 
 	internal static unsafe void tpy(std.rb* self)
 	{
-		tqb(self);
+		StlStringVectorTidy(self);
 	}
 
 	[System.Security.SecurityCritical]
@@ -623,7 +623,7 @@ internal partial class Module1
 			}
 			else
 			{
-				trp(_Ptr, end);
+				construct(_Ptr, end);
 				done = true;
 			}
 		}
@@ -672,15 +672,15 @@ internal partial class Module1
 
 	internal static unsafe int tse(CSharedVariableBlock* self)
 	{
-		return zdv((CmxwBlock*)self);
+		return BlockInitialize((CmxwBlock*)self);
 	}
 
 	internal static unsafe int tsu(CSharedVariableBlock* self, IniStream* stream)
 	{
-		// Here the block is reached at self minus 4, while zdw gets self unchanged; these are two
+		// Here the block is reached at self minus 4, while BlockLoad gets self unchanged; these are two
 		// views of the same object.
-		tsg((CSharedVariableBlock*)((byte*)self - 4));
-		return zdw((CmxwBlock*)self, stream);
+		SharedVariableBlockConfigurationChanged((CSharedVariableBlock*)((byte*)self - 4));
+		return BlockLoad((CmxwBlock*)self, stream);
 	}
 
 	internal static unsafe int tsy(CSharedVariableBlock* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0018* type)
@@ -714,9 +714,9 @@ internal partial class Module1
 	internal static unsafe int ttc(CSharedVariableBlock* self, double updateRate)
 	{
 		*(double*)((byte*)self + 72) = updateRate;
-		// The rate is stored at offset 72 before tsg runs on the block at self minus 72, so tsg
+		// The rate is stored at offset 72 before SharedVariableBlockConfigurationChanged runs on the block at self minus 72, so SharedVariableBlockConfigurationChanged
 		// sees the new value.
-		tsg((CSharedVariableBlock*)((byte*)self - 72));
+		SharedVariableBlockConfigurationChanged((CSharedVariableBlock*)((byte*)self - 72));
 		return 0;
 	}
 
@@ -785,7 +785,7 @@ internal partial class Module1
 
 	internal static unsafe void tts(std.abo* self)
 	{
-		tug(self);
+		DestroyTreeAbo(self);
 	}
 
 	[System.Security.SecuritySafeCritical]
@@ -841,7 +841,7 @@ internal partial class Module1
 		if (size <= _Newcap && *(int*)((byte*)self + 20) != (int)_Newcap)
 		{
 			uint oldSize = size;
-			if (oyd(self, _Newcap, true))
+			if (StlStringGrow(self, _Newcap, true))
 			{
 				*(int*)((byte*)self + 16) = (int)oldSize;
 				// Capacity 8 or more means the characters live in a separate buffer whose pointer
@@ -871,8 +871,8 @@ internal partial class Module1
 	{
 		if (self != _Right)
 		{
-			tto(self);
-			tvw(self, _Right, default(std.abg._Copy_tag));
+			ClearTreeAbg(self);
+			CopyTreeAbg(self, _Right, default(std.abg._Copy_tag));
 		}
 		return self;
 	}
@@ -922,8 +922,8 @@ internal partial class Module1
 			}
 			char* current = buffer + start;
 			// Walks backward and returns the last match that starts at or before the offset; the
-			// first character is checked before osu so that osu runs only on a likely match.
-			while (*current != *_Ptr || osu(current, _Ptr, _Count) != 0)
+			// first character is checked before wmemcmp so that wmemcmp runs only on a likely match.
+			while (*current != *_Ptr || wmemcmp(current, _Ptr, _Count) != 0)
 			{
 				// The loop returns uint.MaxValue once the buffer start has been tested without a
 				// match, so it never steps before the buffer.
@@ -942,19 +942,19 @@ internal partial class Module1
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
-		*(int*)self = tuk(self);
+		*(int*)self = _Buynode(self);
 		return self;
 	}
 
 	internal static unsafe void tut(abv* self)
 	{
-		zea((CmxwBaseBlockViews*)self);
+		BaseBlockViewsDestroyParametersWindow((CmxwBaseBlockViews*)self);
 		*(int*)((byte*)self + 124) = 0;
 	}
 
 	internal static unsafe void tuu(abv* self)
 	{
-		zeb((CmxwBaseBlockViews*)self);
+		BaseBlockViewsDestroyPreviewWindow((CmxwBaseBlockViews*)self);
 		*(int*)((byte*)self + 128) = 0;
 	}
 
@@ -986,7 +986,7 @@ internal partial class Module1
 
 	internal static unsafe void twn(acb* self)
 	{
-		tus((abv*)self);
+		BlockViewsDestroy((abv*)self);
 	}
 
 	internal static unsafe std.acd* txb(std.acd* self, std.ca* source)
@@ -1018,8 +1018,8 @@ internal partial class Module1
 
 	internal static unsafe Microsoft.VisualC.MFC.CControlCreationInfoEx* typ(Microsoft.VisualC.MFC.CControlCreationInfoEx* self)
 	{
-		zel((CControlCreationInfo*)self);
-		// The handle is allocated after zel has run, and starts with a null target until tyn fills
+		ControlCreationInfoConstruct((CControlCreationInfo*)self);
+		// The handle is allocated after ControlCreationInfoConstruct has run, and starts with a null target until tyn fills
 		// it.
 		IntPtr cliHandle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)((byte*)self + 4) = cliHandle.ToInt32();
@@ -1041,12 +1041,12 @@ internal partial class Module1
 
 	internal static unsafe AFX_MSGMAP* tys(CSharedVariableBlockView* self)
 	{
-		return tyt();
+		return SharedVariableBlockViewGetThisMessageMap();
 	}
 
 	internal static unsafe void tyw(CmxwBlockWnd* self)
 	{
-		zeh((CmxItemUITearoff*)self);
+		ItemUITearoffDestroy((CmxItemUITearoff*)self);
 	}
 
 	internal static unsafe void tyx(Microsoft.VisualC.MFC.acj* self)

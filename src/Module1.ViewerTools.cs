@@ -6,7 +6,7 @@ internal partial class Module1 {
     }
     internal static unsafe int wgm(CmxwThermometerTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
         CmxwThermometerTool* e;
-        CmxwThermometerToolViews* h = whf(outer, (IUnknown**) toolViews);
+        CmxwThermometerToolViews* h = CreateThermometerToolViews(outer, (IUnknown**) toolViews);
         // d points 4 bytes into the thermometer tool object. Subtracting 4 gets the address of the
         // whole tool, and that address is what InitToolViews and the back-pointer below expect.
         e = (CmxwThermometerTool*)((nint)d + (nint)(-4));
@@ -19,28 +19,28 @@ internal partial class Module1 {
         *(int*)((nint)d + (nint)96) = 0;
     }
     internal static unsafe void whq(ari* d) {
-        wgn((CmxwThermometerToolViews*) d);
+        ThermometerToolViewsDestroy((CmxwThermometerToolViews*) d);
     }
     internal static void wit() {
         ljs = GUID_NULL;
     }
     internal static unsafe void wiy() {
-        _atexit_m((delegate*<void>) (&wiz));
+        _atexit_m((delegate*<void>) (&ThermometerViewMapCleanup));
     }
     internal static unsafe void wja() {
-        _atexit_m((delegate*<void>) (&wjb));
+        _atexit_m((delegate*<void>) (&ThermometerViewManifestCleanup));
     }
     internal static void wjc() {
-        ljb = wji();
+        g_IID_CmxwThermometerToolView = GetThermometerToolViewIid();
     }
     internal static unsafe AFX_MSGMAP* wjk(CmxwThermometerToolView* d) {
-        return wjl();
+        return ThermometerViewGetThisMessageMap();
     }
     internal static unsafe void wjq(CmxwThermometerToolView* d) {
-        uil((CmxwBaseViewerView*)d);
+        BaseViewerViewOnIdle((CmxwBaseViewerView*)d);
     }
     internal static unsafe void wjr(CmxwThermometerToolView* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 why) {
-        uim((CmxwBaseViewerView*)d, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0004) why);
+        BaseViewerViewSetUpdateReason((CmxwBaseViewerView*)d, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0004) why);
     }
     internal static unsafe NationalInstruments.SignalExpress.Plugins.DataView wjs(CmxwThermometerToolView* d) {
         // The hosted WinForms control site is stored at offset 340 of the thermometer view. If no
@@ -128,13 +128,13 @@ internal partial class Module1 {
         lup = GUID_NULL;
     }
     internal static unsafe void wls() {
-        _atexit_m((delegate*<void>) (&wlt));
+        _atexit_m((delegate*<void>) (&FloatingItemViewStaticCleanup));
     }
     internal static unsafe void wlu() {
-        _atexit_m((delegate*<void>) (&wlv));
+        _atexit_m((delegate*<void>) (&FloatingItemViewManifestCleanup));
     }
     internal static void wlw() {
-        lrb = wmc();
+        g_IID_CmxwFloatingItemView = GetFloatingItemViewIid();
     }
     internal static unsafe int wmk(CmxwViewerIntegratedStyle* d, ImxwUpdateHint* hint) {
         return 0;
@@ -142,7 +142,7 @@ internal partial class Module1 {
     internal static unsafe void wmn(std.asw* d) {
         std.asw* e = (std.asw*)((nint)d + (nint)104);
         wpc((std.atv*) e);
-        zhs((std.ef*) e);
+        StreambufDestroy((std.ef*) e);
     }
     internal static unsafe int wmr(CmxwFloatingItemView* d, __MIDL___MIDL_itf_MxProviderInterface_0000_0000_0009* viewType) {
         *(int*)((nint)viewType + (nint)0) = (int)512;
@@ -162,13 +162,13 @@ internal partial class Module1 {
         return 0;
     }
     internal static unsafe void wmy() {
-        _atexit_m((delegate*<void>) (&wmz));
+        _atexit_m((delegate*<void>) (&DropBlockPopupStaticCleanup));
     }
     internal static unsafe void wna() {
-        _atexit_m((delegate*<void>) (&wnb));
+        _atexit_m((delegate*<void>) (&DropBlockPopupManifestCleanup));
     }
     internal static void wnc() {
-        lqq = wnj();
+        g_IID_CmxwDropBlockPopup = GetDropBlockPopupIid();
     }
     internal static unsafe void wnr(CmxwDropBlockPopup* d) {
     }
@@ -227,20 +227,20 @@ internal partial class Module1 {
         // that case is it released.
         if ((*(int*)((nint)d + (nint)60) & (int)1) != 0) {
             char* h;
-            if (zhy((std.ee*) d) != null) {
-                h = zhv((std.ee*) d);
+            if (StreambufPptr((std.ee*) d) != null) {
+                h = StreambufEpptr((std.ee*) d);
             } else {
-                h = zhx((std.ee*) d);
+                h = StreambufEgptr((std.ee*) d);
             }
             // The character count is the end pointer minus the base, shifted right by 1 because
             // the characters are 2 bytes wide. For example, 20 bytes give 10 characters.
-            uint e = (uint)((int)((nint)h - (nint)zib((std.ee*) d) >> 1));
-            Deallocate((void*) zib((std.ee*) d), e, (uint)2);
+            uint e = (uint)((int)((nint)h - (nint)StreambufEback((std.ee*) d) >> 1));
+            Deallocate((void*) StreambufEback((std.ee*) d), e, (uint)2);
         }
         // The get and put areas are reset to empty after the release, so no pointer into the freed
         // buffer remains.
-        zhw((std.ee*) d, (nuint)0, 0, (char)0);
-        zhu((std.ee*) d, (nuint)0, (char)0);
+        StreambufSetg((std.ee*) d, (nuint)0, 0, (char)0);
+        StreambufSetp((std.ee*) d, (nuint)0, (char)0);
         *(int*)((nint)d + (nint)56) = 0;
         *(int*)((nint)d + (nint)60) = *(int*)((nint)d + (nint)60) & (int)-2;
     }
@@ -351,13 +351,13 @@ internal partial class Module1 {
         mdn = GUID_NULL;
     }
     internal static unsafe void wug() {
-        _atexit_m((delegate*<void>) (&wuh));
+        _atexit_m((delegate*<void>) (&MainViewerStaticCleanup));
     }
     internal static unsafe void wui() {
-        _atexit_m((delegate*<void>) (&wuj));
+        _atexit_m((delegate*<void>) (&MainViewerManifestCleanup));
     }
     internal static void wuk() {
-        mcv = wul();
+        g_IID_CewbMainViewer = GetMainViewerIid();
     }
     internal static unsafe std.avi* wum(std.avk* d, std.avi* e) {
         *(int*)((nint)e + (nint)0) = *(int*)((nint)d + (nint)4);
@@ -426,7 +426,7 @@ internal partial class Module1 {
     }
     internal static unsafe int wwf(CmxwDesignerTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
         CmxwDesignerTool* e;
-        CmxwDesignerToolViews* h = wxf(outer, (IUnknown**) toolViews);
+        CmxwDesignerToolViews* h = CreateDesignerToolViews(outer, (IUnknown**) toolViews);
         // This uses the same minus-4 adjustment as the thermometer tool, and it relies on the same
         // object layout.
         e = (CmxwDesignerTool*)((nint)d + (nint)(-4));
@@ -450,22 +450,22 @@ internal partial class Module1 {
         *(int*)((nint)d + (nint)96) = 0;
     }
     internal static unsafe void wxq(awe* d) {
-        wwn((CmxwDesignerToolViews*) d);
+        DesignerToolViewsDestroy((CmxwDesignerToolViews*) d);
     }
     internal static void wyt() {
         mmf = GUID_NULL;
     }
     internal static unsafe void wyy() {
-        _atexit_m((delegate*<void>) (&wyz));
+        _atexit_m((delegate*<void>) (&DesignerViewMapCleanup));
     }
     internal static unsafe void wza() {
-        _atexit_m((delegate*<void>) (&wzb));
+        _atexit_m((delegate*<void>) (&DesignerViewManifestCleanup));
     }
     internal static void wzc() {
-        mkf = wzi();
+        g_IID_CmxwDesignerToolView = GetDesignerToolViewIid();
     }
     internal static unsafe AFX_MSGMAP* wzp(CmxwDesignerToolView* d) {
-        return wzq();
+        return DesignerViewGetThisMessageMap();
     }
     internal static unsafe void wzt(Microsoft.VisualC.MFC.awv* d) {
         WindowDestroy((CWnd*) d);
@@ -477,8 +477,8 @@ internal partial class Module1 {
         return (int)1;
     }
     internal static unsafe void wzy(CmxwDesignerToolView* d, uint nType, int cx, int cy) {
-        // The new size and type are ignored, and the layout is always redone by xac.
-        xac((CmxwDesignerToolView*)d);
+        // The new size and type are ignored, and the layout is always redone by DesignerViewLayout.
+        DesignerViewLayout((CmxwDesignerToolView*)d);
     }
     internal static unsafe void xaa(CmxwDesignerToolView* d, CWnd* A_0) {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e;
@@ -686,7 +686,7 @@ internal partial class Module1 {
     }
     internal static unsafe int xeo(CmxwPropertiesTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
         CmxwPropertiesTool* e;
-        CmxwPropertyGridToolViews* h = xft(outer, (IUnknown**) toolViews);
+        CmxwPropertyGridToolViews* h = CreatePropertyGridToolViews(outer, (IUnknown**) toolViews);
         e = (CmxwPropertiesTool*)((nint)d + (nint)(-4));
         InitToolViews((CmxwToolViews*)h, (CmxwTool*)e, (ImxwToolViewsContainer*)container);
         *(int*)((nint)h + 112) = (int)e;
@@ -750,19 +750,19 @@ internal partial class Module1 {
         *(int*)((nint)d + (nint)96) = 0;
     }
     internal static unsafe void xge(aya* d) {
-        xfb((CmxwPropertyGridToolViews*) d);
+        PropertyGridToolViewsDestroy((CmxwPropertyGridToolViews*) d);
     }
     internal static void xhg() {
         mut = GUID_NULL;
     }
     internal static unsafe void xhl() {
-        _atexit_m((delegate*<void>) (&xhm));
+        _atexit_m((delegate*<void>) (&PropertiesViewMapCleanup));
     }
     internal static unsafe void xhn() {
-        _atexit_m((delegate*<void>) (&xho));
+        _atexit_m((delegate*<void>) (&PropertiesViewManifestCleanup));
     }
     internal static void xhp() {
-        mtk = xhv();
+        g_IID_CmxwPropertiesToolView = GetPropertiesToolViewIid();
     }
     internal static unsafe int xhw(CmxwPropertiesToolView* d, _mxCmdID* cmd) {
         int e;
@@ -785,7 +785,7 @@ internal partial class Module1 {
         return e;
     }
     internal static unsafe AFX_MSGMAP* xib(CmxwPropertiesToolView* d) {
-        return xic();
+        return PropertiesViewGetThisMessageMap();
     }
     internal static unsafe void xif(Microsoft.VisualC.MFC.ayh* d) {
         WindowDestroy((CWnd*) d);
@@ -794,7 +794,7 @@ internal partial class Module1 {
         return (int)1;
     }
     internal static unsafe void xik(CmxwPropertiesToolView* d, uint nType, int cx, int cy) {
-        xio((CmxwPropertiesToolView*)d);
+        PropertiesViewLayout((CmxwPropertiesToolView*)d);
     }
     internal static unsafe void xim(CmxwPropertiesToolView* d, CWnd* A_0) {
         // The property grid's control site is stored at offset 300, not at 308 as in the designer
@@ -836,7 +836,7 @@ internal partial class Module1 {
         return e;
     }
     internal static unsafe void xje(std.ayl* d) {
-        xji((std.ayl*) d);
+        TidyVectorAyl((std.ayl*) d);
     }
     internal static unsafe void xjf(std.ayx* d) {
         Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)80);

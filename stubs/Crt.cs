@@ -66,7 +66,7 @@ internal partial class Module1
 	/// null source (the destination is cleared); ERANGE (34) with the destination cleared when
 	/// count is over destSize.
 	/// </summary>
-	internal static unsafe int pjb(void* dest, uint destSize, void* src, uint count)
+	internal static unsafe int memcpy_s(void* dest, uint destSize, void* src, uint count)
 	{
 		if (count == 0)
 		{
@@ -89,7 +89,7 @@ internal partial class Module1
 	}
 
 	/// <summary>wmemcmp: -1, 0 or 1 by the first differing UTF-16 unit, compared unsigned.</summary>
-	internal static unsafe int osu(char* first, char* second, uint count)
+	internal static unsafe int wmemcmp(char* first, char* second, uint count)
 	{
 		for (uint i = 0; i < count; i++)
 		{
@@ -102,7 +102,7 @@ internal partial class Module1
 	}
 
 	/// <summary>AtlThrow: throws a COMException carrying the HRESULT.</summary>
-	internal static void orh(int hr)
+	internal static void AtlThrow(int hr)
 	{
 		throw new COMException(SystemMessage((uint)hr), hr);
 	}

@@ -182,7 +182,7 @@ internal partial class Module1
     }
 
     /// <summary>Load with options: the options are kept, then the load runs as ToolLoad's.</summary>
-    internal static unsafe int zhf(CmxwTool* tool, IniStream* storage, __MIDL___MIDL_itf_PluginInterface_0000_0000_0003 options)
+    internal static unsafe int ToolLoadWithOptions(CmxwTool* tool, IniStream* storage, __MIDL___MIDL_itf_PluginInterface_0000_0000_0003 options)
     {
         HostToolState.Of(tool).LoadOptions = (int)options;
         return ToolLoad(tool, storage);
@@ -228,7 +228,7 @@ internal partial class Module1
     }
 
     /// <summary>Destructor: the tearoff's command states go.</summary>
-    internal static unsafe void zeh(CmxItemUITearoff* tearoff)
+    internal static unsafe void ItemUITearoffDestroy(CmxItemUITearoff* tearoff)
     {
         long key = (long)(nint)tearoff;
         foreach ((long, uint) k in new List<(long, uint)>(HostCommandState.Enabled.Keys))
@@ -244,7 +244,7 @@ internal partial class Module1
     // ---- CewbSharedViewerHelper ----
 
     /// <summary>Update: the hint is recorded.</summary>
-    internal static unsafe void zfk(CewbSharedViewerHelper* helper, ImxwUpdateHint* hint)
+    internal static unsafe void ViewerHelperOnUpdate(CewbSharedViewerHelper* helper, ImxwUpdateHint* hint)
     {
         ViewerHelperItems state = ViewerHelperItems.Of(helper);
         state.UpdateCount++;
@@ -255,7 +255,7 @@ internal partial class Module1
     /// Children: a CoTaskMem array of the items (the caller frees it) and its count. Item arrays
     /// here, given or returned, hold 32-bit pointers, as the module's native layouts do.
     /// </summary>
-    internal static unsafe int zfl(CewbSharedViewerHelper* helper, int recursive, int includeGroups, ImxwEData*** data, uint* count)
+    internal static unsafe int ViewerHelperGetEDataChildren(CewbSharedViewerHelper* helper, int recursive, int includeGroups, ImxwEData*** data, uint* count)
     {
         List<int> items = ViewerHelperItems.Of(helper).Items;
         int* array = null;
@@ -296,7 +296,7 @@ internal partial class Module1
     }
 
     /// <summary>Delete from display: the items leave the display and are kept as deleted.</summary>
-    internal static unsafe int zfn(CewbSharedViewerHelper* helper, ImxwEData** data, uint count)
+    internal static unsafe int ViewerHelperDeleteFromDisplay(CewbSharedViewerHelper* helper, ImxwEData** data, uint count)
     {
         ViewerHelperItems state = ViewerHelperItems.Of(helper);
         for (uint i = 0; i < count; i++)
@@ -310,14 +310,14 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int zfo(CewbSharedViewerHelper* helper)
+    internal static unsafe int ViewerHelperClear(CewbSharedViewerHelper* helper)
     {
         ViewerHelperItems.Of(helper).Items.Clear();
         return 0;
     }
 
     /// <summary>Add: each new item is appended; the drop point is kept.</summary>
-    internal static unsafe int zfp(CewbSharedViewerHelper* helper, IUnknown** items, uint count, int x, int y)
+    internal static unsafe int ViewerHelperAddIUnknownItems(CewbSharedViewerHelper* helper, IUnknown** items, uint count, int x, int y)
     {
         ViewerHelperItems state = ViewerHelperItems.Of(helper);
         for (uint i = 0; i < count; i++)
@@ -334,7 +334,7 @@ internal partial class Module1
     }
 
     /// <summary>Export string: a BSTR with one line per item, its address in hex.</summary>
-    internal static unsafe int zfq(CewbSharedViewerHelper* helper, char** exportStr)
+    internal static unsafe int ViewerHelperGetIndirectDataEx(CewbSharedViewerHelper* helper, char** exportStr)
     {
         List<int> items = ViewerHelperItems.Of(helper).Items;
         string[] lines = new string[items.Count];
@@ -350,31 +350,31 @@ internal partial class Module1
     }
 
     /// <summary>Whether the helper takes items to display (the host sets AcceptsItems).</summary>
-    internal static unsafe bool zfs(CewbSharedViewerHelper* helper)
+    internal static unsafe bool ViewerHelperCanAddToDisplay(CewbSharedViewerHelper* helper)
     {
         return ViewerHelperItems.Of(helper).AcceptsItems;
     }
 
     /// <summary>An item can be added when it is not null and not held yet.</summary>
-    internal static unsafe bool zft(CewbSharedViewerHelper* helper, ImxwEData* data)
+    internal static unsafe bool ViewerHelperCanAddEData(CewbSharedViewerHelper* helper, ImxwEData* data)
     {
         return data != null && !ViewerHelperItems.Of(helper).Items.Contains((int)data);
     }
 
     /// <summary>The display storage is referenced once more.</summary>
-    internal static unsafe void zfw(CewbSharedViewerHelper* helper)
+    internal static unsafe void ViewerHelperGetDisplayStorageRef(CewbSharedViewerHelper* helper)
     {
         ViewerHelperItems.Of(helper).StorageRefs++;
     }
 
     /// <summary>Clear state: there is something to clear.</summary>
-    internal static unsafe bool zfx(CewbSharedViewerHelper* helper)
+    internal static unsafe bool ViewerHelperCanClear(CewbSharedViewerHelper* helper)
     {
         return ViewerHelperItems.Of(helper).Items.Count != 0;
     }
 
     /// <summary>Valid: the vector holds items and none is null.</summary>
-    internal static unsafe bool zfy(CewbSharedViewerHelper* helper, std.dz* data, int x, int y)
+    internal static unsafe bool ViewerHelperIsValidEDataObject(CewbSharedViewerHelper* helper, std.dz* data, int x, int y)
     {
         int* first = (int*)*(int*)data;
         int* last = (int*)*(int*)((byte*)data + 4);
@@ -393,19 +393,19 @@ internal partial class Module1
     }
 
     /// <summary>Cut state: there is something to cut.</summary>
-    internal static unsafe bool zgb(CewbSharedViewerHelper* helper)
+    internal static unsafe bool ViewerHelperCanCut(CewbSharedViewerHelper* helper)
     {
         return ViewerHelperItems.Of(helper).Items.Count != 0;
     }
 
     /// <summary>Copy state: there is something to copy.</summary>
-    internal static unsafe bool zgc(CewbSharedViewerHelper* helper)
+    internal static unsafe bool ViewerHelperCanCopy(CewbSharedViewerHelper* helper)
     {
         return ViewerHelperItems.Of(helper).Items.Count != 0;
     }
 
     /// <summary>Simulate: the items shown for a simulation replace the last ones.</summary>
-    internal static unsafe void zgd(CewbSharedViewerHelper* helper, ImxwEData** data, uint count)
+    internal static unsafe void ViewerHelperSimulateDisplayItems(CewbSharedViewerHelper* helper, ImxwEData** data, uint count)
     {
         List<int> simulated = ViewerHelperItems.Of(helper).Simulated;
         simulated.Clear();
@@ -418,14 +418,14 @@ internal partial class Module1
     // ---- CmxwBlock, CmxwBaseBlockViews ----
 
     /// <summary>The block's base initialization.</summary>
-    internal static unsafe int zdv(CmxwBlock* block)
+    internal static unsafe int BlockInitialize(CmxwBlock* block)
     {
         HostBlockState.Of(block).Initialized = true;
         return 0;
     }
 
     /// <summary>The block's base load: the stream's unread values are taken in.</summary>
-    internal static unsafe int zdw(CmxwBlock* block, IniStream* stream)
+    internal static unsafe int BlockLoad(CmxwBlock* block, IniStream* stream)
     {
         HostBlockState state = HostBlockState.Of(block);
         HostStream source = HostStream.Of(stream);
@@ -439,13 +439,13 @@ internal partial class Module1
     }
 
     /// <summary>The base block views destroy their parameters window.</summary>
-    internal static unsafe void zea(CmxwBaseBlockViews* views)
+    internal static unsafe void BaseBlockViewsDestroyParametersWindow(CmxwBaseBlockViews* views)
     {
         HostBlockViewsState.Of(views).ParametersWindowDestroyed++;
     }
 
     /// <summary>The base block views destroy their preview window.</summary>
-    internal static unsafe void zeb(CmxwBaseBlockViews* views)
+    internal static unsafe void BaseBlockViewsDestroyPreviewWindow(CmxwBaseBlockViews* views)
     {
         HostBlockViewsState.Of(views).PreviewWindowDestroyed++;
     }
@@ -474,7 +474,7 @@ internal partial class Module1
     }
 
     /// <summary>The host's UI shuts down.</summary>
-    internal static void tny()
+    internal static void ShutdownHostUI()
     {
         HostCalls.UIShutdowns++;
     }
@@ -506,7 +506,7 @@ internal partial class Module1
     }
 
     /// <summary>A task's handle: the one the host gave it (TaskHandles), else a new number, kept.</summary>
-    internal static unsafe void* pao(ImxwTask* task)
+    internal static unsafe void* GetTaskHandle(ImxwTask* task)
     {
         long handle;
         if (!HostCalls.TaskHandles.TryGetValue((long)(nint)task, out handle))
@@ -531,7 +531,7 @@ internal partial class Module1
     }
 
     /// <summary>Data view tool: the host makes a new tool (a 64-byte object) of the type id.</summary>
-    internal static unsafe int unn(CmxwDataViewTool* tool, _GUID id, ImxwETool** newTool)
+    internal static unsafe int DataViewToolGetNewTool(CmxwDataViewTool* tool, _GUID id, ImxwETool** newTool)
     {
         int created = (int)HostCalls.AllocZeroed(64u);
         HostCalls.NewTools.Add(((long)(nint)tool, *(Guid*)&id, created));
@@ -540,25 +540,25 @@ internal partial class Module1
     }
 
     /// <summary>Viewer tool update of the view it is handed (the one AttachView keeps).</summary>
-    internal static unsafe void uid(uint view, ImxwUpdateHint* hint)
+    internal static unsafe void ViewerToolUpdateView(uint view, ImxwUpdateHint* hint)
     {
         HostCalls.ViewerToolUpdates.Add((view, (long)(nint)hint));
     }
 
     /// <summary>Base viewer view: idle.</summary>
-    internal static unsafe void uil(CmxwBaseViewerView* view)
+    internal static unsafe void BaseViewerViewOnIdle(CmxwBaseViewerView* view)
     {
         HostCalls.Count(HostCalls.ViewIdles, (long)(nint)view);
     }
 
     /// <summary>Base viewer view: the last update reason.</summary>
-    internal static unsafe void uim(CmxwBaseViewerView* view, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 why)
+    internal static unsafe void BaseViewerViewSetUpdateReason(CmxwBaseViewerView* view, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 why)
     {
         HostCalls.ViewReasons[(long)(nint)view] = (int)why;
     }
 
     /// <summary>Base viewer view: apply.</summary>
-    internal static unsafe void uik(CmxwBaseViewerView* view)
+    internal static unsafe void BaseViewerViewApply(CmxwBaseViewerView* view)
     {
         HostCalls.Count(HostCalls.ViewApplies, (long)(nint)view);
     }

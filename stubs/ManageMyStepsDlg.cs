@@ -9,7 +9,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 /// <summary>
-/// The steps of one host task, by the task's handle (pao). A test gives a task steps with
+/// The steps of one host task, by the task's handle (GetTaskHandle). A test gives a task steps with
 /// HostTask.Of(task).Steps.Add(...) and reads them back the same way.
 /// </summary>
 internal sealed class HostTask
@@ -32,7 +32,7 @@ internal sealed class HostTask
 
     internal static unsafe HostTask Of(ImxwTask* task)
     {
-        return OfHandle((long)(nint)Module1.pao(task));
+        return OfHandle((long)(nint)Module1.GetTaskHandle(task));
     }
 }
 

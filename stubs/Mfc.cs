@@ -55,7 +55,7 @@ internal partial class Module1
     }
 
     /// <summary>CWnd::OnCreate: the window is created; 0 lets creation go on.</summary>
-    internal static unsafe int zdg(CWnd* wnd)
+    internal static unsafe int WindowOnCreate(CWnd* wnd)
     {
         MfcWindowState.Of(wnd).Created = true;
         return 0;
@@ -84,7 +84,7 @@ internal partial class Module1
     }
 
     /// <summary>CWinApp destructor: the application object is recorded as destroyed.</summary>
-    internal static unsafe void zda(CWinApp* app)
+    internal static unsafe void WinAppDestroy(CWinApp* app)
     {
         MfcModuleState.DestroyedApps.Add((long)(nint)app);
     }
@@ -170,7 +170,7 @@ internal partial class Module1
     }
 
     /// <summary>CControlCreationInfo constructor: the handle kind at +0 and the handle at +4 start at 0.</summary>
-    internal static unsafe void zel(CControlCreationInfo* info)
+    internal static unsafe void ControlCreationInfoConstruct(CControlCreationInfo* info)
     {
         *(int*)info = 0;
         *(int*)((byte*)info + 4) = 0;

@@ -1,6 +1,6 @@
 // Stands in for the host's tool registry: the host keeps every CmxwToolInitInfo record a module
 // hands it (Module1's Initialize*Tool calls), in the order they came, and owns them from then on.
-// Record layout (300 bytes, written by Module1.zct and the describe half of each pair):
+// Record layout (300 bytes, written by Module1.ToolInitInfoConstruct and the describe half of each pair):
 // +0 version, +4 record size, +8 class id (16 bytes), +24 tool type index, +28 flags,
 // +32 tool name (UTF-16, 0-terminated, 128 chars at most), +288 reserved.
 // It also hears from the tools' views: a view whose view type changed reports it here.

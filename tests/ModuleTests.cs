@@ -345,11 +345,11 @@ public unsafe class ModuleTests
         var ids = new HashSet<_GUID>();
         foreach (Func<_GUID> init in new Func<_GUID>[]
         {
-            () => { Module1.wjc(); return Module1.ljb; }, () => { Module1.wlw(); return Module1.lrb; },
-            () => { Module1.wnc(); return Module1.lqq; }, () => { Module1.wuk(); return Module1.mcv; },
-            () => { Module1.wzc(); return Module1.mkf; }, () => { Module1.xhp(); return Module1.mtk; },
-            () => { Module1.InitializeStaticData1(); return Module1.hgm; }, () => { Module1.InitializeStaticData2(); return Module1.hna; },
-            () => { Module1.InitializeStaticData3(); return Module1.idh; }, () => { Module1.InitToolboxViewState(); return Module1.toolboxViewState; },
+            () => { Module1.wjc(); return Module1.g_IID_CmxwThermometerToolView; }, () => { Module1.wlw(); return Module1.g_IID_CmxwFloatingItemView; },
+            () => { Module1.wnc(); return Module1.g_IID_CmxwDropBlockPopup; }, () => { Module1.wuk(); return Module1.g_IID_CewbMainViewer; },
+            () => { Module1.wzc(); return Module1.g_IID_CmxwDesignerToolView; }, () => { Module1.xhp(); return Module1.g_IID_CmxwPropertiesToolView; },
+            () => { Module1.InitializeStaticData1(); return Module1.g_IID_CmxwBaseViewerPopupMenu; }, () => { Module1.InitializeStaticData2(); return Module1.g_IID_CmxwBaseViewerView; },
+            () => { Module1.InitializeStaticData3(); return Module1.g_IID_CmxwDataViewToolView; }, () => { Module1.InitToolboxViewState(); return Module1.toolboxViewState; },
             () => { Module1.InitEventViewState(); return Module1.eventViewState; }, () => { Module1.Initialize(); return Module1.g_IID_CmxwTableToolView; },
         })
         {

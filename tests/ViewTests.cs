@@ -108,7 +108,7 @@ public unsafe class ViewTests
         uint count;
         Module1.ttg(block, &count);
         Assert.AreEqual(2u, count);
-        Assert.AreEqual(new[] { "//a/y", "//a/x" }, Module1.tsh((int)block).ToArray());
+        Assert.AreEqual(new[] { "//a/y", "//a/x" }, Module1.SharedVariableBlockPathList((int)block).ToArray());
         Module1.ttc(block, 2.5);
         double rate;
         Module1.ttd(block, &rate);
@@ -140,7 +140,7 @@ public unsafe class ViewTests
         control.PathBox.Lines = new[] { "//b/1", "//b/2", "//b/3" };
         control.RateBox.Text = "0.5";
         control.Apply();
-        Assert.AreEqual(new[] { "//b/1", "//b/2", "//b/3" }, Module1.tsh((int)block).ToArray());
+        Assert.AreEqual(new[] { "//b/1", "//b/2", "//b/3" }, Module1.SharedVariableBlockPathList((int)block).ToArray());
         Module1.ttd(block, &rate);
         Assert.AreEqual(0.5, rate);
         Module1.tte(block);

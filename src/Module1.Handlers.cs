@@ -13,16 +13,16 @@ internal partial class Module1
 	// ---- Shared variable block ----
 
 	/// <summary>
-	/// The block's path list (the list tta, ttb, tte and ttg keep through the GCHandle at +64),
+	/// The block's path list (the list SharedVariableBlockAddPath, SharedVariableBlockRemovePath, SharedVariableBlockClearPaths and SharedVariableBlockGetPathCount keep through the GCHandle at +64),
 	/// as a copy, so the view's edits reach the block only through Apply.
 	/// </summary>
 	internal static unsafe List<string> SharedVariableBlockPathList(int block)
 	{
-		return new List<string>(tti((abm*)((byte*)block + 64)));
+		return new List<string>(Get((abm*)((byte*)block + 64)));
 	}
 
 	/// <summary>
-	/// The block's update rate, the double at +72 that ttc writes and ttd reads.
+	/// The block's update rate, the double at +72 that SharedVariableBlockSetUpdateRate writes and SharedVariableBlockGetUpdateRate reads.
 	/// </summary>
 	internal static unsafe double SharedVariableBlockUpdateRate(int block)
 	{
@@ -54,15 +54,15 @@ internal partial class Module1
 		mxwSharedVariableView variableView = (mxwSharedVariableView)control;
 		CSharedVariableBlock* block = (CSharedVariableBlock*)*(int*)((byte*)view + 156);
 		List<string> paths = variableView.NetworkPathList;
-		tte(block);
+		SharedVariableBlockClearPaths(block);
 		foreach (string path in paths)
 		{
 			fixed (char* chars = path)
 			{
-				tta(block, chars);
+				SharedVariableBlockAddPath(block, chars);
 			}
 		}
-		ttc(block, variableView.UpdateRate);
+		SharedVariableBlockSetUpdateRate(block, variableView.UpdateRate);
 	}
 
 	/// <summary>
@@ -345,13 +345,13 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The block's path list is the GCHandle slot at +64 (tta ... ttg).
+	/// The block's path list is the GCHandle slot at +64 (SharedVariableBlockAddPath ... SharedVariableBlockGetPathCount).
 	/// </summary>
 	internal static unsafe void SharedVariableBlockDestroy(CSharedVariableBlock* self)
 	{
 		if (*(int*)((byte*)self + 64) != 0)
 		{
-			ttl((abm*)((byte*)self + 64));
+			Free((abm*)((byte*)self + 64));
 		}
 	}
 

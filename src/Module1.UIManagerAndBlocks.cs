@@ -367,7 +367,7 @@ internal partial class Module1
 		TimeWaveformGraphSubclassDestroy((CewbTimeWaveformGraphSubclass*)self);
 	}
 
-	internal static unsafe _GUID* slm(_GUID* _First, _GUID* _Last, _GUID* _Dest)
+	internal static unsafe _GUID* CopyGuids(_GUID* _First, _GUID* _Last, _GUID* _Dest)
 	{
 		// Byte span between the two pointers, so the copy count is in bytes, not elements;
 		// overlapping ranges are allowed because memmove is used. With 3 GUIDs of 16 bytes the
@@ -389,14 +389,14 @@ internal partial class Module1
 		grh = GUID_NULL;
 	}
 
-	internal static unsafe int toe(CmxwDotNetUIManager* self, ImxwTask* task)
+	internal static unsafe int ManageMySteps(CmxwDotNetUIManager* self, ImxwTask* task)
 	{
 		ManageMyStepsDlg dialog = new ManageMyStepsDlg();
 		dialog.Task = (long)(nint)GetTaskHandle(task);
 		// The delegate map sits 12 bytes into the manager object.
 		msclr.delegate_map.@internal.qy* delegates = (msclr.delegate_map.@internal.qy*)((byte*)self + 12);
-		dialog.ImportClicked += new EventHandler<StringEventArgs>(tok(delegates, self).OnImport);
-		dialog.ExportClicked += new EventHandler<StringEventArgs>(tok(delegates, self).OnExport);
+		dialog.ImportClicked += new EventHandler<StringEventArgs>(GetUIManagerDelegateProxy(delegates, self).OnImport);
+		dialog.ExportClicked += new EventHandler<StringEventArgs>(GetUIManagerDelegateProxy(delegates, self).OnExport);
 		List<MyStepTreeItem> list = ManageMyStepsGetItems(self, task);
 		dialog.Init(list);
 		// Changes to the steps are written back only when the dialog closes with OK; Cancel leaves
@@ -409,27 +409,27 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe int toh(CmxwDotNetUIManager* self, char* sheetName)
+	internal static unsafe int ExcelCopyToSheet(CmxwDotNetUIManager* self, char* sheetName)
 	{
 		// A null owner window is passed, so the copy is not tied to any parent form.
 		Helpers.CopyToExcel((IWin32Window)null, ToNETString(sheetName));
 		return 0;
 	}
 
-	internal static unsafe CmxwDotNetUIManager.delegate_proxy_type tok(msclr.delegate_map.@internal.qy* self, CmxwDotNetUIManager* pNativeTarget)
+	internal static unsafe CmxwDotNetUIManager.delegate_proxy_type GetUIManagerDelegateProxy(msclr.delegate_map.@internal.qy* self, CmxwDotNetUIManager* pNativeTarget)
 	{
 		rc* handle = (rc*)((byte*)self + 4);
 		// The proxy is built only on first use and then reused, so OnImport and OnExport for one
 		// manager go to the same proxy object.
-		if (too(handle) == null)
+		if (GetValue(handle) == null)
 		{
-			top(handle, new CmxwDotNetUIManager.delegate_proxy_type(pNativeTarget));
+			Set(handle, new CmxwDotNetUIManager.delegate_proxy_type(pNativeTarget));
 		}
-		return too(handle);
+		return GetValue(handle);
 	}
 
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe CmxwDotNetUIManager.delegate_proxy_type ton(rc* self)
+	internal static unsafe CmxwDotNetUIManager.delegate_proxy_type Get(rc* self)
 	{
 		// The first int of the slot holds a GCHandle value; a native struct can reach the managed
 		// object through it, and the object stays alive as long as the handle does.
@@ -437,14 +437,14 @@ internal partial class Module1
 	}
 
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe CmxwDotNetUIManager.delegate_proxy_type too(rc* self)
+	internal static unsafe CmxwDotNetUIManager.delegate_proxy_type GetValue(rc* self)
 	{
-		return ton(self);
+		return Get(self);
 	}
 
 	[System.Security.SecurityCritical]
 	[System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe rc* top(rc* self, CmxwDotNetUIManager.delegate_proxy_type target)
+	internal static unsafe rc* Set(rc* self, CmxwDotNetUIManager.delegate_proxy_type target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
 		handle.Target = target;
@@ -453,7 +453,7 @@ internal partial class Module1
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[System.Security.SecurityCritical]
-	internal static unsafe void toq(rc* self)
+	internal static unsafe void Free(rc* self)
 	{
 		// After Free the slot is set to 0 so the stale handle value cannot be read again; calling
 		// this twice would free handle 0.
@@ -464,7 +464,7 @@ internal partial class Module1
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe rc* tor(rc* self)
+	internal static unsafe rc* Alloc(rc* self)
 	{
 		// The handle starts with a null target; the matching setter fills it later, and the
 		// matching free releases it.
@@ -478,7 +478,7 @@ internal partial class Module1
 		gtl = GUID_NULL;
 	}
 
-	internal static unsafe string tpf(CmxwOptionsDlg* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0085 type)
+	internal static unsafe string OptionsDlgGetConverterName(CmxwOptionsDlg* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0085 type)
 	{
 		string result = null;
 		// Only types 0, 1 and 3 have a converter name; any other type returns null.
@@ -497,7 +497,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void tph(CmxwOptionsDlg* self, object sender, EventArgs args)
+	internal static unsafe void OptionsDlgOnApply(CmxwOptionsDlg* self, object sender, EventArgs args)
 	{
 		*(sbyte*)((byte*)self + 48) = 1;
 		OptionsDlgApply(self);
@@ -507,14 +507,14 @@ internal partial class Module1
 	}
 
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe DotNetObserver tpl(nl* self)
+	internal static unsafe DotNetObserver Get(nl* self)
 	{
 		return (DotNetObserver)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
 	}
 
 	[System.Security.SecurityCritical]
 	[System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe nl* tpm(nl* self, DotNetObserver target)
+	internal static unsafe nl* Set(nl* self, DotNetObserver target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
 		handle.Target = target;
@@ -523,7 +523,7 @@ internal partial class Module1
 
 	[System.Security.SecuritySafeCritical]
 	[System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe nl* tpn(nl* self)
+	internal static unsafe nl* Alloc(nl* self)
 	{
 		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = handlePointer.ToInt32();
@@ -531,14 +531,14 @@ internal partial class Module1
 	}
 
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe PropertySpec tpo(nm* self)
+	internal static unsafe PropertySpec Get(nm* self)
 	{
 		return (PropertySpec)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[System.Security.SecurityCritical]
-	internal static unsafe nm* tpp(nm* self, PropertySpec target)
+	internal static unsafe nm* Set(nm* self, PropertySpec target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
 		handle.Target = target;
@@ -547,7 +547,7 @@ internal partial class Module1
 
 	[System.Security.SecuritySafeCritical]
 	[System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe nm* tpq(nm* self)
+	internal static unsafe nm* Alloc(nm* self)
 	{
 		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = handlePointer.ToInt32();
@@ -555,14 +555,14 @@ internal partial class Module1
 	}
 
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe OptionsDlg tpr(nn* self)
+	internal static unsafe OptionsDlg Get(nn* self)
 	{
 		return (OptionsDlg)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[System.Security.SecurityCritical]
-	internal static unsafe nn* tps(nn* self, OptionsDlg target)
+	internal static unsafe nn* Set(nn* self, OptionsDlg target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
 		handle.Target = target;
@@ -571,19 +571,19 @@ internal partial class Module1
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe nn* tpt(nn* self)
+	internal static unsafe nn* Alloc(nn* self)
 	{
 		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = handlePointer.ToInt32();
 		return self;
 	}
 
-	internal static unsafe CmxwOptionsDlg.delegate_proxy_type tpx(msclr.delegate_map.@internal.ns* self, CmxwOptionsDlg* pNativeTarget)
+	internal static unsafe CmxwOptionsDlg.delegate_proxy_type GetOptionsDlgDelegateProxy(msclr.delegate_map.@internal.ns* self, CmxwOptionsDlg* pNativeTarget)
 	{
 		ny* handle = (ny*)((byte*)self + 4);
 		if (Get(handle) == null)
 		{
-			tpz(handle, new CmxwOptionsDlg.delegate_proxy_type(pNativeTarget));
+			Set(handle, new CmxwOptionsDlg.delegate_proxy_type(pNativeTarget));
 		}
 		return Get(handle);
 	}
@@ -595,7 +595,7 @@ internal partial class Module1
 
 	[System.Security.SecurityCritical]
 	[System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe ny* tpz(ny* self, CmxwOptionsDlg.delegate_proxy_type target)
+	internal static unsafe ny* Set(ny* self, CmxwOptionsDlg.delegate_proxy_type target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
 		handle.Target = target;
@@ -604,7 +604,7 @@ internal partial class Module1
 
 	[System.Security.SecuritySafeCritical]
 	[System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe ny* tqa(ny* self)
+	internal static unsafe ny* Alloc(ny* self)
 	{
 		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = handlePointer.ToInt32();
@@ -641,7 +641,7 @@ internal partial class Module1
 		return FormatMessageW(dwFlags, lpSource, dwMessageId, dwLanguageId, lpBuffer, nSize, Arguments);
 	}
 
-	internal static unsafe void trq(CmxwMsgInfo* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0049* message)
+	internal static unsafe void CopyMessageInfo(CmxwMsgInfo* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0049* message)
 	{
 		// ClearMessageInfo runs before any field is written, so any field that a short message does
 		// not fill keeps the value ClearMessageInfo gave it.
@@ -670,12 +670,12 @@ internal partial class Module1
 		gzb = GUID_NULL;
 	}
 
-	internal static unsafe int tse(CSharedVariableBlock* self)
+	internal static unsafe int SharedVariableBlockInitialize(CSharedVariableBlock* self)
 	{
 		return BlockInitialize((CmxwBlock*)self);
 	}
 
-	internal static unsafe int tsu(CSharedVariableBlock* self, IniStream* stream)
+	internal static unsafe int SharedVariableBlockLoad(CSharedVariableBlock* self, IniStream* stream)
 	{
 		// Here the block is reached at self minus 4, while BlockLoad gets self unchanged; these are two
 		// views of the same object.
@@ -695,23 +695,23 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe int tta(CSharedVariableBlock* self, char* path)
+	internal static unsafe int SharedVariableBlockAddPath(CSharedVariableBlock* self, char* path)
 	{
 		// Paths go into a managed list kept alive by a GCHandle at offset 64; Add does not check
 		// for repeats, so one path can be stored twice.
-		tti((abm*)((byte*)self + 64)).Add(ToNETString(path));
+		Get((abm*)((byte*)self + 64)).Add(ToNETString(path));
 		return 0;
 	}
 
-	internal static unsafe int ttb(CSharedVariableBlock* self, char* path)
+	internal static unsafe int SharedVariableBlockRemovePath(CSharedVariableBlock* self, char* path)
 	{
 		// List.Remove removes only the first matching path and does nothing when the path is
 		// absent.
-		tti((abm*)((byte*)self + 64)).Remove(ToNETString(path));
+		Get((abm*)((byte*)self + 64)).Remove(ToNETString(path));
 		return 0;
 	}
 
-	internal static unsafe int ttc(CSharedVariableBlock* self, double updateRate)
+	internal static unsafe int SharedVariableBlockSetUpdateRate(CSharedVariableBlock* self, double updateRate)
 	{
 		*(double*)((byte*)self + 72) = updateRate;
 		// The rate is stored at offset 72 before SharedVariableBlockConfigurationChanged runs on the block at self minus 72, so SharedVariableBlockConfigurationChanged
@@ -720,39 +720,39 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe int ttd(CSharedVariableBlock* self, double* updateRate)
+	internal static unsafe int SharedVariableBlockGetUpdateRate(CSharedVariableBlock* self, double* updateRate)
 	{
 		*updateRate = *(double*)((byte*)self + 72);
 		return 0;
 	}
 
-	internal static unsafe int tte(CSharedVariableBlock* self)
+	internal static unsafe int SharedVariableBlockClearPaths(CSharedVariableBlock* self)
 	{
-		tti((abm*)((byte*)self + 64)).Clear();
+		Get((abm*)((byte*)self + 64)).Clear();
 		return 0;
 	}
 
-	internal static unsafe int ttg(CSharedVariableBlock* self, uint* numPaths)
+	internal static unsafe int SharedVariableBlockGetPathCount(CSharedVariableBlock* self, uint* numPaths)
 	{
-		*(int*)numPaths = tti((abm*)((byte*)self + 64)).Count;
+		*(int*)numPaths = Get((abm*)((byte*)self + 64)).Count;
 		return 0;
 	}
 
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe List<string> tti(abm* self)
+	internal static unsafe List<string> Get(abm* self)
 	{
 		return (List<string>)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
 	}
 
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe List<string> ttj(abm* self)
+	internal static unsafe List<string> GetValue(abm* self)
 	{
 		return (List<string>)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
 	}
 
 	[System.Security.SecurityCritical]
 	[System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe abm* ttk(abm* self, List<string> target)
+	internal static unsafe abm* Set(abm* self, List<string> target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
 		handle.Target = target;
@@ -761,7 +761,7 @@ internal partial class Module1
 
 	[System.Security.SecurityCritical]
 	[System.Diagnostics.DebuggerStepThrough]
-	internal static unsafe void ttl(abm* self)
+	internal static unsafe void Free(abm* self)
 	{
 		IntPtr handlePointer = new IntPtr(*(int*)self);
 		GCHandle.FromIntPtr(handlePointer).Free();
@@ -770,7 +770,7 @@ internal partial class Module1
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe abm* ttm(abm* self)
+	internal static unsafe abm* Alloc(abm* self)
 	{
 		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = handlePointer.ToInt32();
@@ -789,14 +789,14 @@ internal partial class Module1
 	}
 
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe NetworkVariableBufferedSubscriber<object> ttt(abp* self)
+	internal static unsafe NetworkVariableBufferedSubscriber<object> Get(abp* self)
 	{
 		return (NetworkVariableBufferedSubscriber<object>)GCHandle.FromIntPtr(new IntPtr(*(int*)self)).Target;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[System.Security.SecurityCritical]
-	internal static unsafe abp* ttu(abp* self, NetworkVariableBufferedSubscriber<object> target)
+	internal static unsafe abp* Set(abp* self, NetworkVariableBufferedSubscriber<object> target)
 	{
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)self));
 		handle.Target = target;
@@ -805,7 +805,7 @@ internal partial class Module1
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[System.Security.SecurityCritical]
-	internal static unsafe void ttv(abp* self)
+	internal static unsafe void Free(abp* self)
 	{
 		IntPtr handlePointer = new IntPtr(*(int*)self);
 		GCHandle.FromIntPtr(handlePointer).Free();
@@ -813,25 +813,25 @@ internal partial class Module1
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	internal static unsafe abp* ttw(abp* self, abp* source)
+	internal static unsafe abp* Alloc(abp* self, abp* source)
 	{
 		// The copy gets its own new GCHandle to the same subscriber, so each copy must be freed on
 		// its own.
-		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(ttt(source));
+		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(Get(source));
 		*(int*)self = handlePointer.ToInt32();
 		return self;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[System.Security.SecuritySafeCritical]
-	internal static unsafe abp* ttw(abp* self)
+	internal static unsafe abp* Alloc(abp* self)
 	{
 		IntPtr handlePointer = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = handlePointer.ToInt32();
 		return self;
 	}
 
-	internal static unsafe void tty(std.ca* self, uint _Newcap)
+	internal static unsafe void StlStringReserve(std.ca* self, uint _Newcap)
 	{
 		uint size = (uint)(*(int*)((byte*)self + 16));
 		char* buffer;
@@ -877,7 +877,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe uint tuh(std.ca* self, char* _Ptr, uint _Off, uint _Count)
+	internal static unsafe uint StlStringReverseFind(std.ca* self, char* _Ptr, uint _Off, uint _Count)
 	{
 		uint size = (uint)(*(int*)((byte*)self + 16));
 		// With an empty pattern the result is the offset, limited to the size; for a size of 5 and
@@ -995,9 +995,9 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe void tyn(Microsoft.VisualC.MFC.CControlCreationInfoEx* self, object p, CControlCreationInfo.HandleKind hk)
+	internal static unsafe void SetControlCreationInfo(Microsoft.VisualC.MFC.CControlCreationInfoEx* self, object p, CControlCreationInfo.HandleKind hk)
 	{
-		// Stores the managed object in the handle that typ allocated at offset 4, and stores the
+		// Stores the managed object in the handle that InitializeControlCreationInfo allocated at offset 4, and stores the
 		// handle kind in the first field.
 		GCHandle cliHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)self + 4)));
 		cliHandle.Target = p;
@@ -1016,20 +1016,20 @@ internal partial class Module1
 		return control;
 	}
 
-	internal static unsafe Microsoft.VisualC.MFC.CControlCreationInfoEx* typ(Microsoft.VisualC.MFC.CControlCreationInfoEx* self)
+	internal static unsafe Microsoft.VisualC.MFC.CControlCreationInfoEx* InitializeControlCreationInfo(Microsoft.VisualC.MFC.CControlCreationInfoEx* self)
 	{
 		ControlCreationInfoConstruct((CControlCreationInfo*)self);
-		// The handle is allocated after ControlCreationInfoConstruct has run, and starts with a null target until tyn fills
+		// The handle is allocated after ControlCreationInfoConstruct has run, and starts with a null target until SetControlCreationInfo fills
 		// it.
 		IntPtr cliHandle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)((byte*)self + 4) = cliHandle.ToInt32();
 		return self;
 	}
 
-	internal static unsafe void tyq(Microsoft.VisualC.MFC.CControlCreationInfoEx* self)
+	internal static unsafe void ReleaseControlCreationInfo(Microsoft.VisualC.MFC.CControlCreationInfoEx* self)
 	{
 		GCHandle cliHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)self + 4)));
-		// Frees the handle and sets the slot to 0, so tyn must not run on this object afterwards.
+		// Frees the handle and sets the slot to 0, so SetControlCreationInfo must not run on this object afterwards.
 		cliHandle.Free();
 		*(int*)((byte*)self + 4) = 0;
 	}
@@ -1039,7 +1039,7 @@ internal partial class Module1
 		hdm = GUID_NULL;
 	}
 
-	internal static unsafe AFX_MSGMAP* tys(CSharedVariableBlockView* self)
+	internal static unsafe AFX_MSGMAP* SharedVariableBlockViewGetMessageMap(CSharedVariableBlockView* self)
 	{
 		return SharedVariableBlockViewGetThisMessageMap();
 	}
@@ -1054,7 +1054,7 @@ internal partial class Module1
 		WindowDestroy((CWnd*)self);
 	}
 
-	internal static unsafe void tza(CSharedVariableBlockView* self, tagRECT* rect)
+	internal static unsafe void GetDefaultRect(CSharedVariableBlockView* self, tagRECT* rect)
 	{
 		*(int*)((byte*)rect + 4) = 0;
 		*(int*)rect = 0;

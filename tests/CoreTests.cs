@@ -67,7 +67,7 @@ public unsafe class CoreTests
         Module1.InitializeMessageInfo(info);
         Assert.AreEqual(new[] { 28, 0, 0, 0, 0, 1, 0 }, Fields(info));
         Msg* message = Message(28);
-        Module1.trq(info, message);
+        Module1.CopyMessageInfo(info, message);
         int* f = (int*)info;
         Assert.AreEqual(new[] { 28, 11, 33, 55 }, new[] { f[0], f[1], f[3], f[5] });
         Assert.AreEqual(new[] { "first", "second", "third" }, new[] { Bstr(f[2]), Bstr(f[4]), Bstr(f[6]) });
@@ -112,7 +112,7 @@ public unsafe class CoreTests
         Assert.AreEqual(65536, rows);
         Assert.AreEqual(0, Module1.ExcelIsRangeValid(Native.Text("A1:B2")));
         Assert.AreEqual(1, Module1.ExcelIsRangeValid(Native.Text("A0")));
-        Assert.AreEqual(0, Module1.toh((CmxwDotNetUIManager*)Native.Alloc(64), Native.Text("Results")));
+        Assert.AreEqual(0, Module1.ExcelCopyToSheet((CmxwDotNetUIManager*)Native.Alloc(64), Native.Text("Results")));
         Assert.AreEqual("Results", Helpers.LastSheetName);
 
         byte* item = Native.Alloc(60);
@@ -194,11 +194,11 @@ public unsafe class CoreTests
         Module1.FillStringChars(t, 6, 1, 'W');
         Assert.AreEqual("xxxxx World", Read(t));
         Assert.AreEqual("hello world", Read(s));
-        Assert.AreEqual(7u, Module1.tuh(s, Native.Text("o"), uint.MaxValue, 1));
-        Assert.AreEqual(4u, Module1.tuh(s, Native.Text("o"), 6, 1));
+        Assert.AreEqual(7u, Module1.StlStringReverseFind(s, Native.Text("o"), uint.MaxValue, 1));
+        Assert.AreEqual(4u, Module1.StlStringReverseFind(s, Native.Text("o"), 6, 1));
 
         std.ca* u = Str("abc");
-        Module1.tty(u, 20);
+        Module1.StlStringReserve(u, 20);
         Assert.GreaterOrEqual(*(int*)((byte*)u + 20), 20);
         Assert.AreEqual("abc", Read(u));
         Assert.AreEqual("abc", Module1.ToNETString((char*)*(int*)u));
@@ -287,11 +287,11 @@ public unsafe class CoreTests
         CmxwMsgInfo* info = (CmxwMsgInfo*)Native.Alloc(28);
         int* f = (int*)info;
         Module1.InitializeMessageInfo(info);
-        Module1.trq(info, Message(28));
-        Module1.trq(info, Message(20));
+        Module1.CopyMessageInfo(info, Message(28));
+        Module1.CopyMessageInfo(info, Message(20));
         Assert.AreEqual(new[] { 11, 33, 0, 1, 0 }, new[] { f[1], f[3], f[4], f[5], f[6] });
         Assert.AreEqual("first", Bstr(f[2]));
-        Module1.trq(info, Message(24));
+        Module1.CopyMessageInfo(info, Message(24));
         Assert.AreEqual(new[] { "first", "second", null }, new[] { Bstr(f[2]), Bstr(f[4]), Bstr(f[6]) });
         Assert.AreEqual(55, f[5]);
         Module1.ClearMessageInfo(info);
@@ -420,11 +420,11 @@ public unsafe class CoreTests
     public void ReverseFindWithEmptyAndTooLongPatterns()
     {
         std.ca* s = Str("hello");
-        Assert.AreEqual(5u, Module1.tuh(s, Native.Text(""), 9, 0));
-        Assert.AreEqual(2u, Module1.tuh(s, Native.Text(""), 2, 0));
-        Assert.AreEqual(uint.MaxValue, Module1.tuh(s, Native.Text("hello!"), uint.MaxValue, 6));
-        Assert.AreEqual(uint.MaxValue, Module1.tuh(s, Native.Text("z"), uint.MaxValue, 1));
-        Assert.AreEqual(0u, Module1.tuh(s, Native.Text("hel"), uint.MaxValue, 3));
+        Assert.AreEqual(5u, Module1.StlStringReverseFind(s, Native.Text(""), 9, 0));
+        Assert.AreEqual(2u, Module1.StlStringReverseFind(s, Native.Text(""), 2, 0));
+        Assert.AreEqual(uint.MaxValue, Module1.StlStringReverseFind(s, Native.Text("hello!"), uint.MaxValue, 6));
+        Assert.AreEqual(uint.MaxValue, Module1.StlStringReverseFind(s, Native.Text("z"), uint.MaxValue, 1));
+        Assert.AreEqual(0u, Module1.StlStringReverseFind(s, Native.Text("hel"), uint.MaxValue, 3));
     }
 
     [Test]

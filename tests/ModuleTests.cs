@@ -112,7 +112,7 @@ public unsafe class ModuleTests
             (f, l, d) => (IntPtr)Module1.CopyChangePointers((CmxwDotNetChange**)f, (CmxwDotNetChange**)l, (CmxwDotNetChange**)d),
             (f, l, d) => (IntPtr)Module1.CopyChangePointersWithAllocator((CmxwDotNetChange**)f, (CmxwDotNetChange**)l, (CmxwDotNetChange**)d, null),
             (f, l, d) => (IntPtr)Module1.CopyParameterPointers((ImxwProgrammaticParameter**)f, (ImxwProgrammaticParameter**)l, (ImxwProgrammaticParameter**)d),
-            (f, l, d) => (IntPtr)Module1.slm((_GUID*)f, (_GUID*)l, (_GUID*)d),
+            (f, l, d) => (IntPtr)Module1.CopyGuids((_GUID*)f, (_GUID*)l, (_GUID*)d),
             (f, l, d) => (IntPtr)Module1.wlb((arr**)f, (arr**)l, (arr**)d),
             (f, l, d) => (IntPtr)Module1.wsb((atc**)f, (atc**)l, (atc**)d),
             (f, l, d) => (IntPtr)Module1.wsc((atk**)f, (atk**)l, (atk**)d),
@@ -294,7 +294,7 @@ public unsafe class ModuleTests
             () => (IntPtr)Module1.GetMessageMap((CmxwBaseViewerView*)null), () => (IntPtr)Module1.GetMessageMap((CmxwDataViewToolView*)null),
             () => (IntPtr)Module1.ToolboxViewGetMessageMap(null), () => (IntPtr)Module1.EventViewGetMessageMap(null),
             () => (IntPtr)Module1.GetMessageMap((CmxwTableToolView*)null), () => (IntPtr)Module1.GetMessageMap((CmxwDataViewClosedDlg*)null),
-            () => (IntPtr)Module1.tys(null),
+            () => (IntPtr)Module1.SharedVariableBlockViewGetMessageMap(null),
         };
     }
 
@@ -599,12 +599,12 @@ public unsafe class ModuleTests
     public void UIManagerGetsOneDelegateProxyHeldInItsMap()
     {
         byte* map = Native.Alloc(8), manager = Native.Alloc(16);
-        Module1.tor((rc*)(map + 4));
-        var proxy = Module1.tok((D.qy*)map, (CmxwDotNetUIManager*)manager);
+        Module1.Alloc((rc*)(map + 4));
+        var proxy = Module1.GetUIManagerDelegateProxy((D.qy*)map, (CmxwDotNetUIManager*)manager);
         Assert.IsNotNull(proxy);
-        Assert.AreSame(proxy, Module1.tok((D.qy*)map, (CmxwDotNetUIManager*)manager));
+        Assert.AreSame(proxy, Module1.GetUIManagerDelegateProxy((D.qy*)map, (CmxwDotNetUIManager*)manager));
         Assert.AreSame(proxy, GCHandle.FromIntPtr((IntPtr)(*(int*)(map + 4))).Target);
-        Module1.toq((rc*)(map + 4));
+        Module1.Free((rc*)(map + 4));
         Assert.AreEqual(0, *(int*)(map + 4));
     }
 
@@ -615,7 +615,7 @@ public unsafe class ModuleTests
         {
             (s => Module1.xbx((awc*)s), (m, t) => Module1.xbl((D.awb*)m, (CmxwDesignerToolView*)t)),
             (s => Module1.xfa((rd*)s), (m, t) => Module1.xet((D.qz*)m, (CmxwPropertiesTool*)t)),
-            (s => Module1.tqa((ny*)s), (m, t) => Module1.tpx((D.ns*)m, (CmxwOptionsDlg*)t)),
+            (s => Module1.Alloc((ny*)s), (m, t) => Module1.GetOptionsDlgDelegateProxy((D.ns*)m, (CmxwOptionsDlg*)t)),
             (s => Module1.__InitMap((abs*)s), (m, t) => Module1.__Request((D.abl*)m, (CSharedVariableBlockView*)t)),
             (s => Module1.__InitMap((aea*)s), (m, t) => Module1.__Request((D.adn*)m, (CmxwBaseViewerView*)t)),
             (s => Module1.__InitMap((re*)s), (m, t) => Module1.__Request((D.ra*)m, (CmxwDataViewTool*)t)),
@@ -641,23 +641,23 @@ public unsafe class ModuleTests
     {
         byte* s = Native.Alloc(32);
         var manager = new CmxwDotNetUIManager.delegate_proxy_type(null);
-        Module1.tor((rc*)s);
+        Module1.Alloc((rc*)s);
         Assert.AreNotEqual(0, *(int*)s);
-        Assert.IsNull(Module1.too((rc*)s));
-        Module1.top((rc*)s, manager);
-        Assert.AreSame(manager, Module1.ton((rc*)s));
-        Module1.toq((rc*)s);
+        Assert.IsNull(Module1.GetValue((rc*)s));
+        Module1.Set((rc*)s, manager);
+        Assert.AreSame(manager, Module1.Get((rc*)s));
+        Module1.Free((rc*)s);
         Assert.AreEqual(0, *(int*)s);
 
         var subscriber = new NetworkVariableBufferedSubscriber<object>("//host/v");
-        Module1.ttw((abp*)(s + 4));
-        Module1.ttu((abp*)(s + 4), subscriber);
-        Module1.ttw((abp*)(s + 8), (abp*)(s + 4));
+        Module1.Alloc((abp*)(s + 4));
+        Module1.Set((abp*)(s + 4), subscriber);
+        Module1.Alloc((abp*)(s + 8), (abp*)(s + 4));
         Assert.AreNotEqual(*(int*)(s + 4), *(int*)(s + 8));
-        Module1.ttv((abp*)(s + 4));
+        Module1.Free((abp*)(s + 4));
         Assert.AreEqual(0, *(int*)(s + 4));
-        Assert.AreSame(subscriber, Module1.ttt((abp*)(s + 8)));
-        Module1.ttv((abp*)(s + 8));
+        Assert.AreSame(subscriber, Module1.Get((abp*)(s + 8)));
+        Module1.Free((abp*)(s + 8));
 
         var list = new List<SharedVarInfo>();
         Module1.Alloc((bgt*)(s + 12));
@@ -669,10 +669,10 @@ public unsafe class ModuleTests
 
         byte* info = Native.Alloc(8);
         *(int*)info = 5;
-        Module1.typ((Microsoft.VisualC.MFC.CControlCreationInfoEx*)info);
+        Module1.InitializeControlCreationInfo((Microsoft.VisualC.MFC.CControlCreationInfoEx*)info);
         Assert.AreEqual(0, *(int*)info);
         Assert.IsNull(GCHandle.FromIntPtr((IntPtr)(*(int*)(info + 4))).Target);
-        Module1.tyq((Microsoft.VisualC.MFC.CControlCreationInfoEx*)info);
+        Module1.ReleaseControlCreationInfo((Microsoft.VisualC.MFC.CControlCreationInfoEx*)info);
         Assert.AreEqual(0, *(int*)(info + 4));
     }
 

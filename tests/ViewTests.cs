@@ -63,15 +63,15 @@ public unsafe class ViewTests
     private static CSharedVariableBlock* NewBlock()
     {
         byte* block = Native.Alloc(128);
-        Module1.ttm((abm*)(block + 64));
-        Module1.ttk((abm*)(block + 64), new List<string>());
+        Module1.Alloc((abm*)(block + 64));
+        Module1.Set((abm*)(block + 64), new List<string>());
         return (CSharedVariableBlock*)block;
     }
 
     private static int Add(CSharedVariableBlock* block, string path)
     {
         fixed (char* p = path)
-            return Module1.tta(block, p);
+            return Module1.SharedVariableBlockAddPath(block, p);
     }
 
     /// <summary>The table view holding a ChannelView made by the module's _CreateControl.</summary>
@@ -104,14 +104,14 @@ public unsafe class ViewTests
         Add(block, "//a/y");
         Add(block, "//a/x");
         fixed (char* p = "//a/x")
-            Module1.ttb(block, p);
+            Module1.SharedVariableBlockRemovePath(block, p);
         uint count;
-        Module1.ttg(block, &count);
+        Module1.SharedVariableBlockGetPathCount(block, &count);
         Assert.AreEqual(2u, count);
         Assert.AreEqual(new[] { "//a/y", "//a/x" }, Module1.SharedVariableBlockPathList((int)block).ToArray());
-        Module1.ttc(block, 2.5);
+        Module1.SharedVariableBlockSetUpdateRate(block, 2.5);
         double rate;
-        Module1.ttd(block, &rate);
+        Module1.SharedVariableBlockGetUpdateRate(block, &rate);
         Assert.AreEqual(2.5, rate);
         Assert.AreEqual((long)block - 72, HostCalls.BlockConfigurationChanges[HostCalls.BlockConfigurationChanges.Count - 1]);
         int type;
@@ -119,11 +119,11 @@ public unsafe class ViewTests
         Assert.AreEqual(4, type);
         Module1.tsz(block, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0018*)&type);
         Assert.AreEqual(2, type);
-        Module1.tse(block);
+        Module1.SharedVariableBlockInitialize(block);
         Assert.IsTrue(HostBlockState.Of(block).Initialized);
         byte* stream = Native.Alloc(8);
         HostStream.Of(stream).Values.Add(7);
-        Module1.tsu(block, (IniStream*)stream);
+        Module1.SharedVariableBlockLoad(block, (IniStream*)stream);
         Assert.AreEqual(new[] { 7 }, HostBlockState.Of(block).Loaded.ToArray());
 
         // The view: block at +156, the control its OnCreate makes in the site at +300 (+172 and +28 of view + 128).
@@ -141,10 +141,10 @@ public unsafe class ViewTests
         control.RateBox.Text = "0.5";
         control.Apply();
         Assert.AreEqual(new[] { "//b/1", "//b/2", "//b/3" }, Module1.SharedVariableBlockPathList((int)block).ToArray());
-        Module1.ttd(block, &rate);
+        Module1.SharedVariableBlockGetUpdateRate(block, &rate);
         Assert.AreEqual(0.5, rate);
-        Module1.tte(block);
-        Module1.ttg(block, &count);
+        Module1.SharedVariableBlockClearPaths(block);
+        Module1.SharedVariableBlockGetPathCount(block, &count);
         Assert.AreEqual(0u, count);
 
         int* bounds = (int*)(view + 164);
@@ -153,7 +153,7 @@ public unsafe class ViewTests
         Module1.OnGetMinMaxInfo(v, (tagMINMAXINFO*)info);
         Assert.AreEqual(new[] { 0, 0, 100, 50, 0, 0, 100, 50, 100, 50 }, new[] { info[0], info[1], info[2], info[3], info[4], info[5], info[6], info[7], info[8], info[9] });
         int* rect = (int*)Native.Alloc(16);
-        Module1.tza(v, (tagRECT*)rect);
+        Module1.GetDefaultRect(v, (tagRECT*)rect);
         Assert.AreEqual(new[] { 0, 0, 540, 450 }, new[] { rect[0], rect[1], rect[2], rect[3] });
         Module1.SetWindowPos((CWnd*)view, 0, 0, 0, 400, 300, 0u);
         Module1.OnSize(v, 0u, 400, 300);
@@ -426,7 +426,7 @@ public unsafe class ViewTests
     public void ManageMyStepsOkWritesTheItemsBackAndOptionsApplyClearsTheDialog()
     {
         byte* manager = Native.Alloc(64), task = Native.Alloc(16);
-        Module1.tor((rc*)(manager + 16));
+        Module1.Alloc((rc*)(manager + 16));
         HostTask.Of((ImxwTask*)task).Steps.AddRange(new[] { "s1", "s2", "s3" });
         string file = Path.GetTempFileName();
         using (Answer<ManageMyStepsDlg>(d =>
@@ -437,17 +437,17 @@ public unsafe class ViewTests
             d.exportButton.PerformClick();
             d.okButton.PerformClick();
         }))
-            Assert.AreEqual(0, Module1.toe((CmxwDotNetUIManager*)manager, (ImxwTask*)task));
+            Assert.AreEqual(0, Module1.ManageMySteps((CmxwDotNetUIManager*)manager, (ImxwTask*)task));
         Assert.AreEqual(new[] { "s1", "s3" }, HostTask.Of((ImxwTask*)task).Steps.ToArray());
         Assert.AreEqual(new[] { "s1", "s3" }, File.ReadAllLines(file));
         File.Delete(file);
 
         byte* dlg = Native.Alloc(64);
         CmxwOptionsDlg* o = (CmxwOptionsDlg*)dlg;
-        Assert.AreEqual("NationalInstruments.SignalExpress.Shared.mxwInt32Converter", Module1.tpf(o, 0));
-        Assert.AreEqual("NationalInstruments.SignalExpress.Shared.mxwDoubleConverter", Module1.tpf(o, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)1));
-        Assert.AreEqual("NationalInstruments.SignalExpress.Shared.StringEnumConverter", Module1.tpf(o, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)3));
-        Assert.IsNull(Module1.tpf(o, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)2));
+        Assert.AreEqual("NationalInstruments.SignalExpress.Shared.mxwInt32Converter", Module1.OptionsDlgGetConverterName(o, 0));
+        Assert.AreEqual("NationalInstruments.SignalExpress.Shared.mxwDoubleConverter", Module1.OptionsDlgGetConverterName(o, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)1));
+        Assert.AreEqual("NationalInstruments.SignalExpress.Shared.StringEnumConverter", Module1.OptionsDlgGetConverterName(o, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)3));
+        Assert.IsNull(Module1.OptionsDlgGetConverterName(o, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0085)2));
 
         // A tree of one node (head at +32, size +36) and two vectors at +16 and +24 holding items.
         byte* head = Native.Alloc(80), node = Native.Alloc(80);
@@ -458,7 +458,7 @@ public unsafe class ViewTests
         *(int*)(dlg + 36) = 1;
         *(int*)(dlg + 16) = 0x1000; *(int*)(dlg + 20) = 0x1008;
         *(int*)(dlg + 24) = 0x2000; *(int*)(dlg + 28) = 0x2004;
-        Module1.tph(o, null, EventArgs.Empty);
+        Module1.OptionsDlgOnApply(o, null, EventArgs.Empty);
         Assert.AreEqual(1, *(dlg + 48));
         Assert.AreEqual((long)dlg, HostCalls.OptionsApplied[HostCalls.OptionsApplied.Count - 1]);
         Assert.AreEqual(new[] { (int)head, (int)head, (int)head, 0 }, new[] { *(int*)head, *(int*)(head + 4), *(int*)(head + 8), *(int*)(dlg + 36) });
@@ -480,7 +480,7 @@ public unsafe class ViewTests
         Assert.AreEqual(new[] { "rig1" }, new List<string>(channelView.SharedVarTable.Machines).ToArray());
 
         byte* manager = Native.Alloc(64), task = Native.Alloc(16);
-        Module1.tor((rc*)(manager + 16));
+        Module1.Alloc((rc*)(manager + 16));
         HostTask.Of((ImxwTask*)task).Steps.AddRange(new[] { "s1", "s2" });
         string file = Path.GetTempFileName();
         File.WriteAllLines(file, new[] { " f1 ", "", "f2" });
@@ -494,7 +494,7 @@ public unsafe class ViewTests
             d.deleteButton.PerformClick();
             d.cancelButton.PerformClick();
         }))
-            Module1.toe((CmxwDotNetUIManager*)manager, (ImxwTask*)task);
+            Module1.ManageMySteps((CmxwDotNetUIManager*)manager, (ImxwTask*)task);
         File.Delete(file);
         Assert.AreEqual("f1 f2", imported);
         Assert.AreEqual(new[] { "s1", "s2" }, HostTask.Of((ImxwTask*)task).Steps.ToArray());

@@ -37,11 +37,11 @@ internal static unsafe class Program
             // Module1.UIManagerAndBlocks.cs
             Module1.tnv, Module1.tnz, Module1.toy, Module1.trt, Module1.tyr,
             // Module1.ViewerTools.cs
-            Module1.wgi, Module1.wit, Module1.wiy, Module1.wja, Module1.wjc,
-            Module1.wlf, Module1.wls, Module1.wlu, Module1.wlw, Module1.wmy, Module1.wna, Module1.wnc,
-            Module1.wtm, Module1.wtt, Module1.wua, Module1.wub, Module1.wug, Module1.wui, Module1.wuk,
-            Module1.wvr, Module1.wyt, Module1.wyy, Module1.wza, Module1.wzc,
-            Module1.xea, Module1.xhg, Module1.xhl, Module1.xhn, Module1.xhp,
+            Module1.InitThermometerToolGuid, Module1.InitThermometerViewGuid, Module1.RegisterThermometerViewMapCleanup, Module1.RegisterThermometerViewManifestCleanup, Module1.InitThermometerViewIid,
+            Module1.InitFloatingItemViewGuid, Module1.RegisterFloatingItemViewStaticCleanup, Module1.RegisterFloatingItemViewManifestCleanup, Module1.InitFloatingItemViewIid, Module1.RegisterDropBlockPopupStaticCleanup, Module1.RegisterDropBlockPopupManifestCleanup, Module1.InitDropBlockPopupIid,
+            Module1.InitMainViewerGuid, Module1.wtt, Module1.wua, Module1.InitMainViewerViewGuid, Module1.RegisterMainViewerStaticCleanup, Module1.RegisterMainViewerManifestCleanup, Module1.InitMainViewerIid,
+            Module1.InitDesignerToolGuid, Module1.InitDesignerViewGuid, Module1.RegisterDesignerViewMapCleanup, Module1.RegisterDesignerViewManifestCleanup, Module1.InitDesignerViewIid,
+            Module1.InitPropertiesToolGuid, Module1.InitPropertiesViewGuid, Module1.RegisterPropertiesViewMapCleanup, Module1.RegisterPropertiesViewManifestCleanup, Module1.InitPropertiesViewIid,
             // Module1.ToolboxAndEventViewer.cs
             Module1.InitToolboxToolGuid, Module1.InitToolboxViewGuid, Module1.RegisterToolboxViewCleanup,
             Module1.RegisterToolboxViewMapCleanup, Module1.InitToolboxViewState,

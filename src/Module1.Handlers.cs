@@ -337,7 +337,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The designer tool's state bytes are the GCHandle slot at +52 (wwi).
+	/// The designer tool's state bytes are the GCHandle slot at +52 (DesignerToolGetState).
 	/// </summary>
 	internal static unsafe void DesignerToolDestroy(CmxwDesignerTool* self)
 	{

@@ -506,7 +506,7 @@ internal partial class Module1
     // +0 vtable, +4 get-area first, +8 put-area first, +12/+16 pointers to those two, +20 get
     // next, +24 put next, +28/+32 pointers to those, +36 get count, +40 put count, +44/+48
     // pointers to the counts, +52 the locale; a stringbuf adds +56 (seek high) and +60 (state),
-    // the offsets wpc uses. The members below read and write the fields themselves, which the
+    // the offsets WideStringBufTidy uses. The members below read and write the fields themselves, which the
     // pointer fields point at.
 
     /// <summary>

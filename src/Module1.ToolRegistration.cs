@@ -13,8 +13,8 @@ internal partial class Module1
 
     // Per-file GUID statics, each set to GUID_NULL (or copied from another) by its file's initializer.
     internal static _GUID cgm, cja, fgi, gpl, grh, gtl, gzb, hdm, hhq, hlb, hpt, hwk, ibk, ifg;
-    internal static _GUID ljs, lup, lzq, mdn, mhe, mmf, mrd, mut;
-    internal static _GUID lgh, lfv, mbn, mao;
+    internal static _GUID thermometerViewGuid, floatingItemViewGuid, mainViewerGuid, mainViewerViewGuid, designerToolGuid, designerViewGuid, propertiesToolGuid, propertiesViewGuid;
+    internal static _GUID lgh, thermometerToolGuid, mbn, mao;
     internal static _GUID menuGuid, toolboxToolGuid, toolboxViewGuid, eventViewGuid, eventViewerGuid, baseEventViewerGuid;
     internal static _GUID viewerGuidA, viewerGuidB, viewerGuidC;
     internal static _GUID g_CLSID_CmxwChannelViewStyle, g_CLSID_CmxwExcelExportExt, g_CLSID_CmxwTableTool;
@@ -168,21 +168,21 @@ internal partial class Module1
     internal static unsafe CmxwThermometerToolViews* CreateThermometerToolViews(IUnknown* outer, IUnknown** toolViews)
     {
         CmxwThermometerToolViews* views = (CmxwThermometerToolViews*)NewToolViews(toolViews);
-        wgo(views);
+        ThermometerToolViewsClear(views);
         return views;
     }
 
     internal static unsafe CmxwDesignerToolViews* CreateDesignerToolViews(IUnknown* outer, IUnknown** toolViews)
     {
         CmxwDesignerToolViews* views = (CmxwDesignerToolViews*)NewToolViews(toolViews);
-        wwo(views);
+        DesignerToolViewsClear(views);
         return views;
     }
 
     internal static unsafe CmxwPropertyGridToolViews* CreatePropertyGridToolViews(IUnknown* outer, IUnknown** toolViews)
     {
         CmxwPropertyGridToolViews* views = (CmxwPropertyGridToolViews*)NewToolViews(toolViews);
-        xfc(views);
+        PropertiesToolViewsClear(views);
         return views;
     }
 

@@ -1,10 +1,10 @@
 using System;
 
 internal partial class Module1 {
-    internal static void wgi() {
-        lfv = lgh;
+    internal static void InitThermometerToolGuid() {
+        thermometerToolGuid = lgh;
     }
-    internal static unsafe int wgm(CmxwThermometerTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
+    internal static unsafe int ThermometerToolCreateViews(CmxwThermometerTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
         CmxwThermometerTool* e;
         CmxwThermometerToolViews* h = CreateThermometerToolViews(outer, (IUnknown**) toolViews);
         // d points 4 bytes into the thermometer tool object. Subtracting 4 gets the address of the
@@ -14,35 +14,35 @@ internal partial class Module1 {
         *(int*)((nint)h + 112) = (int)e;
         return 0;
     }
-    internal static unsafe void wgo(CmxwThermometerToolViews* d) {
+    internal static unsafe void ThermometerToolViewsClear(CmxwThermometerToolViews* d) {
         *(int*)((nint)d + (nint)116) = 0;
         *(int*)((nint)d + (nint)96) = 0;
     }
-    internal static unsafe void whq(ari* d) {
+    internal static unsafe void ThermometerToolViewsHolderDestroy(ari* d) {
         ThermometerToolViewsDestroy((CmxwThermometerToolViews*) d);
     }
-    internal static void wit() {
-        ljs = GUID_NULL;
+    internal static void InitThermometerViewGuid() {
+        thermometerViewGuid = GUID_NULL;
     }
-    internal static unsafe void wiy() {
+    internal static unsafe void RegisterThermometerViewMapCleanup() {
         _atexit_m((delegate*<void>) (&ThermometerViewMapCleanup));
     }
-    internal static unsafe void wja() {
+    internal static unsafe void RegisterThermometerViewManifestCleanup() {
         _atexit_m((delegate*<void>) (&ThermometerViewManifestCleanup));
     }
-    internal static void wjc() {
+    internal static void InitThermometerViewIid() {
         g_IID_CmxwThermometerToolView = GetThermometerToolViewIid();
     }
-    internal static unsafe AFX_MSGMAP* wjk(CmxwThermometerToolView* d) {
+    internal static unsafe AFX_MSGMAP* ThermometerViewGetMessageMap(CmxwThermometerToolView* d) {
         return ThermometerViewGetThisMessageMap();
     }
-    internal static unsafe void wjq(CmxwThermometerToolView* d) {
+    internal static unsafe void ThermometerViewOnIdle(CmxwThermometerToolView* d) {
         BaseViewerViewOnIdle((CmxwBaseViewerView*)d);
     }
-    internal static unsafe void wjr(CmxwThermometerToolView* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 why) {
+    internal static unsafe void ThermometerViewOnUpdate(CmxwThermometerToolView* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 why) {
         BaseViewerViewSetUpdateReason((CmxwBaseViewerView*)d, (__MIDL___MIDL_itf_PluginInterface_0000_0000_0004) why);
     }
-    internal static unsafe NationalInstruments.SignalExpress.Plugins.DataView wjs(CmxwThermometerToolView* d) {
+    internal static unsafe NationalInstruments.SignalExpress.Plugins.DataView ThermometerViewGetDataView(CmxwThermometerToolView* d) {
         // The hosted WinForms control site is stored at offset 340 of the thermometer view. If no
         // site is present, h stays null and the cast below returns null rather than throwing.
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)340);
@@ -124,31 +124,31 @@ internal partial class Module1 {
         // destination at 0x2000 with 12 bytes copied returns 0x200C.
         return (arr**)((int)d + (nint)_Dest);
     }
-    internal static void wlf() {
-        lup = GUID_NULL;
+    internal static void InitFloatingItemViewGuid() {
+        floatingItemViewGuid = GUID_NULL;
     }
-    internal static unsafe void wls() {
+    internal static unsafe void RegisterFloatingItemViewStaticCleanup() {
         _atexit_m((delegate*<void>) (&FloatingItemViewStaticCleanup));
     }
-    internal static unsafe void wlu() {
+    internal static unsafe void RegisterFloatingItemViewManifestCleanup() {
         _atexit_m((delegate*<void>) (&FloatingItemViewManifestCleanup));
     }
-    internal static void wlw() {
+    internal static void InitFloatingItemViewIid() {
         g_IID_CmxwFloatingItemView = GetFloatingItemViewIid();
     }
-    internal static unsafe int wmk(CmxwViewerIntegratedStyle* d, ImxwUpdateHint* hint) {
+    internal static unsafe int ViewerIntegratedStyleOnUpdate(CmxwViewerIntegratedStyle* d, ImxwUpdateHint* hint) {
         return 0;
     }
-    internal static unsafe void wmn(std.asw* d) {
+    internal static unsafe void WideStringStreamDestroy(std.asw* d) {
         std.asw* e = (std.asw*)((nint)d + (nint)104);
-        wpc((std.atv*) e);
+        WideStringBufTidy((std.atv*) e);
         StreambufDestroy((std.ef*) e);
     }
-    internal static unsafe int wmr(CmxwFloatingItemView* d, __MIDL___MIDL_itf_MxProviderInterface_0000_0000_0009* viewType) {
+    internal static unsafe int FloatingItemViewGetViewType(CmxwFloatingItemView* d, __MIDL___MIDL_itf_MxProviderInterface_0000_0000_0009* viewType) {
         *(int*)((nint)viewType + (nint)0) = (int)512;
         return 0;
     }
-    internal static unsafe int wms(CmxwFloatingItemView* d, int* x, int* y, int* cx, int* cy) {
+    internal static unsafe int FloatingItemViewGetBounds(CmxwFloatingItemView* d, int* x, int* y, int* cx, int* cy) {
         // The item's rectangle starts 4 bytes into the object as left, top, right, bottom. Both x
         // and the rectangle are read from there.
         CmxwFloatingItemView* e = (CmxwFloatingItemView*)((nint)d + (nint)4);
@@ -161,13 +161,13 @@ internal partial class Module1 {
         *(int*)((nint)cy + (nint)0) = System.Math.Abs((int)(*(int*)((nint)h + (nint)12) - *(int*)((nint)h + (nint)4)));
         return 0;
     }
-    internal static unsafe void wmy() {
+    internal static unsafe void RegisterDropBlockPopupStaticCleanup() {
         _atexit_m((delegate*<void>) (&DropBlockPopupStaticCleanup));
     }
-    internal static unsafe void wna() {
+    internal static unsafe void RegisterDropBlockPopupManifestCleanup() {
         _atexit_m((delegate*<void>) (&DropBlockPopupManifestCleanup));
     }
-    internal static void wnc() {
+    internal static void InitDropBlockPopupIid() {
         g_IID_CmxwDropBlockPopup = GetDropBlockPopupIid();
     }
     internal static unsafe void wnr(CmxwDropBlockPopup* d) {
@@ -222,7 +222,7 @@ internal partial class Module1 {
     internal static unsafe void woz(std.auh* d) {
         Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)88);
     }
-    internal static unsafe void wpc(std.atv* d) {
+    internal static unsafe void WideStringBufTidy(std.atv* d) {
         // Bit 1 of the flags word at offset 60 records that the buffer was allocated here. Only in
         // that case is it released.
         if ((*(int*)((nint)d + (nint)60) & (int)1) != 0) {
@@ -267,7 +267,7 @@ internal partial class Module1 {
     /// 0 if bit 1 is set and at 4 otherwise. Bit 2 clear adds 2, bit 8 maps to 8, and bit 4 maps to
     /// 16. For example, mode 1 gives 2, mode 2 gives 4, and mode 3 gives 0.
     /// </summary>
-    internal static unsafe int wpq(std.atv* d, int _Mode) {
+    internal static unsafe int WideStringBufModeToState(std.atv* d, int _Mode) {
         int e = 0;
         int h;
         if ((_Mode & (int)1) != 0) {
@@ -334,10 +334,10 @@ internal partial class Module1 {
         memmove((void*) _Dest, (void*) _First, d);
         return (atk**)((int)d + (nint)_Dest);
     }
-    internal static void wtm() {
-        lzq = GUID_NULL;
+    internal static void InitMainViewerGuid() {
+        mainViewerGuid = GUID_NULL;
     }
-    internal static unsafe int wtq(CewbMainViewer* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 reason) {
+    internal static unsafe int MainViewerOnUpdate(CewbMainViewer* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 reason) {
         // The same fixed status value is returned whatever the reason is.
         return 262675;
     }
@@ -347,16 +347,16 @@ internal partial class Module1 {
     internal static void wua() {
         mao = mbn;
     }
-    internal static void wub() {
-        mdn = GUID_NULL;
+    internal static void InitMainViewerViewGuid() {
+        mainViewerViewGuid = GUID_NULL;
     }
-    internal static unsafe void wug() {
+    internal static unsafe void RegisterMainViewerStaticCleanup() {
         _atexit_m((delegate*<void>) (&MainViewerStaticCleanup));
     }
-    internal static unsafe void wui() {
+    internal static unsafe void RegisterMainViewerManifestCleanup() {
         _atexit_m((delegate*<void>) (&MainViewerManifestCleanup));
     }
-    internal static void wuk() {
+    internal static void InitMainViewerIid() {
         g_IID_CewbMainViewer = GetMainViewerIid();
     }
     internal static unsafe std.avi* wum(std.avk* d, std.avi* e) {
@@ -413,18 +413,18 @@ internal partial class Module1 {
         memmove((void*) _Dest, (void*) _First, d);
         return (avj**)((int)d + (nint)_Dest);
     }
-    internal static void wvr() {
-        mhe = GUID_NULL;
+    internal static void InitDesignerToolGuid() {
+        designerToolGuid = GUID_NULL;
     }
-    internal static unsafe int wwd(CmxwDesignerTool* d, IniStream* storage) {
+    internal static unsafe int DesignerToolLoad(CmxwDesignerTool* d, IniStream* storage) {
         ToolLoad((CmxwTool*)d, (IniStream*)storage);
         return 0;
     }
-    internal static unsafe int wwe(CmxwDesignerTool* d, IniStream* storage) {
+    internal static unsafe int DesignerToolSave(CmxwDesignerTool* d, IniStream* storage) {
         ToolSave((CmxwTool*)d, (IniStream*)storage);
         return 0;
     }
-    internal static unsafe int wwf(CmxwDesignerTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
+    internal static unsafe int DesignerToolCreateViews(CmxwDesignerTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
         CmxwDesignerTool* e;
         CmxwDesignerToolViews* h = CreateDesignerToolViews(outer, (IUnknown**) toolViews);
         // This uses the same minus-4 adjustment as the thermometer tool, and it relies on the same
@@ -434,53 +434,53 @@ internal partial class Module1 {
         *(int*)((nint)h + 112) = (int)e;
         return 0;
     }
-    internal static unsafe byte[] wwi(CmxwDesignerTool* d) {
-        // The byte array is built from the member at offset 52. The length reported by wwl is read
+    internal static unsafe byte[] DesignerToolGetState(CmxwDesignerTool* d) {
+        // The byte array is built from the member at offset 52. The length reported by DesignerToolGetStateSize is read
         // from offset 56, just after it.
         return __FromHandle((aep*)((nint)d + (nint)52));
     }
-    internal static unsafe uint wwl(CmxwDesignerTool* d) {
+    internal static unsafe uint DesignerToolGetStateSize(CmxwDesignerTool* d) {
         return (uint)(*(int*)((nint)d + (nint)56));
     }
-    internal static unsafe int wwm(CmxwDesignerTool* d) {
+    internal static unsafe int DesignerToolCanClose(CmxwDesignerTool* d) {
         return (int)1;
     }
-    internal static unsafe void wwo(CmxwDesignerToolViews* d) {
+    internal static unsafe void DesignerToolViewsClear(CmxwDesignerToolViews* d) {
         *(int*)((nint)d + (nint)116) = 0;
         *(int*)((nint)d + (nint)96) = 0;
     }
-    internal static unsafe void wxq(awe* d) {
+    internal static unsafe void DesignerToolViewsHolderDestroy(awe* d) {
         DesignerToolViewsDestroy((CmxwDesignerToolViews*) d);
     }
-    internal static void wyt() {
-        mmf = GUID_NULL;
+    internal static void InitDesignerViewGuid() {
+        designerViewGuid = GUID_NULL;
     }
-    internal static unsafe void wyy() {
+    internal static unsafe void RegisterDesignerViewMapCleanup() {
         _atexit_m((delegate*<void>) (&DesignerViewMapCleanup));
     }
-    internal static unsafe void wza() {
+    internal static unsafe void RegisterDesignerViewManifestCleanup() {
         _atexit_m((delegate*<void>) (&DesignerViewManifestCleanup));
     }
-    internal static void wzc() {
+    internal static void InitDesignerViewIid() {
         g_IID_CmxwDesignerToolView = GetDesignerToolViewIid();
     }
-    internal static unsafe AFX_MSGMAP* wzp(CmxwDesignerToolView* d) {
+    internal static unsafe AFX_MSGMAP* DesignerViewGetMessageMap(CmxwDesignerToolView* d) {
         return DesignerViewGetThisMessageMap();
     }
-    internal static unsafe void wzt(Microsoft.VisualC.MFC.awv* d) {
+    internal static unsafe void DesignerFormsControlDestroy(Microsoft.VisualC.MFC.awv* d) {
         WindowDestroy((CWnd*) d);
     }
     /// <summary>
     /// This returns 1 without drawing anything; the hosted control paints the area itself.
     /// </summary>
-    internal static unsafe int wzx(CmxwDesignerToolView* d, CDC* _dc) {
+    internal static unsafe int DesignerViewOnEraseBackground(CmxwDesignerToolView* d, CDC* _dc) {
         return (int)1;
     }
-    internal static unsafe void wzy(CmxwDesignerToolView* d, uint nType, int cx, int cy) {
+    internal static unsafe void DesignerViewOnSize(CmxwDesignerToolView* d, uint nType, int cx, int cy) {
         // The new size and type are ignored, and the layout is always redone by DesignerViewLayout.
         DesignerViewLayout((CmxwDesignerToolView*)d);
     }
-    internal static unsafe void xaa(CmxwDesignerToolView* d, CWnd* A_0) {
+    internal static unsafe void DesignerViewOnSetFocus(CmxwDesignerToolView* d, CWnd* A_0) {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e;
         // The designer's control site is stored at offset 308. Cut, copy, paste, select-all and
         // delete all look it up there.
@@ -499,7 +499,7 @@ internal partial class Module1 {
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)o).DoSelect();
     }
-    internal static unsafe int xae(CmxwDesignerToolView* d) {
+    internal static unsafe int DesignerViewOnRefresh(CmxwDesignerToolView* d) {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)180);
         System.Windows.Forms.Control h = null;
         if (e != null) {
@@ -508,9 +508,9 @@ internal partial class Module1 {
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).ValidateState();
         return 0;
     }
-    internal static unsafe void xaf(CmxwDesignerToolView* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 reason) {
+    internal static unsafe void DesignerViewOnUpdate(CmxwDesignerToolView* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 reason) {
     }
-    internal static unsafe void xai(CmxwDesignerToolView* d) {
+    internal static unsafe void DesignerViewCut(CmxwDesignerToolView* d) {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
@@ -518,7 +518,7 @@ internal partial class Module1 {
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Cut);
     }
-    internal static unsafe void xaj(CmxwDesignerToolView* d) {
+    internal static unsafe void DesignerViewCopy(CmxwDesignerToolView* d) {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
@@ -526,7 +526,7 @@ internal partial class Module1 {
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Copy);
     }
-    internal static unsafe void xak(CmxwDesignerToolView* d) {
+    internal static unsafe void DesignerViewPaste(CmxwDesignerToolView* d) {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
@@ -534,7 +534,7 @@ internal partial class Module1 {
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.Paste);
     }
-    internal static unsafe void xal(CmxwDesignerToolView* d) {
+    internal static unsafe void DesignerViewSelectAll(CmxwDesignerToolView* d) {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
@@ -542,7 +542,7 @@ internal partial class Module1 {
         }
         ((NationalInstruments.SignalExpress.Plugins.Designer.DesignerView)h).GlobalInvoke(System.ComponentModel.Design.StandardCommands.SelectAll);
     }
-    internal static unsafe void xam(CmxwDesignerToolView* d) {
+    internal static unsafe void DesignerViewDelete(CmxwDesignerToolView* d) {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
@@ -554,7 +554,7 @@ internal partial class Module1 {
     }
     internal static unsafe void xap(CmxwDesignerToolView* d, object sender, System.EventArgs empty) {
     }
-    internal static unsafe NationalInstruments.SignalExpress.Plugins.Designer.DesignerView xav(CmxwDesignerToolView* d) {
+    internal static unsafe NationalInstruments.SignalExpress.Plugins.Designer.DesignerView DesignerViewGetDesignerView(CmxwDesignerToolView* d) {
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)308);
         System.Windows.Forms.Control h = null;
         if (e != null) {
@@ -578,14 +578,14 @@ internal partial class Module1 {
         *(int*)((nint)e + (nint)0) = *(int*)((nint)d + (nint)0);
         return e;
     }
-    internal static unsafe CmxwDesignerToolView.delegate_proxy_type xbl(msclr.delegate_map.@internal.awb* d, CmxwDesignerToolView* pNativeTarget) {
+    internal static unsafe CmxwDesignerToolView.delegate_proxy_type GetDesignerViewDelegateProxy(msclr.delegate_map.@internal.awb* d, CmxwDesignerToolView* pNativeTarget) {
         msclr.delegate_map.@internal.awb* e = (msclr.delegate_map.@internal.awb*)((nint)d + (nint)4);
         // The proxy delegate is created only on the first request. Later calls return the same
         // instance held in the GC handle.
-        if (xbu((awc*) e) == null) {
-            xbv((awc*) e, (CmxwDesignerToolView.delegate_proxy_type) new CmxwDesignerToolView.delegate_proxy_type((CmxwDesignerToolView*)pNativeTarget));
+        if (DesignerViewProxyValue((awc*) e) == null) {
+            DesignerViewProxyAssign((awc*) e, (CmxwDesignerToolView.delegate_proxy_type) new CmxwDesignerToolView.delegate_proxy_type((CmxwDesignerToolView*)pNativeTarget));
         }
-        return xbu((awc*) e);
+        return DesignerViewProxyValue((awc*) e);
     }
     internal static unsafe void xbq(std.awz* d) {
         xbz((std.awz*) d);
@@ -597,7 +597,7 @@ internal partial class Module1 {
         Deallocate((void*)*(int*)((nint)d + (nint)0), (uint)1, (uint)72);
     }
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CmxwDesignerToolView.delegate_proxy_type xbt(awc* d) {
+    internal static unsafe CmxwDesignerToolView.delegate_proxy_type DesignerViewProxyTarget(awc* d) {
         nint e = new System.IntPtr(*(int*)((nint)d + (nint)0));
         // The int at offset 0 is a GCHandle value. It is turned back into a handle so the managed
         // target can be read from native memory.
@@ -605,14 +605,14 @@ internal partial class Module1 {
         return (CmxwDesignerToolView.delegate_proxy_type) h.Target;
     }
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CmxwDesignerToolView.delegate_proxy_type xbu(awc* d) {
+    internal static unsafe CmxwDesignerToolView.delegate_proxy_type DesignerViewProxyValue(awc* d) {
         nint e = new System.IntPtr(*(int*)((nint)d + (nint)0));
         System.Runtime.InteropServices.GCHandle h = (System.Runtime.InteropServices.GCHandle) e;
         return (CmxwDesignerToolView.delegate_proxy_type) h.Target;
     }
     [System.Security.SecurityCritical]
     [System.Diagnostics.DebuggerStepThrough]
-    internal static unsafe awc* xbv(awc* d, CmxwDesignerToolView.delegate_proxy_type t) {
+    internal static unsafe awc* DesignerViewProxyAssign(awc* d, CmxwDesignerToolView.delegate_proxy_type t) {
         nint e = new System.IntPtr(*(int*)((nint)d + (nint)0));
         System.Runtime.InteropServices.GCHandle h = (System.Runtime.InteropServices.GCHandle) e;
         // Only the handle's target is replaced; the handle itself stays allocated and keeps the
@@ -622,7 +622,7 @@ internal partial class Module1 {
     }
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static unsafe void xbw(awc* d) {
+    internal static unsafe void DesignerViewProxyFree(awc* d) {
         nint e = new System.IntPtr(*(int*)((nint)d + (nint)0));
         System.Runtime.InteropServices.GCHandle h = (System.Runtime.InteropServices.GCHandle) e;
         ((System.Runtime.InteropServices.GCHandle) h).Free();
@@ -630,9 +630,9 @@ internal partial class Module1 {
     }
     [System.Security.SecuritySafeCritical]
     [System.Diagnostics.DebuggerStepThrough]
-    internal static unsafe awc* xbx(awc* d) {
+    internal static unsafe awc* DesignerViewProxyAlloc(awc* d) {
         // The handle is allocated with a null target so it exists before any delegate is created.
-        // The target is filled in later by xbv.
+        // The target is filled in later by DesignerViewProxyAssign.
         System.IntPtr e = (IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)((nint)d + (nint)0) = (int)e.ToPointer();
         return d;
@@ -669,22 +669,22 @@ internal partial class Module1 {
         memmove((void*) _Dest, (void*) _First, d);
         return (awy**)((int)d + (nint)_Dest);
     }
-    internal static void xea() {
-        mrd = GUID_NULL;
+    internal static void InitPropertiesToolGuid() {
+        propertiesToolGuid = GUID_NULL;
     }
-    internal static unsafe int xel(CmxwPropertiesTool* d) {
+    internal static unsafe int PropertiesToolActivate(CmxwPropertiesTool* d) {
         ToolActivate((CmxwTool*)d);
         return 0;
     }
-    internal static unsafe int xem(CmxwPropertiesTool* d, IniStream* storage) {
+    internal static unsafe int PropertiesToolLoad(CmxwPropertiesTool* d, IniStream* storage) {
         ToolLoad((CmxwTool*)d, (IniStream*)storage);
         return 0;
     }
-    internal static unsafe int xen(CmxwPropertiesTool* d, IniStream* storage) {
+    internal static unsafe int PropertiesToolSave(CmxwPropertiesTool* d, IniStream* storage) {
         ToolSave((CmxwTool*)d, (IniStream*)storage);
         return 0;
     }
-    internal static unsafe int xeo(CmxwPropertiesTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
+    internal static unsafe int PropertiesToolCreateViews(CmxwPropertiesTool* d, ImxwToolViewsContainer* container, IUnknown* outer, IUnknown** toolViews) {
         CmxwPropertiesTool* e;
         CmxwPropertyGridToolViews* h = CreatePropertyGridToolViews(outer, (IUnknown**) toolViews);
         e = (CmxwPropertiesTool*)((nint)d + (nint)(-4));
@@ -692,39 +692,39 @@ internal partial class Module1 {
         *(int*)((nint)h + 112) = (int)e;
         return 0;
     }
-    internal static unsafe void xep(CmxwPropertiesTool* d, CmxwInStream* ar) {
+    internal static unsafe void PropertiesToolReadFrom(CmxwPropertiesTool* d, CmxwInStream* ar) {
         ToolReadFrom((CmxwTool*)d, (CmxwInStream*)ar);
     }
-    internal static unsafe void xeq(CmxwPropertiesTool* d, CmxwOutStream* ar) {
+    internal static unsafe void PropertiesToolWriteTo(CmxwPropertiesTool* d, CmxwOutStream* ar) {
         ToolWriteTo((CmxwTool*)d, (CmxwOutStream*)ar);
     }
-    internal static unsafe int xes(CmxwPropertiesTool* d) {
+    internal static unsafe int PropertiesToolCanClose(CmxwPropertiesTool* d) {
         return (int)1;
     }
-    internal static unsafe CmxwPropertiesTool.delegate_proxy_type xet(msclr.delegate_map.@internal.qz* d, CmxwPropertiesTool* pNativeTarget) {
+    internal static unsafe CmxwPropertiesTool.delegate_proxy_type GetPropertiesToolDelegateProxy(msclr.delegate_map.@internal.qz* d, CmxwPropertiesTool* pNativeTarget) {
         msclr.delegate_map.@internal.qz* e = (msclr.delegate_map.@internal.qz*)((nint)d + (nint)4);
-        // This follows the same lazy creation as xbl, but for the properties tool's proxy
+        // This follows the same lazy creation as GetDesignerViewDelegateProxy, but for the properties tool's proxy
         // delegate.
-        if (xex((rd*) e) == null) {
-            xey((rd*) e, (CmxwPropertiesTool.delegate_proxy_type) new CmxwPropertiesTool.delegate_proxy_type((CmxwPropertiesTool*)pNativeTarget));
+        if (PropertiesToolProxyValue((rd*) e) == null) {
+            PropertiesToolProxyAssign((rd*) e, (CmxwPropertiesTool.delegate_proxy_type) new CmxwPropertiesTool.delegate_proxy_type((CmxwPropertiesTool*)pNativeTarget));
         }
-        return xex((rd*) e);
+        return PropertiesToolProxyValue((rd*) e);
     }
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CmxwPropertiesTool.delegate_proxy_type xew(rd* d) {
+    internal static unsafe CmxwPropertiesTool.delegate_proxy_type PropertiesToolProxyTarget(rd* d) {
         nint e = new System.IntPtr(*(int*)((nint)d + (nint)0));
         System.Runtime.InteropServices.GCHandle h = (System.Runtime.InteropServices.GCHandle) e;
         return (CmxwPropertiesTool.delegate_proxy_type) h.Target;
     }
     [System.Security.SecuritySafeCritical]
-    internal static unsafe CmxwPropertiesTool.delegate_proxy_type xex(rd* d) {
+    internal static unsafe CmxwPropertiesTool.delegate_proxy_type PropertiesToolProxyValue(rd* d) {
         nint e = new System.IntPtr(*(int*)((nint)d + (nint)0));
         System.Runtime.InteropServices.GCHandle h = (System.Runtime.InteropServices.GCHandle) e;
         return (CmxwPropertiesTool.delegate_proxy_type) h.Target;
     }
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static unsafe rd* xey(rd* d, CmxwPropertiesTool.delegate_proxy_type t) {
+    internal static unsafe rd* PropertiesToolProxyAssign(rd* d, CmxwPropertiesTool.delegate_proxy_type t) {
         nint e = new System.IntPtr(*(int*)((nint)d + (nint)0));
         System.Runtime.InteropServices.GCHandle h = (System.Runtime.InteropServices.GCHandle) e;
         h.Target = (object) t;
@@ -732,7 +732,7 @@ internal partial class Module1 {
     }
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
-    internal static unsafe void xez(rd* d) {
+    internal static unsafe void PropertiesToolProxyFree(rd* d) {
         nint e = new System.IntPtr(*(int*)((nint)d + (nint)0));
         System.Runtime.InteropServices.GCHandle h = (System.Runtime.InteropServices.GCHandle) e;
         ((System.Runtime.InteropServices.GCHandle) h).Free();
@@ -740,31 +740,31 @@ internal partial class Module1 {
     }
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecuritySafeCritical]
-    internal static unsafe rd* xfa(rd* d) {
+    internal static unsafe rd* PropertiesToolProxyAlloc(rd* d) {
         System.IntPtr e = (IntPtr) System.Runtime.InteropServices.GCHandle.Alloc(null);
         *(int*)((nint)d + (nint)0) = (int)e.ToPointer();
         return d;
     }
-    internal static unsafe void xfc(CmxwPropertyGridToolViews* d) {
+    internal static unsafe void PropertiesToolViewsClear(CmxwPropertyGridToolViews* d) {
         *(int*)((nint)d + (nint)116) = 0;
         *(int*)((nint)d + (nint)96) = 0;
     }
-    internal static unsafe void xge(aya* d) {
+    internal static unsafe void PropertiesToolViewsHolderDestroy(aya* d) {
         PropertyGridToolViewsDestroy((CmxwPropertyGridToolViews*) d);
     }
-    internal static void xhg() {
-        mut = GUID_NULL;
+    internal static void InitPropertiesViewGuid() {
+        propertiesViewGuid = GUID_NULL;
     }
-    internal static unsafe void xhl() {
+    internal static unsafe void RegisterPropertiesViewMapCleanup() {
         _atexit_m((delegate*<void>) (&PropertiesViewMapCleanup));
     }
-    internal static unsafe void xhn() {
+    internal static unsafe void RegisterPropertiesViewManifestCleanup() {
         _atexit_m((delegate*<void>) (&PropertiesViewManifestCleanup));
     }
-    internal static void xhp() {
+    internal static void InitPropertiesViewIid() {
         g_IID_CmxwPropertiesToolView = GetPropertiesToolViewIid();
     }
-    internal static unsafe int xhw(CmxwPropertiesToolView* d, _mxCmdID* cmd) {
+    internal static unsafe int PropertiesViewIsCommandEnabled(CmxwPropertiesToolView* d, _mxCmdID* cmd) {
         int e;
         // Any nonzero result from ItemIsCommandEnabled becomes exactly 1, so callers see only 0 or 1.
         if (ItemIsCommandEnabled((CmxItemUITearoff*) d, (_mxCmdID*) cmd) != (int)0) {
@@ -774,7 +774,7 @@ internal partial class Module1 {
         }
         return e;
     }
-    internal static unsafe int xhx(CmxwPropertiesToolView* d, _mxCmdID* cmd) {
+    internal static unsafe int PropertiesViewIsCommandChecked(CmxwPropertiesToolView* d, _mxCmdID* cmd) {
         int e;
         // Any nonzero result from ItemIsCommandChecked becomes exactly 1 in the same way.
         if (ItemIsCommandChecked((CmxItemUITearoff*) d, (_mxCmdID*) cmd) != (int)0) {
@@ -784,19 +784,19 @@ internal partial class Module1 {
         }
         return e;
     }
-    internal static unsafe AFX_MSGMAP* xib(CmxwPropertiesToolView* d) {
+    internal static unsafe AFX_MSGMAP* PropertiesViewGetMessageMap(CmxwPropertiesToolView* d) {
         return PropertiesViewGetThisMessageMap();
     }
-    internal static unsafe void xif(Microsoft.VisualC.MFC.ayh* d) {
+    internal static unsafe void PropertiesFormsControlDestroy(Microsoft.VisualC.MFC.ayh* d) {
         WindowDestroy((CWnd*) d);
     }
-    internal static unsafe int xij(CmxwPropertiesToolView* d, CDC* _dc) {
+    internal static unsafe int PropertiesViewOnEraseBackground(CmxwPropertiesToolView* d, CDC* _dc) {
         return (int)1;
     }
-    internal static unsafe void xik(CmxwPropertiesToolView* d, uint nType, int cx, int cy) {
+    internal static unsafe void PropertiesViewOnSize(CmxwPropertiesToolView* d, uint nType, int cx, int cy) {
         PropertiesViewLayout((CmxwPropertiesToolView*)d);
     }
-    internal static unsafe void xim(CmxwPropertiesToolView* d, CWnd* A_0) {
+    internal static unsafe void PropertiesViewOnSetFocus(CmxwPropertiesToolView* d, CWnd* A_0) {
         // The property grid's control site is stored at offset 300, not at 308 as in the designer
         // view.
         Microsoft.VisualC.MFC.CWinFormsControlSite* e = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((nint)d + (nint)300);
@@ -806,7 +806,7 @@ internal partial class Module1 {
         }
         h.Focus();
     }
-    internal static unsafe void xin(CmxwPropertiesToolView* d) {
+    internal static unsafe void PropertiesViewOnDestroy(CmxwPropertiesToolView* d) {
         // Drag and drop is revoked on the window handle at offset 32 before WindowOnDestroy runs, while that
         // handle is still valid.
         RevokeDragDrop(*(int*)((nint)d + (nint)32));
@@ -814,7 +814,7 @@ internal partial class Module1 {
     }
     internal static unsafe void xiq(CmxwPropertiesToolView* d) {
     }
-    internal static unsafe void xir(CmxwPropertiesToolView* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 why) {
+    internal static unsafe void PropertiesViewOnUpdate(CmxwPropertiesToolView* d, __MIDL___MIDL_itf_PluginInterface_0000_0000_0004 why) {
     }
     internal static unsafe int xis(CmxwPropertiesToolView* d) {
         return 0;

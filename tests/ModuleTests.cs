@@ -192,7 +192,7 @@ public unsafe class ModuleTests
             *(int*)(b + 40) = 8;
             *(int*)(b + 56) = 5;
             *(int*)(b + 60) = state;
-            Module1.wpc((std.atv*)b);
+            Module1.WideStringBufTidy((std.atv*)b);
             Assert.AreEqual(state == 5, Freed(text));
             for (int off = 4; off <= 56; off += 4)
                 Assert.AreEqual(0, *(int*)(b + off), "offset " + off);
@@ -200,7 +200,7 @@ public unsafe class ModuleTests
         }
         int[] modes = { 1, 2, 3, 8, 4 }, flags = { 2, 4, 0, 14, 22 };
         for (int i = 0; i < modes.Length; i++)
-            Assert.AreEqual(flags[i], Module1.wpq(null, modes[i]), "mode " + modes[i]);
+            Assert.AreEqual(flags[i], Module1.WideStringBufModeToState(null, modes[i]), "mode " + modes[i]);
     }
 
     // ---- tool registration and views ----
@@ -238,9 +238,9 @@ public unsafe class ModuleTests
     {
         var tools = new (Func<IntPtr, IntPtr, IntPtr, int> Create, Action<IntPtr> Destroy)[]
         {
-            ((s, c, t) => Module1.wgm((CmxwThermometerTool*)s, (ImxwToolViewsContainer*)c, null, (IUnknown**)t), v => Module1.whq((ari*)v)),
-            ((s, c, t) => Module1.wwf((CmxwDesignerTool*)s, (ImxwToolViewsContainer*)c, null, (IUnknown**)t), v => Module1.wxq((awe*)v)),
-            ((s, c, t) => Module1.xeo((CmxwPropertiesTool*)s, (ImxwToolViewsContainer*)c, null, (IUnknown**)t), v => Module1.xge((aya*)v)),
+            ((s, c, t) => Module1.ThermometerToolCreateViews((CmxwThermometerTool*)s, (ImxwToolViewsContainer*)c, null, (IUnknown**)t), v => Module1.ThermometerToolViewsHolderDestroy((ari*)v)),
+            ((s, c, t) => Module1.DesignerToolCreateViews((CmxwDesignerTool*)s, (ImxwToolViewsContainer*)c, null, (IUnknown**)t), v => Module1.DesignerToolViewsHolderDestroy((awe*)v)),
+            ((s, c, t) => Module1.PropertiesToolCreateViews((CmxwPropertiesTool*)s, (ImxwToolViewsContainer*)c, null, (IUnknown**)t), v => Module1.PropertiesToolViewsHolderDestroy((aya*)v)),
             ((s, c, t) => Module1.InvokeCreateToolView((CmxwDataViewTool*)s, (ImxwToolViewsContainer*)c, null, (IUnknown**)t), v => Module1.Destroy((ahf*)v)),
             ((s, c, t) => Module1.CreateToolViews((CmxwTableTool*)s, (ImxwToolViewsContainer*)c, null, (IUnknown**)t), v => Module1.Destroy((beq*)v)),
             ((s, c, t) => Module1.ToolboxToolCreateViews((CmxwToolboxTool*)s, (ImxwToolViewsContainer*)c, null, (IUnknown**)t), v => Module1.ToolboxToolViewsHolderDestroy((ToolboxToolViewsHolder*)v)),
@@ -266,7 +266,7 @@ public unsafe class ModuleTests
         {
             ((v, c) => Module1.ToolboxViewIsCommandEnabled((CmxwToolboxToolView*)v, (_mxCmdID*)c), (v, c) => Module1.ToolboxViewIsCommandChecked((CmxwToolboxToolView*)v, (_mxCmdID*)c)),
             ((v, c) => Module1.EventViewIsCommandEnabled((CmxwEventView*)v, (_mxCmdID*)c), (v, c) => Module1.EventViewIsCommandChecked((CmxwEventView*)v, (_mxCmdID*)c)),
-            ((v, c) => Module1.xhw((CmxwPropertiesToolView*)v, (_mxCmdID*)c), (v, c) => Module1.xhx((CmxwPropertiesToolView*)v, (_mxCmdID*)c)),
+            ((v, c) => Module1.PropertiesViewIsCommandEnabled((CmxwPropertiesToolView*)v, (_mxCmdID*)c), (v, c) => Module1.PropertiesViewIsCommandChecked((CmxwPropertiesToolView*)v, (_mxCmdID*)c)),
             ((v, c) => Module1.QueryCommand((CmxwBaseViewerView*)v, (_mxCmdID*)c), (v, c) => Module1.QueryCommandState((CmxwBaseViewerView*)v, (_mxCmdID*)c)),
             ((v, c) => Module1.QueryCommand((CmxwDataViewToolView*)v, (_mxCmdID*)c), (v, c) => Module1.QueryCommandState((CmxwDataViewToolView*)v, (_mxCmdID*)c)),
         };
@@ -290,7 +290,7 @@ public unsafe class ModuleTests
     {
         return new Func<IntPtr>[]
         {
-            () => (IntPtr)Module1.wjk(null), () => (IntPtr)Module1.wzp(null), () => (IntPtr)Module1.xib(null),
+            () => (IntPtr)Module1.ThermometerViewGetMessageMap(null), () => (IntPtr)Module1.DesignerViewGetMessageMap(null), () => (IntPtr)Module1.PropertiesViewGetMessageMap(null),
             () => (IntPtr)Module1.GetMessageMap((CmxwBaseViewerView*)null), () => (IntPtr)Module1.GetMessageMap((CmxwDataViewToolView*)null),
             () => (IntPtr)Module1.ToolboxViewGetMessageMap(null), () => (IntPtr)Module1.EventViewGetMessageMap(null),
             () => (IntPtr)Module1.GetMessageMap((CmxwTableToolView*)null), () => (IntPtr)Module1.GetMessageMap((CmxwDataViewClosedDlg*)null),
@@ -323,8 +323,8 @@ public unsafe class ModuleTests
     [Test]
     public void StaticInitializersSetTheirGuidsInterfaceIdsAndModel()
     {
-        ResetsToNull(ref Module1.ljs, Module1.wit);
-        ResetsToNull(ref Module1.mmf, Module1.wyt);
+        ResetsToNull(ref Module1.thermometerViewGuid, Module1.InitThermometerViewGuid);
+        ResetsToNull(ref Module1.designerViewGuid, Module1.InitDesignerViewGuid);
         ResetsToNull(ref Module1.hhq, Module1.InitializeGuid1);
         ResetsToNull(ref Module1.ifg, Module1.InitializeGuid6);
         ResetsToNull(ref Module1.gtl, Module1.toy);
@@ -334,20 +334,20 @@ public unsafe class ModuleTests
 
         _GUID lgh = Module1.lgh, mbn = Module1.mbn;
         Module1.lgh = Junk;
-        Module1.wgi();
-        Assert.AreEqual(Junk, Module1.lfv);
+        Module1.InitThermometerToolGuid();
+        Assert.AreEqual(Junk, Module1.thermometerToolGuid);
         Module1.mbn = Module1.MakeGuid(9, 9, 9, 9);
         Module1.wua();
         Assert.AreEqual(Module1.mbn, Module1.mao);
-        Module1.lgh = Module1.lfv = lgh;
+        Module1.lgh = Module1.thermometerToolGuid = lgh;
         Module1.mbn = Module1.mao = mbn;
 
         var ids = new HashSet<_GUID>();
         foreach (Func<_GUID> init in new Func<_GUID>[]
         {
-            () => { Module1.wjc(); return Module1.g_IID_CmxwThermometerToolView; }, () => { Module1.wlw(); return Module1.g_IID_CmxwFloatingItemView; },
-            () => { Module1.wnc(); return Module1.g_IID_CmxwDropBlockPopup; }, () => { Module1.wuk(); return Module1.g_IID_CewbMainViewer; },
-            () => { Module1.wzc(); return Module1.g_IID_CmxwDesignerToolView; }, () => { Module1.xhp(); return Module1.g_IID_CmxwPropertiesToolView; },
+            () => { Module1.InitThermometerViewIid(); return Module1.g_IID_CmxwThermometerToolView; }, () => { Module1.InitFloatingItemViewIid(); return Module1.g_IID_CmxwFloatingItemView; },
+            () => { Module1.InitDropBlockPopupIid(); return Module1.g_IID_CmxwDropBlockPopup; }, () => { Module1.InitMainViewerIid(); return Module1.g_IID_CewbMainViewer; },
+            () => { Module1.InitDesignerViewIid(); return Module1.g_IID_CmxwDesignerToolView; }, () => { Module1.InitPropertiesViewIid(); return Module1.g_IID_CmxwPropertiesToolView; },
             () => { Module1.InitializeStaticData1(); return Module1.g_IID_CmxwBaseViewerPopupMenu; }, () => { Module1.InitializeStaticData2(); return Module1.g_IID_CmxwBaseViewerView; },
             () => { Module1.InitializeStaticData3(); return Module1.g_IID_CmxwDataViewToolView; }, () => { Module1.InitToolboxViewState(); return Module1.toolboxViewState; },
             () => { Module1.InitEventViewState(); return Module1.eventViewState; }, () => { Module1.Initialize(); return Module1.g_IID_CmxwTableToolView; },
@@ -371,9 +371,9 @@ public unsafe class ModuleTests
         var maps = new IntPtr[withCleanup.Length];
         for (int i = 0; i < withCleanup.Length; i++)
             maps[i] = get[withCleanup[i]]();
-        Module1.wiy();
-        Module1.wyy();
-        Module1.xhl();
+        Module1.RegisterThermometerViewMapCleanup();
+        Module1.RegisterDesignerViewMapCleanup();
+        Module1.RegisterPropertiesViewMapCleanup();
         Module1.RegisterCleanup3();
         Module1.RegisterCleanup5();
         Module1.RegisterToolboxViewMapCleanup();
@@ -613,8 +613,8 @@ public unsafe class ModuleTests
     {
         var proxies = new (Action<IntPtr> Alloc, Func<IntPtr, IntPtr, object> Get)[]
         {
-            (s => Module1.xbx((awc*)s), (m, t) => Module1.xbl((D.awb*)m, (CmxwDesignerToolView*)t)),
-            (s => Module1.xfa((rd*)s), (m, t) => Module1.xet((D.qz*)m, (CmxwPropertiesTool*)t)),
+            (s => Module1.DesignerViewProxyAlloc((awc*)s), (m, t) => Module1.GetDesignerViewDelegateProxy((D.awb*)m, (CmxwDesignerToolView*)t)),
+            (s => Module1.PropertiesToolProxyAlloc((rd*)s), (m, t) => Module1.GetPropertiesToolDelegateProxy((D.qz*)m, (CmxwPropertiesTool*)t)),
             (s => Module1.Alloc((ny*)s), (m, t) => Module1.GetOptionsDlgDelegateProxy((D.ns*)m, (CmxwOptionsDlg*)t)),
             (s => Module1.__InitMap((abs*)s), (m, t) => Module1.__Request((D.abl*)m, (CSharedVariableBlockView*)t)),
             (s => Module1.__InitMap((aea*)s), (m, t) => Module1.__Request((D.adn*)m, (CmxwBaseViewerView*)t)),
@@ -684,10 +684,10 @@ public unsafe class ModuleTests
         int* view = (int*)Native.Alloc(24);
         view[1] = 30; view[2] = 40; view[3] = 10; view[4] = 100;
         int x, y, cx, cy;
-        Assert.AreEqual(0, Module1.wms((CmxwFloatingItemView*)view, &x, &y, &cx, &cy));
+        Assert.AreEqual(0, Module1.FloatingItemViewGetBounds((CmxwFloatingItemView*)view, &x, &y, &cx, &cy));
         Assert.AreEqual(new[] { 30, 40, 20, 60 }, new[] { x, y, cx, cy });
         int type = 0;
-        Assert.AreEqual(0, Module1.wmr((CmxwFloatingItemView*)view, (__MIDL___MIDL_itf_MxProviderInterface_0000_0000_0009*)&type));
+        Assert.AreEqual(0, Module1.FloatingItemViewGetViewType((CmxwFloatingItemView*)view, (__MIDL___MIDL_itf_MxProviderInterface_0000_0000_0009*)&type));
         Assert.AreEqual(512, type);
     }
 }

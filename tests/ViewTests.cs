@@ -304,21 +304,21 @@ public unsafe class ViewTests
         byte* view = Native.Alloc(512);
         Native.Site(view, 308, designer);
         CmxwDesignerToolView* v = (CmxwDesignerToolView*)view;
-        Assert.AreSame(designer, Module1.xav(v));
-        Module1.xal(v);
+        Assert.AreSame(designer, Module1.DesignerViewGetDesignerView(v));
+        Module1.DesignerViewSelectAll(v);
         Assert.AreEqual(new[] { "a", "b" }, designer.Selection.ToArray());
-        Module1.xaj(v);
-        Module1.xak(v);
+        Module1.DesignerViewCopy(v);
+        Module1.DesignerViewPaste(v);
         Assert.AreEqual(new[] { "a", "b", "a1", "b1" }, designer.Items.ToArray());
-        Module1.xam(v);
+        Module1.DesignerViewDelete(v);
         Assert.AreEqual(new[] { "a", "b" }, designer.Items.ToArray());
         designer.Selection.Add("a");
-        Module1.xai(v);
+        Module1.DesignerViewCut(v);
         Assert.AreEqual(new[] { "b" }, designer.Items.ToArray());
         Assert.AreEqual(new[] { "a" }, designer.Clipboard.ToArray());
-        Assert.AreEqual(0, Module1.xae((CmxwDesignerToolView*)(view + 128)));
+        Assert.AreEqual(0, Module1.DesignerViewOnRefresh((CmxwDesignerToolView*)(view + 128)));
         Assert.AreEqual(new[] { "b" }, designer.DisplayedItems);
-        Module1.xaa(v, null);
+        Module1.DesignerViewOnSetFocus(v, null);
         Assert.IsTrue(designer.SelectionActive);
 
         byte* tool = Native.Alloc(64), container = Native.Alloc(8), stream = Native.Alloc(8);
@@ -327,15 +327,15 @@ public unsafe class ViewTests
         Module1.__InitMap((aep*)(tool + 52));
         Module1.__AddMap((aep*)(tool + 52), state);
         *(int*)(tool + 56) = 3;
-        Assert.AreSame(state, Module1.wwi(t));
-        Assert.AreEqual(3u, Module1.wwl(t));
+        Assert.AreSame(state, Module1.DesignerToolGetState(t));
+        Assert.AreEqual(3u, Module1.DesignerToolGetStateSize(t));
         HostToolState.Of(tool).Active = true;
-        Assert.AreEqual(0, Module1.wwe(t, (IniStream*)stream));
+        Assert.AreEqual(0, Module1.DesignerToolSave(t, (IniStream*)stream));
         HostToolState.Of(tool).Active = false;
-        Assert.AreEqual(0, Module1.wwd(t, (IniStream*)stream));
+        Assert.AreEqual(0, Module1.DesignerToolLoad(t, (IniStream*)stream));
         Assert.IsTrue(HostToolState.Of(tool).Active);
         IUnknown* views;
-        Assert.AreEqual(0, Module1.wwf((CmxwDesignerTool*)(tool + 4), (ImxwToolViewsContainer*)container, null, &views));
+        Assert.AreEqual(0, Module1.DesignerToolCreateViews((CmxwDesignerTool*)(tool + 4), (ImxwToolViewsContainer*)container, null, &views));
         Assert.AreEqual((int)tool, *(int*)((byte*)views + 112));
     }
 
@@ -387,17 +387,17 @@ public unsafe class ViewTests
 
         byte* ptool = Native.Alloc(64);
         CmxwPropertiesTool* p = (CmxwPropertiesTool*)ptool;
-        Assert.AreEqual(0, Module1.xel(p));
-        Module1.xen(p, (IniStream*)ini);
-        Module1.xeq(p, (CmxwOutStream*)output);
+        Assert.AreEqual(0, Module1.PropertiesToolActivate(p));
+        Module1.PropertiesToolSave(p, (IniStream*)ini);
+        Module1.PropertiesToolWriteTo(p, (CmxwOutStream*)output);
         HostToolState.Of(ptool).Active = false;
-        Module1.xem(p, (IniStream*)ini);
+        Module1.PropertiesToolLoad(p, (IniStream*)ini);
         Assert.IsTrue(HostToolState.Of(ptool).Active);
         HostToolState.Of(ptool).Active = false;
-        Module1.xep(p, (CmxwInStream*)output);
+        Module1.PropertiesToolReadFrom(p, (CmxwInStream*)output);
         Assert.IsTrue(HostToolState.Of(ptool).Active);
-        Assert.AreEqual(1, Module1.xes(p));
-        Module1.xeo((CmxwPropertiesTool*)(ptool + 4), (ImxwToolViewsContainer*)container, null, &views);
+        Assert.AreEqual(1, Module1.PropertiesToolCanClose(p));
+        Module1.PropertiesToolCreateViews((CmxwPropertiesTool*)(ptool + 4), (ImxwToolViewsContainer*)container, null, &views);
         Assert.AreEqual((int)ptool, *(int*)((byte*)views + 112));
 
         var grid = new PropertyGrid();
@@ -405,17 +405,17 @@ public unsafe class ViewTests
         CmxwPropertiesToolView* pv = (CmxwPropertiesToolView*)pview;
         Native.Site(pview, 300, grid);
         HostCommandState.Set(pview, 9u, false, true);
-        Assert.AreEqual(0, Module1.xhw(pv, Cmd(9u)));
-        Assert.AreEqual(1, Module1.xhx(pv, Cmd(9u)));
+        Assert.AreEqual(0, Module1.PropertiesViewIsCommandEnabled(pv, Cmd(9u)));
+        Assert.AreEqual(1, Module1.PropertiesViewIsCommandChecked(pv, Cmd(9u)));
         using (Form form = Shown(grid))
         {
-            Module1.xim(pv, null);
+            Module1.PropertiesViewOnSetFocus(pv, null);
             Application.DoEvents();
             Assert.IsTrue(grid.ContainsFocus);
         }
         *(int*)(pview + 32) = 0x5103;
         Module1.RegisterDragDrop(0x5103, pview);
-        Module1.xin(pv);
+        Module1.PropertiesViewOnDestroy(pv);
         Assert.IsFalse(Module1.DragDropRegistered(0x5103));
         Assert.IsTrue(MfcWindowState.Of(pview).Destroyed);
     }

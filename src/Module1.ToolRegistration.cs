@@ -52,8 +52,8 @@ internal partial class Module1
     internal static _GUID _get_CmxwTableToolView_UIID() { return MakeGuid(0xEB4283E6, 0x1674, 0x472C, 0xB7F607107371BF94); } // table tool view
 
     /// <summary>
-    /// TidyVectorAyl (the properties view file's vector destroy, xje, calls it) is not an interface-id
-    /// getter: it tidies a vector of 4-byte elements, as its twins wki and xbz do.
+    /// Tidies a vector of 4-byte elements, as wki and xbz do; the properties view file's vector
+    /// destroy, xje, calls it.
     /// </summary>
     internal static unsafe void TidyVectorAyl(std.ayl* d)
     {

@@ -44,9 +44,9 @@ internal static unsafe class Program
             Module1.InitPropertiesToolGuid, Module1.InitPropertiesViewGuid, Module1.RegisterPropertiesViewMapCleanup, Module1.RegisterPropertiesViewManifestCleanup, Module1.InitPropertiesViewIid,
             // Module1.ToolboxAndEventViewer.cs
             Module1.InitToolboxToolGuid, Module1.InitToolboxViewGuid, Module1.RegisterToolboxViewCleanup,
-            Module1.RegisterToolboxViewMapCleanup, Module1.InitToolboxViewState,
+            Module1.RegisterToolboxViewMapCleanup, Module1.InitToolboxViewIid,
             Module1.InitBaseEventViewerGuid, Module1.InitEventViewGuid, Module1.RegisterEventViewCleanup,
-            Module1.RegisterEventViewMapCleanup, Module1.InitEventViewState, Module1.InitEventViewerGuid,
+            Module1.RegisterEventViewMapCleanup, Module1.InitEventViewIid, Module1.InitEventViewerGuid,
             Module1.InitViewerGuidA, Module1.InitViewerGuidB, Module1.InitViewerGuidC,
             Module1.InitMenuGuid, Module1.RegisterMenuCleanupA, Module1.RegisterMenuCleanupB,
             // Module1.TableToolAndLifetime.cs

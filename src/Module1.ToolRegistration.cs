@@ -21,7 +21,7 @@ internal partial class Module1
 
     // View interface ids, each set from its view's getter below.
     internal static _GUID g_IID_CmxwThermometerToolView, g_IID_CmxwFloatingItemView, g_IID_CmxwDropBlockPopup, g_IID_CewbMainViewer, g_IID_CmxwDesignerToolView, g_IID_CmxwPropertiesToolView, g_IID_CmxwBaseViewerPopupMenu, g_IID_CmxwBaseViewerView, g_IID_CmxwDataViewToolView;
-    internal static _GUID toolboxViewState, eventViewState, g_IID_CmxwTableToolView;
+    internal static _GUID g_IID_CmxwToolboxToolView, g_IID_CmxwEventView, g_IID_CmxwTableToolView;
 
     // The host's model, as GetModel hands it.
     internal static int g_model;
@@ -47,8 +47,8 @@ internal partial class Module1
     internal static _GUID GetBaseViewerPopupMenuIid() { return MakeGuid(0xEA0C1F2D, 0x8E52, 0x4BA9, 0x57F660C70F12E7A2); } // base viewer popup menu
     internal static _GUID GetBaseViewerViewIid() { return MakeGuid(0x37E475AA, 0x1068, 0x4B5F, 0x4D5CC06378A273A1); } // base viewer view
     internal static _GUID GetDataViewToolViewIid() { return MakeGuid(0xF22FEF7D, 0x6038, 0x429E, 0x09DD367E9A9A3BA5); } // data view tool view
-    internal static _GUID CreateToolboxViewState() { return MakeGuid(0x2E00FA82, 0xC994, 0x4FB5, 0x16DF049AA3871BBC); } // toolbox tool view
-    internal static _GUID CreateEventViewState() { return MakeGuid(0xA56E38D1, 0xFD4E, 0x4A44, 0x2FAE2A3A23206089); } // event view
+    internal static _GUID GetToolboxToolViewIid() { return MakeGuid(0x2E00FA82, 0xC994, 0x4FB5, 0x16DF049AA3871BBC); } // toolbox tool view
+    internal static _GUID GetEventViewIid() { return MakeGuid(0xA56E38D1, 0xFD4E, 0x4A44, 0x2FAE2A3A23206089); } // event view
     internal static _GUID _get_CmxwTableToolView_UIID() { return MakeGuid(0xEB4283E6, 0x1674, 0x472C, 0xB7F607107371BF94); } // table tool view
 
     /// <summary>

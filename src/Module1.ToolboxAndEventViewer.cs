@@ -185,9 +185,9 @@ internal partial class Module1
 		_atexit_m((delegate*<void>)(&ToolboxViewMapCleanup));
 	}
 
-	internal static void InitToolboxViewState()
+	internal static void InitToolboxViewIid()
 	{
-		toolboxViewState = CreateToolboxViewState();
+		g_IID_CmxwToolboxToolView = GetToolboxToolViewIid();
 	}
 
 	/// <summary>
@@ -555,9 +555,9 @@ internal partial class Module1
 		_atexit_m((delegate*<void>)(&EventViewMapCleanup));
 	}
 
-	internal static void InitEventViewState()
+	internal static void InitEventViewIid()
 	{
-		eventViewState = CreateEventViewState();
+		g_IID_CmxwEventView = GetEventViewIid();
 	}
 
 	/// <summary>

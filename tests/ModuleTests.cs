@@ -349,8 +349,8 @@ public unsafe class ModuleTests
             () => { Module1.InitDropBlockPopupIid(); return Module1.g_IID_CmxwDropBlockPopup; }, () => { Module1.InitMainViewerIid(); return Module1.g_IID_CewbMainViewer; },
             () => { Module1.InitDesignerViewIid(); return Module1.g_IID_CmxwDesignerToolView; }, () => { Module1.InitPropertiesViewIid(); return Module1.g_IID_CmxwPropertiesToolView; },
             () => { Module1.InitializeStaticData1(); return Module1.g_IID_CmxwBaseViewerPopupMenu; }, () => { Module1.InitializeStaticData2(); return Module1.g_IID_CmxwBaseViewerView; },
-            () => { Module1.InitializeStaticData3(); return Module1.g_IID_CmxwDataViewToolView; }, () => { Module1.InitToolboxViewState(); return Module1.toolboxViewState; },
-            () => { Module1.InitEventViewState(); return Module1.eventViewState; }, () => { Module1.Initialize(); return Module1.g_IID_CmxwTableToolView; },
+            () => { Module1.InitializeStaticData3(); return Module1.g_IID_CmxwDataViewToolView; }, () => { Module1.InitToolboxViewIid(); return Module1.g_IID_CmxwToolboxToolView; },
+            () => { Module1.InitEventViewIid(); return Module1.g_IID_CmxwEventView; }, () => { Module1.Initialize(); return Module1.g_IID_CmxwTableToolView; },
         })
         {
             _GUID id = init();

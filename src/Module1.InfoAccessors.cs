@@ -13,7 +13,7 @@ internal partial class Module1
     /// The returned string is newly allocated, so the caller owns it and frees it with
     /// SysFreeString. The return value is always S_OK.
     /// </summary>
-    internal static unsafe int ptb(ro* self, char** name)
+    internal static unsafe int GetName(ro* self, char** name)
     {
         // Every pointer in this file is read as a 32-bit int, so this layout only holds for a
         // 32-bit process. The object at self+16 holds its string fields 24 bytes apart: 80, 104,
@@ -32,7 +32,7 @@ internal partial class Module1
     /// <summary>
     /// Reads the string field at +104, which is one 24-byte slot after the name at +80.
     /// </summary>
-    internal static unsafe int ptc(ro* self, char** description)
+    internal static unsafe int GetDescription(ro* self, char** description)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 104;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -41,10 +41,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Reads the string field at +128. This is the same slot that put and qyl read on their own
+    /// Reads the string field at +128. This is the same slot that the other GetFilter overloads read on their own
     /// objects.
     /// </summary>
-    internal static unsafe int pte(ro* self, char** filter)
+    internal static unsafe int GetFilter(ro* self, char** filter)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 128;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -55,7 +55,7 @@ internal partial class Module1
     /// <summary>
     /// Reads the string field at +152, the last slot of the 80..152 run.
     /// </summary>
-    internal static unsafe int ptf(ro* self, char** extension)
+    internal static unsafe int GetExtension(ro* self, char** extension)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 152;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -66,7 +66,7 @@ internal partial class Module1
     /// <summary>
     /// Ignores hostname and reports success without storing it.
     /// </summary>
-    internal static unsafe int ptl(ro* self, char* hostname)
+    internal static unsafe int SetHostname(ro* self, char* hostname)
     {
         return 0;
     }
@@ -74,7 +74,7 @@ internal partial class Module1
     /// <summary>
     /// Returns S_OK no matter what CopyGuidVector does.
     /// </summary>
-    internal static unsafe int ptn(ro* self, _GUID** categoryIDs, uint* numCategoryIDs)
+    internal static unsafe int GetCategoryIDs(ro* self, _GUID** categoryIDs, uint* numCategoryIDs)
     {
         // CopyGuidVector is given the address of the +176 field as an int, so this also assumes 32-bit
         // pointers. Whatever categoryIDs and numCategoryIDs receive comes from CopyGuidVector alone.
@@ -114,7 +114,7 @@ internal partial class Module1
     /// The rq accessors read the same offsets as the ro ones (80, 104, 128, 152, 176, 392, 416,
     /// 440). Both types therefore have to point at objects with the same field layout.
     /// </summary>
-    internal static unsafe int puq(rq* self, char** name)
+    internal static unsafe int GetName(rq* self, char** name)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 80;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -122,7 +122,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int pur(rq* self, char** description)
+    internal static unsafe int GetDescription(rq* self, char** description)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 104;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -130,7 +130,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int put(rq* self, char** filter)
+    internal static unsafe int GetFilter(rq* self, char** filter)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 128;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -138,7 +138,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int puu(rq* self, char** extension)
+    internal static unsafe int GetExtension(rq* self, char** extension)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 152;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -146,12 +146,12 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int pva(rq* self, char* hostname)
+    internal static unsafe int SetHostname(rq* self, char* hostname)
     {
         return 0;
     }
 
-    internal static unsafe int pvc(rq* self, _GUID** categoryIDs, uint* numCategoryIDs)
+    internal static unsafe int GetCategoryIDs(rq* self, _GUID** categoryIDs, uint* numCategoryIDs)
     {
         CopyGuidVector(*(int*)((byte*)self + 16) + 176, categoryIDs, numCategoryIDs);
         return 0;
@@ -190,7 +190,7 @@ internal partial class Module1
         return *((byte*)self + 16) == 0 ? 1 : 0;
     }
 
-    internal static unsafe int pwd(rn* self, char** name)
+    internal static unsafe int GetName(rn* self, char** name)
     {
         // On rn the backing object pointer is at self+20, not +16, because +16 holds the flag byte
         // that pwa tests. The name slot starts at +20 within that object.
@@ -200,7 +200,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int pwf(rn* self, char** text)
+    internal static unsafe int GetText(rn* self, char** text)
     {
         // The text slot is at +68, two 24-byte slots after the name at +20. The slot between them
         // at +44 is not read on rn.
@@ -210,14 +210,14 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int pwm(rn* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0049* description)
+    internal static unsafe int GetDescription(rn* self, __MIDL___MIDL_itf_PluginInterface_0000_0000_0049* description)
     {
         // Always returns E_NOTIMPL and leaves description untouched, so callers must not read it
         // after this call.
         return -2147467263;
     }
 
-    internal static unsafe int pwt(rn* self, char** error)
+    internal static unsafe int GetError(rn* self, char** error)
     {
         // The error text slot is at +320 in the object referenced from self+20.
         byte* str = (byte*)(*(int*)((byte*)self + 20)) + 320;
@@ -739,7 +739,7 @@ internal partial class Module1
     /// tn repeats the ro and rq offsets exactly, so any change to that shared layout has to be made
     /// in all three sets.
     /// </summary>
-    internal static unsafe int qyi(tn* self, char** name)
+    internal static unsafe int GetName(tn* self, char** name)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 80;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -747,7 +747,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int qyj(tn* self, char** description)
+    internal static unsafe int GetDescription(tn* self, char** description)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 104;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -755,7 +755,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int qyl(tn* self, char** filter)
+    internal static unsafe int GetFilter(tn* self, char** filter)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 128;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -763,7 +763,7 @@ internal partial class Module1
         return 0;
     }
 
-    internal static unsafe int qym(tn* self, char** extension)
+    internal static unsafe int GetExtension(tn* self, char** extension)
     {
         byte* str = (byte*)(*(int*)((byte*)self + 16)) + 152;
         char* chars = 8u <= *(uint*)(str + 20) ? (char*)(*(int*)str) : (char*)str;
@@ -774,15 +774,15 @@ internal partial class Module1
     /// <summary>
     /// Ignores hostname and returns S_OK.
     /// </summary>
-    internal static unsafe int qys(tn* self, char* hostname)
+    internal static unsafe int SetHostname(tn* self, char* hostname)
     {
         return 0;
     }
 
     /// <summary>
-    /// Same +176 hand-off to CopyGuidVector as ptn and pvc.
+    /// Same +176 hand-off to CopyGuidVector as GetCategoryIDs and GetCategoryIDs.
     /// </summary>
-    internal static unsafe int qyu(tn* self, _GUID** categoryIDs, uint* numCategoryIDs)
+    internal static unsafe int GetCategoryIDs(tn* self, _GUID** categoryIDs, uint* numCategoryIDs)
     {
         CopyGuidVector(*(int*)((byte*)self + 16) + 176, categoryIDs, numCategoryIDs);
         return 0;

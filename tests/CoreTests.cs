@@ -467,13 +467,13 @@ public unsafe class CoreTests
         *(int*)(self + 16) = (int)info;
 
         char* name, extension;
-        Assert.AreEqual(0, Module1.ptb((ro*)self, &name));
-        Assert.AreEqual(0, Module1.ptf((ro*)self, &extension));
+        Assert.AreEqual(0, Module1.GetName((ro*)self, &name));
+        Assert.AreEqual(0, Module1.GetExtension((ro*)self, &extension));
         Assert.AreEqual("ab", new string(name));
         Assert.AreEqual("a longer text", new string(extension));
         _GUID* ids;
         uint count;
-        Assert.AreEqual(0, Module1.ptn((ro*)self, &ids, &count));
+        Assert.AreEqual(0, Module1.GetCategoryIDs((ro*)self, &ids, &count));
         Assert.AreEqual(2u, count);
         Assert.AreNotEqual((int)guids, (int)ids);
         Assert.AreEqual(Guid.Empty, Module1.FromGUID(ids));

@@ -41,7 +41,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Reads the string field at +128. This is the same slot that the other GetFilter overloads read on their own
+    /// Reads the string field at +128, the slot that the other GetFilter overloads read on their own
     /// objects.
     /// </summary>
     internal static unsafe int GetFilter(ro* self, char** filter)

@@ -13,8 +13,9 @@ internal partial class Module1
 	// ---- Shared variable block ----
 
 	/// <summary>
-	/// The block's path list (the list SharedVariableBlockAddPath, SharedVariableBlockRemovePath, SharedVariableBlockClearPaths and SharedVariableBlockGetPathCount keep through the GCHandle at +64),
-	/// as a copy, so the view's edits reach the block only through Apply.
+	/// The block's path list (the list SharedVariableBlockAddPath, SharedVariableBlockRemovePath,
+	/// SharedVariableBlockClearPaths and SharedVariableBlockGetPathCount keep through the GCHandle
+	/// at +64), as a copy, so the view's edits reach the block only through Apply.
 	/// </summary>
 	internal static unsafe List<string> SharedVariableBlockPathList(int block)
 	{
@@ -22,7 +23,8 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The block's update rate, the double at +72 that SharedVariableBlockSetUpdateRate writes and SharedVariableBlockGetUpdateRate reads.
+	/// The block's update rate, the double at +72 that SharedVariableBlockSetUpdateRate writes and
+	/// SharedVariableBlockGetUpdateRate reads.
 	/// </summary>
 	internal static unsafe double SharedVariableBlockUpdateRate(int block)
 	{
@@ -345,7 +347,8 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The block's path list is the GCHandle slot at +64 (SharedVariableBlockAddPath ... SharedVariableBlockGetPathCount).
+	/// The block's path list is the GCHandle slot at +64 (SharedVariableBlockAddPath ...
+	/// SharedVariableBlockGetPathCount).
 	/// </summary>
 	internal static unsafe void SharedVariableBlockDestroy(CSharedVariableBlock* self)
 	{

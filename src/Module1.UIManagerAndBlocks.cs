@@ -714,7 +714,7 @@ internal partial class Module1
 	internal static unsafe int SharedVariableBlockSetUpdateRate(CSharedVariableBlock* self, double updateRate)
 	{
 		*(double*)((byte*)self + 72) = updateRate;
-		// The rate is stored at offset 72 before SharedVariableBlockConfigurationChanged runs on the block at self minus 72, so SharedVariableBlockConfigurationChanged
+		// The rate is stored at offset 72 first, so SharedVariableBlockConfigurationChanged (given self - 72)
 		// sees the new value.
 		SharedVariableBlockConfigurationChanged((CSharedVariableBlock*)((byte*)self - 72));
 		return 0;
@@ -1019,7 +1019,7 @@ internal partial class Module1
 	internal static unsafe Microsoft.VisualC.MFC.CControlCreationInfoEx* InitializeControlCreationInfo(Microsoft.VisualC.MFC.CControlCreationInfoEx* self)
 	{
 		ControlCreationInfoConstruct((CControlCreationInfo*)self);
-		// The handle is allocated after ControlCreationInfoConstruct has run, and starts with a null target until SetControlCreationInfo fills
+		// The handle is allocated after ControlCreationInfoConstruct, with a null target until SetControlCreationInfo fills
 		// it.
 		IntPtr cliHandle = (IntPtr)GCHandle.Alloc(null);
 		*(int*)((byte*)self + 4) = cliHandle.ToInt32();

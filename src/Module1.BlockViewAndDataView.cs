@@ -405,7 +405,7 @@ using System.Windows.Forms;
 
         internal static unsafe int RemoveEData(CmxwBaseViewerTool* tool, ImxwEData** data, uint count)
         {
-            return zfm((CewbSharedViewerHelper*)((byte*)tool + 4), data, count);
+            return ViewerHelperRemoveEData((CewbSharedViewerHelper*)((byte*)tool + 4), data, count);
         }
 
         internal static unsafe int DeleteFromDisplay(CmxwBaseViewerTool* tool, ImxwEData** data, uint count)
@@ -454,7 +454,7 @@ using System.Windows.Forms;
         [ return: MarshalAs(UnmanagedType.U1) ]
         internal static unsafe bool SetEDataObject(CmxwBaseViewerTool* tool, std.dz* _data, std.dz* unusedData)
         {
-            return zfm((CewbSharedViewerHelper*)((byte*)tool + 52), _data, unusedData, 0);
+            return ViewerHelperSetEDataObject((CewbSharedViewerHelper*)((byte*)tool + 52), _data, unusedData, 0);
         }
 
         [ return: MarshalAs(UnmanagedType.U1) ]

@@ -12,16 +12,18 @@ internal partial class Module1
     internal static readonly _GUID GUID_NULL;
 
     // Per-file GUID statics, each set to GUID_NULL (or copied from another) by its file's initializer.
-    internal static _GUID cgm, cja, fgi, gpl, grh, gtl, gzb, hdm, hhq, hlb, hpt, hwk, ibk, ifg;
-    internal static _GUID thermometerViewGuid, floatingItemViewGuid, mainViewerGuid, mainViewerViewGuid, designerToolGuid, designerViewGuid, propertiesToolGuid, propertiesViewGuid;
-    internal static _GUID lgh, thermometerToolGuid, mbn, mao;
+    internal static _GUID cgm, cja, fgi, gpl, grh, gtl, gzb, hdm, hhq, hlb, hpt, hwk, ibk, ifg, lgh, mbn, mao;
+    internal static _GUID thermometerToolGuid, thermometerViewGuid, floatingItemViewGuid, mainViewerGuid,
+        mainViewerViewGuid, designerToolGuid, designerViewGuid, propertiesToolGuid, propertiesViewGuid;
     internal static _GUID menuGuid, toolboxToolGuid, toolboxViewGuid, eventViewGuid, eventViewerGuid, baseEventViewerGuid;
     internal static _GUID viewerGuidA, viewerGuidB, viewerGuidC;
     internal static _GUID g_CLSID_CmxwChannelViewStyle, g_CLSID_CmxwExcelExportExt, g_CLSID_CmxwTableTool;
 
     // View interface ids, each set from its view's getter below.
-    internal static _GUID g_IID_CmxwThermometerToolView, g_IID_CmxwFloatingItemView, g_IID_CmxwDropBlockPopup, g_IID_CewbMainViewer, g_IID_CmxwDesignerToolView, g_IID_CmxwPropertiesToolView, g_IID_CmxwBaseViewerPopupMenu, g_IID_CmxwBaseViewerView, g_IID_CmxwDataViewToolView;
-    internal static _GUID g_IID_CmxwToolboxToolView, g_IID_CmxwEventView, g_IID_CmxwTableToolView;
+    internal static _GUID g_IID_CmxwThermometerToolView, g_IID_CmxwFloatingItemView, g_IID_CmxwDropBlockPopup,
+        g_IID_CewbMainViewer, g_IID_CmxwDesignerToolView, g_IID_CmxwPropertiesToolView,
+        g_IID_CmxwBaseViewerPopupMenu, g_IID_CmxwBaseViewerView, g_IID_CmxwDataViewToolView,
+        g_IID_CmxwToolboxToolView, g_IID_CmxwEventView, g_IID_CmxwTableToolView;
 
     // The host's model, as GetModel hands it.
     internal static int g_model;

@@ -273,7 +273,7 @@ internal partial class Module1
     }
 
     /// <summary>Remove: the items leave the helper.</summary>
-    internal static unsafe int zfm(CewbSharedViewerHelper* helper, ImxwEData** data, uint count)
+    internal static unsafe int ViewerHelperRemoveEData(CewbSharedViewerHelper* helper, ImxwEData** data, uint count)
     {
         List<int> items = ViewerHelperItems.Of(helper).Items;
         for (uint i = 0; i < count; i++)
@@ -284,7 +284,7 @@ internal partial class Module1
     }
 
     /// <summary>Set: the helper's items become the elements of the vector (first +0, last +4).</summary>
-    internal static unsafe bool zfm(CewbSharedViewerHelper* helper, std.dz* data, std.dz* unusedData, int flags)
+    internal static unsafe bool ViewerHelperSetEDataObject(CewbSharedViewerHelper* helper, std.dz* data, std.dz* unusedData, int flags)
     {
         List<int> items = ViewerHelperItems.Of(helper).Items;
         items.Clear();
